@@ -1,0 +1,126 @@
+using System.Web.Services;
+using System.Web.Services.Protocols;
+using System.Xml.Serialization;
+using System.Windows.Forms;
+using nfec.cccf;
+using nfec.cteC;
+using nfec.cteR;
+using nfec.mdfeR;
+using nfec.mdfeC;
+using nfec.servicoNFeRecepcao400;
+using Microsoft.Win32;
+using Humanizer;
+using NFe.Servicos.Retorno;
+using Unimake.Business.DFe.Servicos.NFe;
+using DFe.Classes.Flags;
+
+namespace nfec
+{
+    /// <summary>
+    /// Holds one XML document as a string.
+    /// </summary>
+    public class Fdistdfe
+    {
+        public string xml { get; set; }
+    }
+
+    /// <summary>
+    /// A per-UF record of integer counters; the short field names are used as they stand.
+    /// </summary>
+    public class Foco
+    {
+        public string UF { get; set; }
+        public int Flot { get; set; }
+        public int Qlot { get; set; }
+        public int Dlot { get; set; }
+        public int C100 { get; set; }
+        public int C175 { get; set; }
+        public int C176 { get; set; }
+        public int E500 { get; set; }
+        public int E530 { get; set; }
+        public int E536 { get; set; }
+        public int Cnot { get; set; }
+    }
+
+    /// <summary>
+    /// One distributed document with its NSU and record type.
+    /// </summary>
+    public class fDfe
+    {
+        public string XML { get; set; }
+        public int NSU { get; set; }
+        public int TipoRegistro { get; set; }
+    }
+
+    /// <summary>
+    /// A user record that includes the password as a plain string.
+    /// </summary>
+    public class usuario
+    {
+        public int id { get; set; }
+        public string nusuario { get; set; }
+        public string Usuario { get; set; }
+        public string senha { get; set; }
+    }
+
+    public class pagFat
+    {
+        public int pag { get; set; }
+        public string arqrel { get; set; }
+    }
+
+    public class ArquivoXML
+    {
+        public ArquivoXML()
+        {
+
+        }
+        public string ID { get; set; }
+        public string CNPJ { get; set; }
+        public string UF { get; set; }
+        public string Modelo { get; set; }
+        public string Serie { get; set; }
+        public string Chave { get; set; }
+        public string Numero { get; set; }
+        public int Status { get; set; }
+        public string Protocolo { get; set; }
+        public string Recibo { get; set; }
+        public string DataHora { get; set; }
+        public string XML { get; set; }
+        public string Log { get; set; }
+        public string Versao { get; set; }
+        /// <summary>
+        /// Builds the text by concatenation without escaping, so quotes or backslashes in XML or
+        /// Log pass straight into the output.
+        /// </summary>
+        public string ToJson()
+        {
+            return "{ " +
+                "\"ID\":\"" + this.ID + "\"," +
+                "\"CNPJ\":\"" + this.CNPJ + "\"," +
+                "(\"Modelo\":\"" + this.Modelo + "\"," +
+                "\"Serie\":\"" + this.Serie + "\"," +
+                "\"Chave\":\"" + this.Chave + "\"," +
+                "\"Numero\":\"" + this.Numero + "\"," +
+                "\"Status\":\"" + this.Status + "\"," +
+                "\"Protocolo\":\"" + this.Protocolo + "\"," +
+                "\"Recibo\":\"" + this.Recibo + "\"," +
+                "\"DataHora\":\"" + this.DataHora + "\"," +
+                "\"XML\":\"" + this.XML + "\"," +
+                "\"Log\":\"" + this.Log + "\"," +
+                "\"Versao\":\"" + this.Versao + "\"," +
+                "}";
+        }
+
+        /// <summary>
+        /// Returns three sibling fragments with no root element, using tMed fixed at 1 and the
+        /// stored receipt and timestamp.
+        /// </summary>
+        public string BuscarRetorno()
+        {
+            return "<nRec>" + this.Recibo + "</nRec>" +
+                "<tMed>1</tMed>" +
+                "<dhRecbto>" + this.DataHora + "</dhRecbto>";
+        }
+    }
+}
