@@ -12,6 +12,8 @@ namespace nfec
     {
         public const string vr = "v7.0.3";
         public static bool ret;
+        // Registry key of NfeStatusServico: HKCU\Software, where ParametroConfig reads LAYOUTXSD too.
+        public const string BaseKey = "Software";
 
         [DllImport("ass.dll", EntryPoint = "ValidaLicenca", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Auto)]
         private static extern bool ValidaLicenca(int versao, string chave, string data, string tok, string id);
@@ -163,12 +165,13 @@ namespace nfec
             // The tag is inserted into the pattern as is, so characters with regex meaning would
             // change the match. Because .* is greedy, the match runs from the first opening tag to
             // the last closing tag on the same line.
-            Regex expressao = new Regex("<" + tag + ">" + "{0,}(.*)" + "</" + tag + ">");
+            // The opening tag may carry attributes (xmlns, versao), as replies' child elements do.
+            Regex expressao = new Regex("<" + tag + "( [^>]*)?>(.*)</" + tag + ">");
             Match valor = expressao.Match(xml);
 
-            // With no match, Value is empty, so the method returns an empty string rather than
+            // With no match, the group is empty, so the method returns an empty string rather than
             // null.
-            string inner = valor.Value.Replace("</" + tag + ">", string.Empty)
+            string inner = valor.Groups[2].Value.Replace("</" + tag + ">", string.Empty)
                              .Replace("<" + tag + ">", string.Empty).Trim();
 
             return inner;

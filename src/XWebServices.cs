@@ -2,17 +2,7 @@ using System.Web.Services;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using nfec.cccf;
-using nfec.cteC;
-using nfec.cteR;
-using nfec.mdfeR;
-using nfec.mdfeC;
-using nfec.servicoNFeRecepcao400;
 using Microsoft.Win32;
-using Humanizer;
-using NFe.Servicos.Retorno;
-using Unimake.Business.DFe.Servicos.NFe;
-using DFe.Classes.Flags;
 
 namespace nfec
 {

@@ -12,11 +12,8 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.Pkcs;
 using System.Xml.Schema;
 using System.Data;
-using ACBrUtil;
 using System.Data.SqlClient;
-using JSONClientCore;
 using System.Windows.Forms;
-using ACBrNFe;
 namespace nfec
 {
     public partial class util

@@ -11,7 +11,7 @@ using System.Runtime.CompilerServices;
 
 namespace nfec
 {
-    public partial class nfecsharp : As3WR12yjNbarwDnPt.BKMYuxMLuw504i8Xg0
+    public partial class nfecsharp
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool ValidateConfiguration()

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace nfec
 {
-    public partial class nfecsharp : MARKETPLACEPRODEINFORMATICA.CalculadoraDaReformaTributaria.Nfce53
+    public partial class nfecsharp
     {
         /// <summary>
         /// NoInlining keeps this method as its own stack frame, so the licence check and the
@@ -205,7 +205,7 @@ namespace nfec
                                 // The file is kept only when a protocol number is present. Without
                                 // nProt, the status is returned and nothing is written to
                                 // Autorizados.
-                                if (!string.IsNullOrEmpty(TagValue(no.InnerXml, "nProt")))
+                                if (!string.IsNullOrEmpty(util.RetornaValorTag(no.InnerXml, "nProt")))
                                 {
                                     // The dated folder is four characters of the key starting at
                                     // index 2, for example key "35240..." gives folder "2403". A
@@ -223,10 +223,10 @@ namespace nfec
                                     // cStat= is renamed before the lookup so that the TagValue
                                     // search for cStat does not match an attribute that has that
                                     // name.
-                                    return "Evento Gravado na Pasta: " + TagValue(no.InnerXml.Replace("cStat=", "cStat1="), "cStat") + " - " + TagValue(no.InnerXml, "nProt");
+                                    return "Evento Gravado na Pasta: " + util.RetornaValorTag(no.InnerXml.Replace("cStat=", "cStat1="), "cStat") + " - " + util.RetornaValorTag(no.InnerXml, "nProt");
                                 }
 
-                                return "Evento nao foi gravado na pasta: " + TagValue(no.InnerXml.Replace("cStat=", "cStat1="), "cStat");
+                                return "Evento nao foi gravado na pasta: " + util.RetornaValorTag(no.InnerXml.Replace("cStat=", "cStat1="), "cStat");
                             }
                         }
                     }

@@ -13,15 +13,10 @@ using System.Net;
 
 using Microsoft.Win32;
 
-using DFe.Classes.Entidades;
-using DFe.Classes.Flags;
-using DFe.Utils;
-using NFe.Servicos.Retorno;
-using Unimake.Business.DFe.Security;
 
 namespace nfec  
 {
-    public partial class nfecsharp:absCTeOSB.absnfec
+    public partial class nfecsharp
     {
         #region Eventos
 
@@ -117,11 +112,11 @@ namespace nfec
                 // and -1 leaves it untouched.
                 if (inicio > 0) RetornoWSString = RetornoWSString.Substring(inicio);
 
-                string strUltNSU = ExtrairNomeTag(RetornoWSString, "ultNSU").Trim();
-                RetornoWSString = Convert.ToString(ExtrairNomeTag(RetornoWSString, "cStat") + "-" + ExtrairNomeTag(RetornoWSString, "xMotivo")).Replace(@" xmlns=""http://www.portalfiscal.inf.br/cte""", string.Empty).Trim();
+                string strUltNSU = util.RetornaValorTag(RetornoWSString, "ultNSU").Trim();
+                RetornoWSString = Convert.ToString(util.RetornaValorTag(RetornoWSString, "cStat") + "-" + util.RetornaValorTag(RetornoWSString, "xMotivo")).Replace(@" xmlns=""http://www.portalfiscal.inf.br/cte""", string.Empty).Trim();
                 RetornoWSString = RetornoWSString + (strUltNSU == string.Empty ? string.Empty : " - Ult.NSU=" + strUltNSU);
 
-                string cStat = ExtrairNomeTag(XMLRetorno.InnerXml, "cStat").Replace(@" xmlns=""http://www.portalfiscal.inf.br/cte""", string.Empty);
+                string cStat = util.RetornaValorTag(XMLRetorno.InnerXml, "cStat").Replace(@" xmlns=""http://www.portalfiscal.inf.br/cte""", string.Empty);
                 // Status 137 or 138 also triggers DistribuicaoNFe for the same key; its failure
                 // message is appended instead of being thrown.
                 if (cStat == "137" || cStat == "138")

@@ -164,10 +164,10 @@ namespace nfec
                                     int p2 = xmlResultado.IndexOf("</infEvento>") + "</infEvento>".Length;
                                     String ret = xmlResultado.Substring(p1, p2 - p1);
                                     if (!String.IsNullOrEmpty(ret))
-                                        protCancel = "<Inf>Evento: " + y2JYyXPd6(ret, "cStat") + " - " + y2JYyXPd6(ret, "xMotivo");
+                                        protCancel = "<Inf>Evento: " + util.RetornaValorTag(ret, "cStat") + " - " + util.RetornaValorTag(ret, "xMotivo");
                                 }
 
-                                return "<Result><Code>" + y2JYyXPd6(xmlResultado, "cStat") + "</Code><Description>" + y2JYyXPd6(retCancelNode.InnerXml, "xMotivo") + protCancel;
+                                return "<Result><Code>" + util.RetornaValorTag(xmlResultado, "cStat") + "</Code><Description>" + util.RetornaValorTag(retCancelNode.InnerXml, "xMotivo") + protCancel;
                             }
                             else
                             {
@@ -183,10 +183,10 @@ namespace nfec
                                     int p2 = erroWS.IndexOf("</infEvento>") + "</infEvento>".Length;
                                     String ret = erroWS.Substring(p1, p2 - p1);
                                     if (!String.IsNullOrEmpty(ret))
-                                        return "<Result><Code>100</Code><Description>Erro no cancelamento: " + y2JYyXPd6(ret, "cStat") + " - " + y2JYyXPd6(ret, "xMotivo");
+                                        return "<Result><Code>100</Code><Description>Erro no cancelamento: " + util.RetornaValorTag(ret, "cStat") + " - " + util.RetornaValorTag(ret, "xMotivo");
                                 }
 
-                                return "<Result><Code>100</Code><Description>Erro no cancelamento: " + y2JYyXPd6(erroWS, "cStat") + " - " + y2JYyXPd6(erroWS, "xMotivo");
+                                return "<Result><Code>100</Code><Description>Erro no cancelamento: " + util.RetornaValorTag(erroWS, "cStat") + " - " + util.RetornaValorTag(erroWS, "xMotivo");
                             }
 
                         }
@@ -264,7 +264,7 @@ namespace nfec
         {
             bool retorno = true;
             // A null path is passed on as an empty string.
-            retorno = vl7qtBLGr(pathCCe ?? "", pathPDF ?? "", imp);
+            retorno = ImprimeCCe(pathCCe ?? "", pathPDF ?? "", imp);
             return retorno;
         }
 
@@ -275,7 +275,7 @@ namespace nfec
         public bool NFeDPEC(string pathXML, string pathPDF, int tipoImp, bool formSeguranca, string nProtDpec)
         {
             // Only a return value of 1 counts as success.
-            return (QbIHISrYA(pathXML ?? "", pathPDF ?? "", tipoImp, nProtDpec) == 1);
+            return (ImprimeDPEC(pathXML ?? "", pathPDF ?? "", tipoImp, nProtDpec) == 1);
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace nfec
         {
             // Only a return value of 1 counts as success. The last argument is always an empty
             // string here.
-            return (nfOaJLrI4(pathXML ?? "", pathPDF ?? "", tipoImp, formSeguranca, String.Empty) == 1);
+            return (ImprimeDanfe(pathXML ?? "", pathPDF ?? "", tipoImp, formSeguranca, String.Empty) == 1);
         }
 
         /// <summary>
@@ -380,7 +380,7 @@ namespace nfec
             if (ValidaLicenca())
             {
                 // Concatenating with "" turns a null path into an empty string.
-                return P6Oys1OZL("" + pathXML, "" + pathArquivo);
+                return CarregaFCI("" + pathXML, "" + pathArquivo);
             }
             else
                 return false;

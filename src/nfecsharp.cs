@@ -36,7 +36,7 @@ namespace nfec
         /// </summary>
         public nfecsharp()
         {
-            Inicializacao.Inicializa();
+            ModuleSupport.ModuleInitializer.Initialize();
             util.Autentica();
         }
 

@@ -9,16 +9,10 @@ using System.Xml.Serialization;
 
 using System.Dynamic;
 using nfec.NFeRecepcao2;
-using nfec.NfeRetAutorizacao;
-using nfec.NfeConsultaProtocolo;
-using nfec.NFeConsultaCadastro;
 using System.ServiceModel;
 using System.IO.Compression;
-using nfec.NfeStatusServico;
 using nfec.NfeConsultaDest;
 using nfec.NfeDownloadNF;
-using nfec.NFeEvento;
-using nfec.cancelamento;
 
 namespace nfec
 {

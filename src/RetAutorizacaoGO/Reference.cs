@@ -76,3 +76,37 @@ namespace nfec.RetAutorizacaoGO {
     }
 }
 #pragma warning restore 1591
+#pragma warning disable 1591
+namespace nfec.RetAutorizacaoGO {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4", ConfigurationName="RetAutorizacaoGO.NFeRetAutorizacao4Service")]
+    public interface NFeRetAutorizacao4Service {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4/nfeRetAutorizacaoLote", ReplyAction="*")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        nfec.RetAutorizacaoGO.nfeRetAutorizacaoLoteResponse nfeRetAutorizacaoLote(nfec.RetAutorizacaoGO.nfeRetAutorizacaoLoteRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4/nfeRetAutorizacaoLote", ReplyAction="*")]
+        System.Threading.Tasks.Task<nfec.RetAutorizacaoGO.nfeRetAutorizacaoLoteResponse> nfeRetAutorizacaoLoteAsync(nfec.RetAutorizacaoGO.nfeRetAutorizacaoLoteRequest request);
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class nfeRetAutorizacaoLoteRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4", Order=0)]
+        public System.Xml.XmlNode nfeDadosMsg;
+        
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public nfeRetAutorizacaoLoteRequest() {
+        }
+        
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public nfeRetAutorizacaoLoteRequest(System.Xml.XmlNode nfeDadosMsg) {
+            this.nfeDadosMsg = nfeDadosMsg;
+        }
+    }
+}
+#pragma warning restore 1591

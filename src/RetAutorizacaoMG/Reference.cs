@@ -166,3 +166,18 @@ namespace nfec.RetAutorizacaoMG {
     }
 }
 #pragma warning restore 1591
+#pragma warning disable 1591
+namespace nfec.RetAutorizacaoMG {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4", ConfigurationName="RetAutorizacaoMG.NFeRetAutorizacao4Soap")]
+    public interface NFeRetAutorizacao4Soap {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4/nfeRetAutorizacao4", ReplyAction="*")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        nfec.RetAutorizacaoMG.nfeRetAutorizacao4Response nfeRetAutorizacao4(nfec.RetAutorizacaoMG.nfeRetAutorizacao4 request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4/nfeRetAutorizacao4", ReplyAction="*")]
+        System.Threading.Tasks.Task<nfec.RetAutorizacaoMG.nfeRetAutorizacao4Response> nfeRetAutorizacao4Async(nfec.RetAutorizacaoMG.nfeRetAutorizacao4 request);
+    }
+}
+#pragma warning restore 1591

@@ -1,3 +1,4 @@
+using ModuleSupport;
 namespace nfec.StatusServicoMT {
     
     /// <remarks/>

@@ -1,3 +1,4 @@
+using ModuleSupport;
 namespace nfec.StatusServicoSVSP {
 
     /// <remarks/>

@@ -1,0 +1,20 @@
+namespace nfec.AutorizacaoMG {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class NFeAutorizacao4Lote {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4", Order=0)]
+        public System.Xml.XmlNode nfeDadosMsg;
+        
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public NFeAutorizacao4Lote() {
+        }
+        
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public NFeAutorizacao4Lote(System.Xml.XmlNode nfeDadosMsg) {
+            this.nfeDadosMsg = nfeDadosMsg;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Xunit;
+
+namespace nfec.Tests
+{
+    [Collection("sefaz")]
+    public class StatusServicoTests
+    {
+        readonly Ambiente amb;
+
+        public StatusServicoTests(Ambiente amb)
+        {
+            this.amb = amb;
+        }
+
+        [Fact]
+        public void StatusServico4PorSoapDevolveHoraEMotivo()
+        {
+            Ambiente.Registro("Software", "LAYOUTXSD", "4.00", "UF", "SP", "WSCONEXAO", "SOAP");
+            Ambiente.Registro(@"Software\NFe-proxy", "Servidor", "", "Porta-Servidor", "", "Usuario", "", "Senha", "");
+
+            string r = new util().NfeStatusServico("35", "2", amb.Serial, amb.Sefaz.Url, false);
+
+            Assert.Matches(@"^\d{4}-\d\d-\d\dT\d\d:\d\d:\d\d\.000Serviço em Operação$", r);
+        }
+    }
+}
