@@ -163,10 +163,10 @@ namespace nfec
         public static string RetornaValorTag(string xml, string tag)
         {
             // The tag is inserted into the pattern as is, so characters with regex meaning would
-            // change the match. Because .* is greedy, the match runs from the first opening tag to
-            // the last closing tag on the same line.
-            // The opening tag may carry attributes (xmlns, versao), as replies' child elements do.
-            Regex expressao = new Regex("<" + tag + "( [^>]*)?>(.*)</" + tag + ">");
+            // change the match. The match runs from the first opening tag to the closing tag that
+            // follows it; the opening tag may carry attributes (xmlns, versao), as replies' child
+            // elements do.
+            Regex expressao = new Regex("<" + tag + "( [^>]*)?>(.*?)</" + tag + ">");
             Match valor = expressao.Match(xml);
 
             // With no match, the group is empty, so the method returns an empty string rather than

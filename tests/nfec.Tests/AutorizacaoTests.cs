@@ -1,0 +1,52 @@
+using System.IO;
+using Xunit;
+
+namespace nfec.Tests
+{
+    [Collection("sefaz")]
+    public class AutorizacaoTests
+    {
+        readonly Ambiente amb;
+
+        public AutorizacaoTests(Ambiente amb)
+        {
+            this.amb = amb;
+        }
+
+        string Lote(string dir, string indSinc, string nfe)
+        {
+            string lote = dir + @"\Lote000000000000000001-env.xml";
+            File.WriteAllText(lote, "<enviNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>1</idLote><indSinc>" + indSinc + "</indSinc>" + nfe + "</enviNFe>");
+            Ambiente.Registro(@"Software\DradaTia\NFe", "VersaoSchema", "4.00", "TipoAmbiente", "homol", "TipoEnvioNFe", indSinc, "UF", "SP", "StartupPath", dir);
+            return lote;
+        }
+
+        [Fact]
+        public void LoteSincronoDevolveOProtocoloDaNota()
+        {
+            string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
+            string lote = Lote(dir, "1", Documentos.NFe(Documentos.Chave(), amb.Serial));
+
+            string r = new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, lote, false);
+
+            Assert.Equal("Lote processado\n\nChave de Acesso: 100\nAutorizado o uso da NF-e\n", r);
+            Assert.False(File.Exists(lote));
+        }
+
+        [Fact]
+        public void LoteAssincronoEConsultaDoReciboDevolvemChaveEDigest()
+        {
+            string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
+            string chave = Documentos.Chave();
+            string nfe = Documentos.NFe(chave, amb.Serial);
+            new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, Lote(dir, "0", nfe), false);
+            string nRec = util.RetornaValorTag(File.ReadAllText(Path.Combine(dir, @"logs\log_103.txt")), "nRec");
+            Ambiente.Registro(@"Software\Evvinor\UniNFe", "CodigoUF", "SP", "RetAutorizacao", "4.00", "PathNFe", dir);
+
+            string r = new util().NfeRetAutorizacao("2", amb.Serial, amb.Sefaz.Url, nRec, false);
+
+            Assert.Equal("1040000" + chave + "xx" + util.RetornaValorTag(nfe, "DigestValue") + "xx", r);
+            Assert.True(File.Exists(Path.Combine(dir, "104.xml")));
+        }
+    }
+}
