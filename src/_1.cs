@@ -170,8 +170,8 @@ namespace nfec
             xmlDocAssinado.PreserveWhitespace = true;
             xmlDocAssinado.LoadXml( stringAssinada );
 
-            //Criando o objeto SignedXml - utilizado na confirmação sobre o XML assinado
-            SignedXml signedXml = new SignedXml( xmlDocAssinado );
+            //Criando o objeto SignedXml sobre o documento assinado, onde a referência #Id é encontrada
+            SignedXml signedXml = new SignedXml( list[0].OwnerDocument );
 
             //Criando a lista de assinaturas
             XmlNodeList xnList = xmlDocAssinado.GetElementsByTagName( "Signature" );

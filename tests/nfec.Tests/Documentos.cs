@@ -28,10 +28,10 @@ namespace nfec.Tests
             return ad.XMLStringAssinado;
         }
 
-        public static string NFe(string chave, string serial)
+        public static string NFe(string chave, string serial, string destinatario = Destinatario)
         {
             return Assinar("<NFe xmlns=\"" + Ns + "\"><infNFe Id=\"NFe" + chave + "\" versao=\"4.00\"><ide><tpAmb>2</tpAmb></ide><emit><CNPJ>" + Emitente
-                + "</CNPJ><xNome>Emitente</xNome></emit><dest><CNPJ>" + Destinatario + "</CNPJ><xNome>Destinatario</xNome></dest></infNFe></NFe>", "infNFe", serial);
+                + "</CNPJ><xNome>Emitente</xNome></emit><dest><CNPJ>" + destinatario + "</CNPJ><xNome>Destinatario</xNome></dest></infNFe></NFe>", "infNFe", serial);
         }
 
         public static string Pasta(params string[] subpastas)

@@ -1,0 +1,89 @@
+using System.IO;
+using Xunit;
+
+namespace nfec.Tests
+{
+    [Collection("sefaz")]
+    public class EventosTests
+    {
+        readonly Ambiente amb;
+
+        public EventosTests(Ambiente amb)
+        {
+            this.amb = amb;
+        }
+
+        [Fact]
+        public void InutilizacaoAssinadaEHomologadaEGravaORetorno()
+        {
+            string dir = Documentos.Pasta();
+            string inut = dir + @"\inut.xml";
+            File.WriteAllText(inut, Documentos.Assinar("<inutNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><infInut Id=\"ID35261122233300018159001000000001000000009\"><tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ><cUF>35</cUF><ano>26</ano><CNPJ>"
+                + Documentos.Emitente + "</CNPJ><mod>59</mod><serie>1</serie><nNFIni>1</nNFIni><nNFFin>9</nNFFin><xJust>Numeracao pulada por falha</xJust></infInut></inutNFe>", "infInut", amb.Serial));
+            Ambiente.Registro(@"Software\VB and VBA Program Settings\NFe\SetupNFe", "Modelo", "59", "wsUF", "A", "PathXml", dir);
+
+            string r = new util().NfeInutilizacao(amb.Serial, amb.Sefaz.Url, inut, false);
+
+            Assert.Equal("102 - Inutilização de número homologado", r);
+            Assert.True(File.Exists(dir + @"\26" + Documentos.Emitente + "5911-retInutNFe.xml"));
+        }
+
+        [Fact]
+        public void CancelamentoDeNotaAutorizadaDevolveOProtocolo()
+        {
+            string chave = Documentos.Chave();
+            string nProt = amb.Autorizar(chave);
+            string dir = Documentos.Pasta();
+            string canc = dir + @"\canc.xml";
+            File.WriteAllText(canc, Documentos.Assinar("<cancNFe versao=\"2.00\" xmlns=\"" + Documentos.Ns + "\"><infCanc Id=\"ID" + chave + "\"><tpAmb>2</tpAmb><xServ>CANCELAR</xServ><chNFe>"
+                + chave + "</chNFe><nProt>" + nProt + "</nProt><xJust>Erro de digitacao na nota</xJust></infCanc></cancNFe>", "infCanc", amb.Serial));
+            Ambiente.Registro(@"Software\VB and VBA Program Settings\NFe\SetupNFe", "Modelo", "55", "PathXml", dir);
+
+            string r = new util().NfeCancelamento("2", amb.Serial, amb.Sefaz.Url, canc, false);
+
+            Assert.StartsWith("Cancelamento de NF-e homologado - nProt: 35", r);
+            Assert.True(File.Exists(dir + @"\" + chave + "-retCancNFe.xml"));
+        }
+
+        static string Evento(string chave, string tpEvento, string serial)
+        {
+            string evento = Documentos.Assinar("<evento versao=\"1.00\" xmlns=\"" + Documentos.Ns + "\"><infEvento Id=\"ID" + tpEvento + chave + "01\"><cOrgao>35</cOrgao><tpAmb>2</tpAmb><CNPJ>"
+                + Documentos.Emitente + "</CNPJ><chNFe>" + chave + "</chNFe><dhEvento>2026-12-13T10:00:00-03:00</dhEvento><tpEvento>" + tpEvento
+                + "</tpEvento><nSeqEvento>1</nSeqEvento><verEvento>1.00</verEvento><detEvento versao=\"1.00\"><descEvento>Carta de Correcao</descEvento></detEvento></infEvento></evento>", "infEvento", serial);
+            return "<envEvento versao=\"1.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>1</idLote>" + evento + "</envEvento>";
+        }
+
+        [Fact]
+        public void CartaDeCorrecaoDeNotaAutorizadaERegistrada()
+        {
+            string chave = Documentos.Chave();
+            amb.Autorizar(chave);
+            string arq = Documentos.Pasta() + @"\cce.xml";
+            File.WriteAllText(arq, Evento(chave, "110110", amb.Serial));
+            Ambiente.Registro("Software", "UF", "SP");
+            Ambiente.Registro(@"Software\bravoVia\dfeACBr", "Servidor", "", "Porta", "", "Usuario", "", "Senha", "");
+
+            string r = new util().CCeRecepcao(amb.Serial, amb.Sefaz.Url, arq, false);
+
+            Assert.Equal("128", util.RetornaValorTag(r, "cStat"));
+            Assert.Equal("135", util.RetornaValorTag(util.RetornaValorTag(r, "retEvento"), "cStat"));
+        }
+
+        [Fact]
+        public void ManifestacaoDeNotaAutorizadaERegistrada()
+        {
+            string chave = Documentos.Chave();
+            amb.Autorizar(chave);
+            string dir = Documentos.Pasta();
+            File.WriteAllText(dir + @"\md.xml", Evento(chave, "210200", amb.Serial));
+            Ambiente.Registro(@"Software\NFEcloud", "VersaoServico", "4.00");
+            Ambiente.Registro(@"Software\NFEcloud\Proxy", "Proxy", "", "Porta", "", "Usuario", "", "Senha", "");
+            Ambiente.Registro("Software", "UF", "SP", "ArqErroRetorno", dir + @"\");
+
+            string r = new util().ManifestacaoRecepcao(amb.Serial, amb.Sefaz.Url, dir + @"\md.xml", false);
+
+            Assert.Contains("135Evento registrado e vinculado a NF-e", r);
+            Assert.True(File.Exists(dir + @"\NFECloud_ESTATISTICA.txt"));
+        }
+    }
+}
