@@ -13,19 +13,22 @@ namespace nfec.Tests
             this.amb = amb;
         }
 
-        string Lote(string dir, string indSinc, string nfe)
+        string Lote(string dir, string indSinc, string nfe, string tipoAmbiente = "homol")
         {
             string lote = dir + @"\Lote000000000000000001-env.xml";
             File.WriteAllText(lote, "<enviNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>1</idLote><indSinc>" + indSinc + "</indSinc>" + nfe + "</enviNFe>");
-            Ambiente.Registro(@"Software\DradaTia\NFe", "VersaoSchema", "4.00", "TipoAmbiente", "homol", "TipoEnvioNFe", indSinc, "UF", "SP", "StartupPath", dir);
+            Ambiente.Registro(@"Software\DradaTia\NFe", "VersaoSchema", "4.00", "TipoAmbiente", tipoAmbiente, "TipoEnvioNFe", indSinc, "UF", "SP", "StartupPath", dir);
             return lote;
         }
 
-        [Fact]
-        public void LoteSincronoDevolveOProtocoloDaNota()
+        [Theory]
+        [InlineData("homol")]
+        [InlineData("prod")]
+        public void LoteSincronoDevolveOProtocoloDaNota(string tipoAmbiente)
         {
             string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
-            string lote = Lote(dir, "1", Documentos.NFe(Documentos.Chave(), amb.Serial));
+            Ambiente.Registro(@"Software\DradaTia\ProxyRede", "proxyServer", "", "proxyPort", "", "proxyUser", "", "proxyPassword", "");
+            string lote = Lote(dir, "1", Documentos.NFe(Documentos.Chave(), amb.Serial), tipoAmbiente);
 
             string r = new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, lote, false);
 
@@ -33,15 +36,17 @@ namespace nfec.Tests
             Assert.False(File.Exists(lote));
         }
 
-        [Fact]
-        public void LoteAssincronoEConsultaDoReciboDevolvemChaveEDigest()
+        [Theory]
+        [InlineData("")]
+        [InlineData("CONTINGÊNCIA SCAN")]
+        public void LoteAssincronoEConsultaDoReciboDevolvemChaveEDigest(string tipoEmissaoNFe)
         {
             string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
             string chave = Documentos.Chave();
             string nfe = Documentos.NFe(chave, amb.Serial);
             new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, Lote(dir, "0", nfe), false);
             string nRec = util.RetornaValorTag(File.ReadAllText(Path.Combine(dir, @"logs\log_103.txt")), "nRec");
-            Ambiente.Registro(@"Software\Evvinor\UniNFe", "CodigoUF", "SP", "RetAutorizacao", "4.00", "PathNFe", dir);
+            Ambiente.Registro(@"Software\Evvinor\UniNFe", "CodigoUF", "SP", "RetAutorizacao", "4.00", "PathNFe", dir, "TipoEmissaoNFe", tipoEmissaoNFe, "EmiteScan", "N");
 
             string r = new util().NfeRetAutorizacao("2", amb.Serial, amb.Sefaz.Url, nRec, false);
 

@@ -13,14 +13,16 @@ namespace nfec.Tests
             this.amb = amb;
         }
 
-        [Fact]
-        public void InutilizacaoAssinadaEHomologadaEGravaORetorno()
+        [Theory]
+        [InlineData("A")]
+        [InlineData("SP")]
+        public void InutilizacaoAssinadaEHomologadaEGravaORetorno(string wsUF)
         {
             string dir = Documentos.Pasta();
             string inut = dir + @"\inut.xml";
             File.WriteAllText(inut, Documentos.Assinar("<inutNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><infInut Id=\"ID35261122233300018159001000000001000000009\"><tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ><cUF>35</cUF><ano>26</ano><CNPJ>"
                 + Documentos.Emitente + "</CNPJ><mod>59</mod><serie>1</serie><nNFIni>1</nNFIni><nNFFin>9</nNFFin><xJust>Numeracao pulada por falha</xJust></infInut></inutNFe>", "infInut", amb.Serial));
-            Ambiente.Registro(@"Software\VB and VBA Program Settings\NFe\SetupNFe", "Modelo", "59", "wsUF", "A", "PathXml", dir);
+            Ambiente.Registro(@"Software\VB and VBA Program Settings\NFe\SetupNFe", "Modelo", "59", "wsUF", wsUF, "SiglaUF", "SP", "Ambiente", "2", "PathXml", dir);
 
             string r = new util().NfeInutilizacao(amb.Serial, amb.Sefaz.Url, inut, false);
 
@@ -53,14 +55,17 @@ namespace nfec.Tests
             return "<envEvento versao=\"1.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>1</idLote>" + evento + "</envEvento>";
         }
 
-        [Fact]
-        public void CartaDeCorrecaoDeNotaAutorizadaERegistrada()
+        [Theory]
+        [InlineData("MEU", "API")]
+        [InlineData("INSTALADO", "API")]
+        [InlineData("INSTALADO", "LOCAL")]
+        public void CartaDeCorrecaoDeNotaAutorizadaERegistrada(string inicCert, string pathInic)
         {
             string chave = Documentos.Chave();
             amb.Autorizar(chave);
             string arq = Documentos.Pasta() + @"\cce.xml";
             File.WriteAllText(arq, Evento(chave, "110110", amb.Serial));
-            Ambiente.Registro("Software", "UF", "SP");
+            Ambiente.Registro("Software", "UF", "SP", "INIC_CERT", inicCert, "PATH_INIC", pathInic, "TIPO_EMISSAO", "1", "CNPJ", Documentos.Emitente);
             Ambiente.Registro(@"Software\bravoVia\dfeACBr", "Servidor", "", "Porta", "", "Usuario", "", "Senha", "");
 
             string r = new util().CCeRecepcao(amb.Serial, amb.Sefaz.Url, arq, false);
@@ -69,14 +74,16 @@ namespace nfec.Tests
             Assert.Equal("135", util.RetornaValorTag(util.RetornaValorTag(r, "retEvento"), "cStat"));
         }
 
-        [Fact]
-        public void ManifestacaoDeNotaAutorizadaERegistrada()
+        [Theory]
+        [InlineData("4.00")]
+        [InlineData("2.00")]
+        public void ManifestacaoDeNotaAutorizadaERegistrada(string versao)
         {
             string chave = Documentos.Chave();
             amb.Autorizar(chave);
             string dir = Documentos.Pasta();
             File.WriteAllText(dir + @"\md.xml", Evento(chave, "210200", amb.Serial));
-            Ambiente.Registro(@"Software\NFEcloud", "VersaoServico", "4.00");
+            Ambiente.Registro(@"Software\NFEcloud", "VersaoServico", versao, "TipoEmissao", "1", "UF", "SP");
             Ambiente.Registro(@"Software\NFEcloud\Proxy", "Proxy", "", "Porta", "", "Usuario", "", "Senha", "");
             Ambiente.Registro("Software", "UF", "SP", "ArqErroRetorno", dir + @"\");
 

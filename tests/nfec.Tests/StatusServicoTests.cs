@@ -12,10 +12,12 @@ namespace nfec.Tests
             this.amb = amb;
         }
 
-        [Fact]
-        public void StatusServico4PorSoapDevolveHoraEMotivo()
+        [Theory]
+        [InlineData("SOAP")]
+        [InlineData("NATIVA")]
+        public void StatusServico4DevolveHoraEMotivo(string conexao)
         {
-            Ambiente.Registro("Software", "LAYOUTXSD", "4.00", "UF", "SP", "WSCONEXAO", "SOAP");
+            Ambiente.Registro("Software", "LAYOUTXSD", "4.00", "UF", "SP", "WSCONEXAO", conexao, "WSESCOLHA", "");
             Ambiente.Registro(@"Software\NFe-proxy", "Servidor", "", "Porta-Servidor", "", "Usuario", "", "Senha", "");
 
             string r = new util().NfeStatusServico("35", "2", amb.Serial, amb.Sefaz.Url, false);

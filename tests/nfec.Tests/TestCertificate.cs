@@ -23,7 +23,7 @@ namespace nfec.Tests
                 try
                 {
                     string key = Path.Combine(dir, "key.pem"), crt = Path.Combine(dir, "cert.pem"), pfx = Path.Combine(dir, "cert.pfx");
-                    Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=nfec teste\" -addext \"keyUsage=digitalSignature,nonRepudiation,keyEncipherment\" -keyout \"" + key + "\" -out \"" + crt + "\"");
+                    Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=nfec teste " + Guid.NewGuid().ToString("N") + "\" -addext \"keyUsage=digitalSignature,nonRepudiation,keyEncipherment\" -keyout \"" + key + "\" -out \"" + crt + "\"");
                     // Mono reads only 3DES/SHA1 PKCS#12.
                     Run("openssl", "pkcs12 -export -in \"" + crt + "\" -inkey \"" + key + "\" -out \"" + pfx + "\" -passout pass:" + Senha + " -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
                     // The store keeps the certificate; certmgr adds its private key.
@@ -32,7 +32,12 @@ namespace nfec.Tests
                     store.Open(OpenFlags.ReadWrite);
                     store.Add(cert);
                     store.Close();
-                    Run("certmgr", "-importKey -c -p " + Senha + " My \"" + pfx + "\"");
+                    // certmgr has been seen to leave a key that the store does not match to the certificate:
+                    // import again until the store gives the certificate with its key.
+                    for (int i = 0; i < 3 && !ComChave(cert.SerialNumber); i++)
+                        Run("certmgr", "-importKey -c -p " + Senha + " My \"" + pfx + "\"");
+                    if (!ComChave(cert.SerialNumber))
+                        throw new InvalidOperationException("certificado de teste sem chave privada no repositório");
                     serial = cert.SerialNumber;
                 }
                 finally
@@ -40,6 +45,21 @@ namespace nfec.Tests
                     Directory.Delete(dir, true);
                 }
                 return serial;
+            }
+        }
+
+        static bool ComChave(string serie)
+        {
+            var store = new X509Store("MY", StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadOnly);
+            try
+            {
+                var achados = store.Certificates.Find(X509FindType.FindBySerialNumber, serie, false);
+                return achados.Count > 0 && achados[0].HasPrivateKey;
+            }
+            finally
+            {
+                store.Close();
             }
         }
 
