@@ -13,22 +13,24 @@ namespace nfec.Tests
             this.amb = amb;
         }
 
-        string Lote(string dir, string indSinc, string nfe, string tipoAmbiente = "homol")
+        string Lote(string dir, string indSinc, string nfe, string tipoAmbiente = "homol", string versaoSchema = "4.00")
         {
             string lote = dir + @"\Lote000000000000000001-env.xml";
             File.WriteAllText(lote, "<enviNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>1</idLote><indSinc>" + indSinc + "</indSinc>" + nfe + "</enviNFe>");
-            Ambiente.Registro(@"Software\DradaTia\NFe", "VersaoSchema", "4.00", "TipoAmbiente", tipoAmbiente, "TipoEnvioNFe", indSinc, "UF", "SP", "StartupPath", dir);
+            Ambiente.Registro(@"Software\DradaTia\NFe", "VersaoSchema", versaoSchema, "TipoAmbiente", tipoAmbiente, "TipoEnvioNFe", indSinc, "UF", "SP", "StartupPath", dir);
             return lote;
         }
 
         [Theory]
-        [InlineData("homol")]
-        [InlineData("prod")]
-        public void LoteSincronoDevolveOProtocoloDaNota(string tipoAmbiente)
+        [InlineData("4.00", "homol")]
+        [InlineData("4.00", "prod")]
+        [InlineData("3.10", "homol")]
+        [InlineData("2.00", "homol")]
+        public void LoteSincronoDevolveOProtocoloDaNota(string versaoSchema, string tipoAmbiente)
         {
             string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
             Ambiente.Registro(@"Software\DradaTia\ProxyRede", "proxyServer", "", "proxyPort", "", "proxyUser", "", "proxyPassword", "");
-            string lote = Lote(dir, "1", Documentos.NFe(Documentos.Chave(), amb.Serial), tipoAmbiente);
+            string lote = Lote(dir, "1", Documentos.NFe(Documentos.Chave(), amb.Serial), tipoAmbiente, versaoSchema);
 
             string r = new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, lote, false);
 
@@ -37,16 +39,19 @@ namespace nfec.Tests
         }
 
         [Theory]
-        [InlineData("")]
-        [InlineData("CONTINGÊNCIA SCAN")]
-        public void LoteAssincronoEConsultaDoReciboDevolvemChaveEDigest(string tipoEmissaoNFe)
+        [InlineData("", "N")]
+        [InlineData("SVAN", "N")]
+        [InlineData("CONTINGÊNCIA SCAN", "N")]
+        [InlineData("CONTINGÊNCIA SCAN", "S")]
+        public void LoteAssincronoEConsultaDoReciboDevolvemChaveEDigest(string tipoEmissaoNFe, string emiteScan)
         {
             string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
             string chave = Documentos.Chave();
             string nfe = Documentos.NFe(chave, amb.Serial);
             new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, Lote(dir, "0", nfe), false);
             string nRec = util.RetornaValorTag(File.ReadAllText(Path.Combine(dir, @"logs\log_103.txt")), "nRec");
-            Ambiente.Registro(@"Software\Evvinor\UniNFe", "CodigoUF", "SP", "RetAutorizacao", "4.00", "PathNFe", dir, "TipoEmissaoNFe", tipoEmissaoNFe, "EmiteScan", "N");
+            Ambiente.Registro(@"Software\Evvinor\UniNFe", "CodigoUF", "SP", "RetAutorizacao", "4.00", "PathNFe", dir, "TipoEmissaoNFe", tipoEmissaoNFe, "EmiteScan", emiteScan);
+            Ambiente.Registro(@"Software\Evvinor\UniNFe\Proxy", "Servidor", "", "Porta", "", "Usuario", "", "Senha", "");
 
             string r = new util().NfeRetAutorizacao("2", amb.Serial, amb.Sefaz.Url, nRec, false);
 

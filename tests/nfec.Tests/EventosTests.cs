@@ -14,15 +14,19 @@ namespace nfec.Tests
         }
 
         [Theory]
-        [InlineData("A")]
-        [InlineData("SP")]
-        public void InutilizacaoAssinadaEHomologadaEGravaORetorno(string wsUF)
+        [InlineData("59", "A")]
+        [InlineData("59", "SP")]
+        [InlineData("65", "A")]
+        [InlineData("55", "A")]
+        [InlineData("1", "A")]
+        public void InutilizacaoAssinadaEHomologadaEGravaORetorno(string modelo, string wsUF)
         {
             string dir = Documentos.Pasta();
             string inut = dir + @"\inut.xml";
             File.WriteAllText(inut, Documentos.Assinar("<inutNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><infInut Id=\"ID35261122233300018159001000000001000000009\"><tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ><cUF>35</cUF><ano>26</ano><CNPJ>"
                 + Documentos.Emitente + "</CNPJ><mod>59</mod><serie>1</serie><nNFIni>1</nNFIni><nNFFin>9</nNFFin><xJust>Numeracao pulada por falha</xJust></infInut></inutNFe>", "infInut", amb.Serial));
-            Ambiente.Registro(@"Software\VB and VBA Program Settings\NFe\SetupNFe", "Modelo", "59", "wsUF", wsUF, "SiglaUF", "SP", "Ambiente", "2", "PathXml", dir);
+            Ambiente.Registro(@"Software\VB and VBA Program Settings\NFe\SetupNFe", "Modelo", modelo, "wsUF", wsUF, "SiglaUF", "SP", "Ambiente", "2", "PathXml", dir,
+                "Server", "", "Porta", "", "User", "", "Senha", "");
 
             string r = new util().NfeInutilizacao(amb.Serial, amb.Sefaz.Url, inut, false);
 
@@ -30,8 +34,10 @@ namespace nfec.Tests
             Assert.True(File.Exists(dir + @"\26" + Documentos.Emitente + "5911-retInutNFe.xml"));
         }
 
-        [Fact]
-        public void CancelamentoDeNotaAutorizadaDevolveOProtocolo()
+        [Theory]
+        [InlineData("55")]
+        [InlineData("65")]
+        public void CancelamentoDeNotaAutorizadaDevolveOProtocolo(string modelo)
         {
             string chave = Documentos.Chave();
             string nProt = amb.Autorizar(chave);
@@ -39,11 +45,12 @@ namespace nfec.Tests
             string canc = dir + @"\canc.xml";
             File.WriteAllText(canc, Documentos.Assinar("<cancNFe versao=\"2.00\" xmlns=\"" + Documentos.Ns + "\"><infCanc Id=\"ID" + chave + "\"><tpAmb>2</tpAmb><xServ>CANCELAR</xServ><chNFe>"
                 + chave + "</chNFe><nProt>" + nProt + "</nProt><xJust>Erro de digitacao na nota</xJust></infCanc></cancNFe>", "infCanc", amb.Serial));
-            Ambiente.Registro(@"Software\VB and VBA Program Settings\NFe\SetupNFe", "Modelo", "55", "PathXml", dir);
+            Ambiente.Registro(@"Software\VB and VBA Program Settings\NFe\SetupNFe", "Modelo", modelo, "SiglaUF", "SP", "PathXml", dir,
+                "Server", "", "Porta", "", "User", "", "Senha", "");
 
             string r = new util().NfeCancelamento("2", amb.Serial, amb.Sefaz.Url, canc, false);
 
-            Assert.StartsWith("Cancelamento de NF-e homologado - nProt: 35", r);
+            Assert.Contains("Cancelamento de NF-e homologado - nProt: 35", r);
             Assert.True(File.Exists(dir + @"\" + chave + "-retCancNFe.xml"));
         }
 

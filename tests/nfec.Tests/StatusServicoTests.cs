@@ -13,11 +13,14 @@ namespace nfec.Tests
         }
 
         [Theory]
-        [InlineData("SOAP")]
-        [InlineData("NATIVA")]
-        public void StatusServico4DevolveHoraEMotivo(string conexao)
+        [InlineData("4.00", "SOAP")]
+        [InlineData("4.00", "NATIVA")]
+        [InlineData("3.00", "SOAP")]
+        [InlineData("2.00", "SOAP")]
+        [InlineData("1.10", "SOAP")]
+        public void StatusServicoDevolveHoraEMotivo(string layout, string conexao)
         {
-            Ambiente.Registro("Software", "LAYOUTXSD", "4.00", "UF", "SP", "WSCONEXAO", conexao, "WSESCOLHA", "");
+            Ambiente.Registro("Software", "LAYOUTXSD", layout, "UF", "SP", "WSCONEXAO", conexao, "WSESCOLHA", "");
             Ambiente.Registro(@"Software\NFe-proxy", "Servidor", "", "Porta-Servidor", "", "Usuario", "", "Senha", "");
 
             string r = new util().NfeStatusServico("35", "2", amb.Serial, amb.Sefaz.Url, false);
