@@ -30,10 +30,10 @@ namespace nfec.Tests
             Assert.Contains("Id=\"NFe" + chave + "\"", File.ReadAllText(dir + @"\Recebidas\" + chave + "-procNFe.xml"));
         }
 
-        void Nfec(string dir)
+        void Nfec(string dir, string versaodados = "S")
         {
             Ambiente.Registro("Software", "SOFTWAREnfecUF", "SP");
-            Ambiente.Registro(@"Software\NFEC", "PastaGeral", dir, "versaodados", "S", "SOFTWAREnfecUF", "SP");
+            Ambiente.Registro(@"Software\NFEC", "PastaGeral", dir, "versaodados", versaodados, "SOFTWAREnfecUF", "SP");
             Ambiente.Registro(@"Software\NFEC\Senha", "Proxy", "", "PortaProxy", "", "UsuarioProxy", "", "SenhaProxy", "");
         }
 
@@ -68,17 +68,20 @@ namespace nfec.Tests
             Assert.Contains("Id=\"NFe" + chave + "\"", File.ReadAllText(r));
         }
 
-        [Fact]
-        public void RecepcaoDeLoteDevolveORecibo()
+        [Theory]
+        [InlineData("S", "103;")]
+        [InlineData("N", "")]
+        public void RecepcaoDeLoteDevolveORecibo(string versaodados, string cStat)
         {
             string dir = Documentos.Pasta("lotes");
             File.WriteAllText(dir + @"\Lote000000000000000002-env.xml", "<enviNFe versao=\"2.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>2</idLote>"
                 + Documentos.NFe(Documentos.Chave(), amb.Serial) + "</enviNFe>");
-            Nfec(dir);
+            // PastaGeral ends with a backslash, as the move of an accepted lot to "lotes" needs.
+            Nfec(dir + @"\", versaodados);
 
             string r = new util().NfeRecepcao(amb.Serial, amb.Sefaz.Url, dir + @"\Lote000000000000000002-env.xml", false);
 
-            Assert.Matches("^103;Lote recebido com sucesso. \\d{15}$", r);
+            Assert.Matches("^" + cStat + "Lote recebido com sucesso. \\d{15}$", r);
             Assert.True(File.Exists(dir + @"\LoteResp" + r.Substring(r.Length - 15) + ".xml"));
         }
     }
