@@ -246,14 +246,14 @@ namespace nfec {
       // The "0000" padding is added only when a cStat was found, so an empty status stays empty.
       if (cStat != "") cStat = cStat + "0000";
 
-      // Each pass takes the first chNFe and digVal still left in Retorno. It then cuts the text
-      // just past the next "<protNFe" (10 characters on), so the following pass reads the next
-      // protocol. The result repeats "key xx digest xx" once per protocol. The loop uses "> 0", so
-      // it stops when no protocol is left, and also if "<protNFe" is the very first character.
+      // Each pass cuts the text just past the next "<protNFe" (10 characters on) and then takes
+      // the first chNFe and digVal left, those of that protocol. The result repeats "key xx
+      // digest xx" once per protocol. The loop uses "> 0", so it stops when no protocol is left,
+      // and also if "<protNFe" is the very first character.
       while (Retorno.IndexOf(@"<protNFe") > 0) {
-        sCancelar = sCancelar + RetornaValorTag(Retorno, "chNFe") + "xx";
         Retorno = Retorno.Substring(Retorno.IndexOf(@"<protNFe") + 10, Retorno.Length - (Retorno.IndexOf(@"<protNFe") + 10));
 
+        sCancelar = sCancelar + RetornaValorTag(Retorno, "chNFe") + "xx";
         sCancelar = sCancelar + RetornaValorTag(Retorno, "digVal") + "xx";
       }
       if (trace) MessageBox.Show(sCancelar, "sCancelar");

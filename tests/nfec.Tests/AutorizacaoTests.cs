@@ -58,5 +58,20 @@ namespace nfec.Tests
             Assert.Equal("1040000" + chave + "xx" + util.RetornaValorTag(nfe, "DigestValue") + "xx", r);
             Assert.True(File.Exists(Path.Combine(dir, "104.xml")));
         }
+
+        [Fact]
+        public void ConsultaDoReciboDeDuasNotasPareiaCadaChaveComSeuDigest()
+        {
+            string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
+            string chave1 = Documentos.Chave(), chave2 = Documentos.Chave();
+            string nfe1 = Documentos.NFe(chave1, amb.Serial), nfe2 = Documentos.NFe(chave2, amb.Serial);
+            new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, Lote(dir, "0", nfe1 + nfe2), false);
+            string nRec = util.RetornaValorTag(File.ReadAllText(Path.Combine(dir, @"logs\log_103.txt")), "nRec");
+            Ambiente.Registro(@"Software\Evvinor\UniNFe", "CodigoUF", "SP", "RetAutorizacao", "4.00", "PathNFe", dir, "TipoEmissaoNFe", "");
+
+            string r = new util().NfeRetAutorizacao("2", amb.Serial, amb.Sefaz.Url, nRec, false);
+
+            Assert.Equal("1040000" + chave1 + "xx" + util.RetornaValorTag(nfe1, "DigestValue") + "xx" + chave2 + "xx" + util.RetornaValorTag(nfe2, "DigestValue") + "xx", r);
+        }
     }
 }
