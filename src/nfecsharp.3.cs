@@ -220,7 +220,7 @@ namespace nfec
                                     Escrita = new System.IO.StreamWriter(myResult);
                                     Escrita.WriteLine(XMLEnvioRetorno.ToString());
                                     Escrita.Close();
-                                    // cStat= is renamed before the lookup so that the TagValue
+                                    // cStat= is renamed before the lookup so that the RetornaValorTag
                                     // search for cStat does not match an attribute that has that
                                     // name.
                                     return "Evento Gravado na Pasta: " + util.RetornaValorTag(no.InnerXml.Replace("cStat=", "cStat1="), "cStat") + " - " + util.RetornaValorTag(no.InnerXml, "nProt");
