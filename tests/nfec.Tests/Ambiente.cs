@@ -26,15 +26,20 @@ namespace nfec.Tests
                     k.SetValue(nomesValores[i], nomesValores[i + 1]);
         }
 
+        // The lot file of NfeAutorizacao in dir, with the settings that send it.
+        public static string Lote(string dir, string indSinc, string nfe, string tipoAmbiente = "homol", string versaoSchema = "4.00")
+        {
+            string lote = dir + @"\Lote000000000000000001-env.xml";
+            System.IO.File.WriteAllText(lote, "<enviNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>1</idLote><indSinc>" + indSinc + "</indSinc>" + nfe + "</enviNFe>");
+            Registro(@"Software\DradaTia\NFe", "VersaoSchema", versaoSchema, "TipoAmbiente", tipoAmbiente, "TipoEnvioNFe", indSinc, "UF", "SP", "StartupPath", dir);
+            return lote;
+        }
+
         // Authorizes a signed NF-e through the synchronous lot job and gives its protocol number.
         public string Autorizar(string chave, string destinatario = Documentos.Destinatario)
         {
             string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
-            string lote = dir + @"\Lote000000000000000001-env.xml";
-            System.IO.File.WriteAllText(lote, "<enviNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>1</idLote><indSinc>1</indSinc>"
-                + Documentos.NFe(chave, Serial, destinatario) + "</enviNFe>");
-            Registro(@"Software\DradaTia\NFe", "VersaoSchema", "4.00", "TipoAmbiente", "homol", "TipoEnvioNFe", "1", "UF", "SP", "StartupPath", dir);
-            new util().NfeAutorizacao(Serial, Sefaz.Url, lote, false);
+            new util().NfeAutorizacao(Serial, Sefaz.Url, Lote(dir, "1", Documentos.NFe(chave, Serial, destinatario)), false);
             return util.RetornaValorTag(System.IO.File.ReadAllText(dir + @"\logs\log_104.txt"), "nProt");
         }
 

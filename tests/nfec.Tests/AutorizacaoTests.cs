@@ -13,14 +13,6 @@ namespace nfec.Tests
             this.amb = amb;
         }
 
-        string Lote(string dir, string indSinc, string nfe, string tipoAmbiente = "homol", string versaoSchema = "4.00")
-        {
-            string lote = dir + @"\Lote000000000000000001-env.xml";
-            File.WriteAllText(lote, "<enviNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>1</idLote><indSinc>" + indSinc + "</indSinc>" + nfe + "</enviNFe>");
-            Ambiente.Registro(@"Software\DradaTia\NFe", "VersaoSchema", versaoSchema, "TipoAmbiente", tipoAmbiente, "TipoEnvioNFe", indSinc, "UF", "SP", "StartupPath", dir);
-            return lote;
-        }
-
         [Theory]
         [InlineData("4.00", "homol")]
         [InlineData("4.00", "prod")]
@@ -30,7 +22,7 @@ namespace nfec.Tests
         {
             string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
             Ambiente.Registro(@"Software\DradaTia\ProxyRede", "proxyServer", "", "proxyPort", "", "proxyUser", "", "proxyPassword", "");
-            string lote = Lote(dir, "1", Documentos.NFe(Documentos.Chave(), amb.Serial), tipoAmbiente, versaoSchema);
+            string lote = Ambiente.Lote(dir, "1", Documentos.NFe(Documentos.Chave(), amb.Serial), tipoAmbiente, versaoSchema);
 
             string r = new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, lote, false);
 
@@ -48,7 +40,7 @@ namespace nfec.Tests
             string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
             string chave = Documentos.Chave();
             string nfe = Documentos.NFe(chave, amb.Serial);
-            new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, Lote(dir, "0", nfe), false);
+            new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, Ambiente.Lote(dir, "0", nfe), false);
             string nRec = util.RetornaValorTag(File.ReadAllText(Path.Combine(dir, @"logs\log_103.txt")), "nRec");
             Ambiente.Registro(@"Software\Evvinor\UniNFe", "CodigoUF", "SP", "RetAutorizacao", "4.00", "PathNFe", dir, "TipoEmissaoNFe", tipoEmissaoNFe, "EmiteScan", emiteScan);
             Ambiente.Registro(@"Software\Evvinor\UniNFe\Proxy", "Servidor", "", "Porta", "", "Usuario", "", "Senha", "");
@@ -65,7 +57,7 @@ namespace nfec.Tests
             string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
             string chave1 = Documentos.Chave(), chave2 = Documentos.Chave();
             string nfe1 = Documentos.NFe(chave1, amb.Serial), nfe2 = Documentos.NFe(chave2, amb.Serial);
-            new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, Lote(dir, "0", nfe1 + nfe2), false);
+            new util().NfeAutorizacao(amb.Serial, amb.Sefaz.Url, Ambiente.Lote(dir, "0", nfe1 + nfe2), false);
             string nRec = util.RetornaValorTag(File.ReadAllText(Path.Combine(dir, @"logs\log_103.txt")), "nRec");
             Ambiente.Registro(@"Software\Evvinor\UniNFe", "CodigoUF", "SP", "RetAutorizacao", "4.00", "PathNFe", dir, "TipoEmissaoNFe", "");
 
