@@ -47,11 +47,10 @@ namespace nfec
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string RetiraCaracteresEspeciais(string e)
         {//Retira os caracteres especiais
-            // ee and cc are matched by index: each character of ee is replaced by the character at
-            // the same position in cc. Adding or removing a character in one string without the
-            // other shifts every later mapping.
+            // ee and cc are matched by index and have the same length: each character of ee is
+            // replaced by the character at the same position in cc.
             string ee = "ÀÁÁÃÂÈÉÉÊÌÍÍÎÒÓÓÔÕÙÚÚÛÇÑÝŸ! #$&'()*+,-./:;<=>?@[\\]^_`{|}ý~ç§€£ñ°ª";
-            string cc = "AAAAAEEEEIIIIOOOOOUUUUCNYY                                  cSEEnoa";
+            string cc = "AAAAAEEEEIIIIOOOOOUUUUCNYY                                cSEEnoa";
             // Replacements run in sequence over the whole string, so a character produced by an
             // earlier entry can still be matched by a later entry.
             for (int ix = 0; ix < ee.Length; ix++)
@@ -116,7 +115,7 @@ namespace nfec
         public static string CortaTexto(string texto, int digitos)
         {
             if (texto.Length > digitos)
-                return texto.Substring(0, digitos - 1);
+                return texto.Substring(0, digitos);
             else
                 return texto;
         }

@@ -1,3 +1,4 @@
+using System.Web;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
@@ -80,25 +81,24 @@ namespace nfec
         public string Log { get; set; }
         public string Versao { get; set; }
         /// <summary>
-        /// Builds the text by concatenation without escaping, so quotes or backslashes in XML or
-        /// Log pass straight into the output.
+        /// Builds the JSON text by concatenation; each text value is escaped as a JSON string.
         /// </summary>
         public string ToJson()
         {
             return "{ " +
-                "\"ID\":\"" + this.ID + "\"," +
-                "\"CNPJ\":\"" + this.CNPJ + "\"," +
-                "(\"Modelo\":\"" + this.Modelo + "\"," +
-                "\"Serie\":\"" + this.Serie + "\"," +
-                "\"Chave\":\"" + this.Chave + "\"," +
-                "\"Numero\":\"" + this.Numero + "\"," +
+                "\"ID\":\"" + HttpUtility.JavaScriptStringEncode(this.ID) + "\"," +
+                "\"CNPJ\":\"" + HttpUtility.JavaScriptStringEncode(this.CNPJ) + "\"," +
+                "\"Modelo\":\"" + HttpUtility.JavaScriptStringEncode(this.Modelo) + "\"," +
+                "\"Serie\":\"" + HttpUtility.JavaScriptStringEncode(this.Serie) + "\"," +
+                "\"Chave\":\"" + HttpUtility.JavaScriptStringEncode(this.Chave) + "\"," +
+                "\"Numero\":\"" + HttpUtility.JavaScriptStringEncode(this.Numero) + "\"," +
                 "\"Status\":\"" + this.Status + "\"," +
-                "\"Protocolo\":\"" + this.Protocolo + "\"," +
-                "\"Recibo\":\"" + this.Recibo + "\"," +
-                "\"DataHora\":\"" + this.DataHora + "\"," +
-                "\"XML\":\"" + this.XML + "\"," +
-                "\"Log\":\"" + this.Log + "\"," +
-                "\"Versao\":\"" + this.Versao + "\"," +
+                "\"Protocolo\":\"" + HttpUtility.JavaScriptStringEncode(this.Protocolo) + "\"," +
+                "\"Recibo\":\"" + HttpUtility.JavaScriptStringEncode(this.Recibo) + "\"," +
+                "\"DataHora\":\"" + HttpUtility.JavaScriptStringEncode(this.DataHora) + "\"," +
+                "\"XML\":\"" + HttpUtility.JavaScriptStringEncode(this.XML) + "\"," +
+                "\"Log\":\"" + HttpUtility.JavaScriptStringEncode(this.Log) + "\"," +
+                "\"Versao\":\"" + HttpUtility.JavaScriptStringEncode(this.Versao) + "\"" +
                 "}";
         }
 
