@@ -78,7 +78,8 @@ namespace nfec
                 // A assinatura fica ao lado do elemento assinado, dentro do seu pai.
                 elemento.ParentNode.AppendChild(doc.ImportNode(signedXml.GetXml(), true));
                 XMLStringAssinado = doc.OuterXml;
-                mensagemResultado = "Assinatura realizada com sucesso";
+                // The phrase follows the tag's name: callers look for it after position 0.
+                mensagemResultado = tagUri + ": Assinatura realizada com sucesso";
                 return 0;
             }
             catch (Exception e)

@@ -125,10 +125,10 @@ namespace nfec
                 string returnCce = AssinarArquivoXML(nomeArq, "infEvento");
 
                 // This only checks that the success phrase appears in AssinarArquivoXML's result.
-                // The signed file is looked up separately below, by its "-ASSINADO" name.
+                // The signed copy is looked up separately below, where AssinarXML writes it.
                 if (returnCce.IndexOf("Assinatura realizada com sucesso") > 0)
                 {
-                    string arqOrigem = pathDir + "\\XML_Temp\\Env-CCe-" + chnfe + "-ASSINADO.xml";
+                    string arqOrigem = pathDir + "\\XML_Temp\\Assinadas\\Env-CCe-" + chnfe + ".xml";
                     if (System.IO.File.Exists(arqOrigem))
                     {
                         StringBuilder envioDestino = new StringBuilder();
@@ -179,12 +179,14 @@ namespace nfec
                                 XMLEnvioRetorno.AppendLine("</procEventoNFe>");
 
                                 System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
-                                xml.Load(pathDir + "\\XML_Temp\\.xml");
+                                xml.LoadXml(returnCce);
                                 System.Xml.XmlNodeList nodeLista = xml.DocumentElement.ChildNodes;
                                 // The seventh child of the response root is taken as the event
                                 // result. Its InnerXml supplies the optional evento wrapper, nProt
                                 // and cStat below.
                                 System.Xml.XmlNode no = nodeLista.Item(6);
+
+                                XMLEnvioRetorno.AppendLine("<retEvento xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"1.00\">");
 
                                 // An evento wrapper is added only when the child's content does
                                 // not already contain infEvento at a position after the start. The
@@ -328,7 +330,7 @@ namespace nfec
                 string returnMan = AssinarArquivoXML(nomeArq, "infEvento");
                 if (returnMan.IndexOf("Assinatura realizada com sucesso") > 0)
                 {
-                    string arqOrigem = pathDir + "\\XML_Temp\\Env-MD-" + chnfe + "-ASSINADO.xml";
+                    string arqOrigem = pathDir + "\\XML_Temp\\Assinadas\\Env-MD-" + chnfe + ".xml";
                     if (System.IO.File.Exists(arqOrigem))
                     {
                         StringBuilder envioDestino = new StringBuilder();

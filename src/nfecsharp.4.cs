@@ -82,6 +82,7 @@ namespace nfec
                     xml.Append("</consChNFe>");
                 }
                 xml.Append("</distDFeInt>");
+                xml.Append("</nfeDadosMsg>");
                 // Envia solictação via HTTP
                 string path = util.ParametroConfig("BD2", Application.StartupPath);
                 // The request file has a fixed name in the configured folder, so each call
@@ -136,6 +137,7 @@ namespace nfec
                 // ultNSU is sent as given, with no zero padding, unlike in DistribuicaoDFe.
                 xml.Append("<ultNSU>" + ultNSU + "</ultNSU>");
                 xml.Append("</consNFeDest>");
+                xml.Append("</nfeDadosMsg>");
                 // Envia solictação via HTTP
                 string path = util.ParametroConfig("BD2", Application.StartupPath);
                 string pathEnvio = path + "ConsultaDest.xml";
@@ -190,6 +192,7 @@ namespace nfec
                 xml.Append("<CNPJ>" + util.ParametroConfig("MB2", "") + "</CNPJ>");
                 xml.Append("<chNFe>" + chNFe + "</chNFe>");
                 xml.Append("</downloadNFe>");
+                xml.Append("</nfeDadosMsg>");
                 // Envia solictação via HTTP
                 string path = util.ParametroConfig("BD2", Application.StartupPath);
                 string pathEnvio = path + "DonwloadNFe_" + chNFe + ".xml";

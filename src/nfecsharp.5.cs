@@ -33,10 +33,10 @@ namespace nfec
 
                 try
                 {
-                    // An empty "schemas" value means the folder of the running program is used. If
-                    // the value is missing, GetValue returns null and ToString throws; the outer
-                    // catch then shows the message.
-                    string arqErroXML = (rk.GetValue("schemas").ToString() == string.Empty ? System.Windows.Forms.Application.StartupPath : rk.GetValue("schemas").ToString()) + @"\ErroXML.txt";
+                    // ValidarXML writes its errors to XML_ERRO.TXT in HKCU\Software\NFe's PastaExeNFe,
+                    // or in the folder of the running program when that value is empty.
+                    string pastaErro = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\NFe", "PastaExeNFe", "") as string;
+                    string arqErroXML = (string.IsNullOrEmpty(pastaErro) ? System.Windows.Forms.Application.StartupPath : pastaErro) + @"\XML_ERRO.TXT";
 
                     //se existe tem que deletar para receber novos dados
                     if (System.IO.File.Exists(arqErroXML))
@@ -44,13 +44,13 @@ namespace nfec
 
                     //chama função que faz a validação do XML
                     resultado = uUtil.ValidarXML(pathArquivo, (rk.GetValue("schemas").ToString() == string.Empty ? System.Windows.Forms.Application.StartupPath : rk.GetValue("schemas").ToString()) + @"\" + schema);
-                    // "0" means the file is valid. When validation fails but ErroXML.txt is
+                    // "0" means the file is valid. When validation fails but XML_ERRO.TXT is
                     // missing, retorno stays empty.
                     if (resultado)
                         retorno = "0";
                     else
                     {
-                        //se encontrou o arquivo ErroXML.txt que contém o resultado da validação com erro, le o mesmo e verifica qual o problema e retorna
+                        //se encontrou o arquivo XML_ERRO.TXT que contém o resultado da validação com erro, le o mesmo e verifica qual o problema e retorna
                         if (System.IO.File.Exists(arqErroXML))
                         {
                             string arq = rk.GetValue("schemas").ToString();
@@ -424,7 +424,7 @@ namespace nfec
                         catch { UF = string.Empty; }
                         // The UF read from the registry is converted to its IBGE code before it is
                         // sent.
-                        retorno = crpt.NfeStatusServico(util.CodUFIBGE(UF).ToString(), URL, envio, Versao, Contig);
+                        retorno = crpt.NfeStatusServico(util.CodUFIBGE(UF).ToString(), Versao, envio, URL, Contig);
                     }
                     catch (Exception Ex)
                     {

@@ -75,12 +75,12 @@ namespace nfec
                             SW.Close();
                         }
 
-                        string pathArquivoXMLAss = (ConfigNFe.GetValue(@"pathSalvar").ToString() == string.Empty ? Application.StartupPath : ConfigNFe.GetValue(@"pathSalvar").ToString()) + @"\" + nomeArquivoXML + @"-Ass.xml";
+                        string pathArquivoXMLAss = (ConfigNFe.GetValue(@"pathSalvar").ToString() == string.Empty ? Application.StartupPath : ConfigNFe.GetValue(@"pathSalvar").ToString()) + @"\Assinadas\" + nomeArquivoXML + @"-ped-inu.xml";
 
                         // An old signed file is deleted first, so the existence check below only
                         // succeeds when this signing run produced the file.
                         if (File.Exists(pathArquivoXMLAss)) File.Delete(pathArquivoXMLAss);
-                        // The signer is expected to write the signed copy as <Id>-Ass.xml next to
+                        // The signer writes the signed copy as Assinadas\<Id>-ped-inu.xml beside
                         // the request. Only that path is checked afterwards.
                         AssinarArquivoXML(pathArquivoXML, @"infInut");
 

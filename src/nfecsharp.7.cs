@@ -172,6 +172,7 @@ namespace nfec
                     swArquivo.WriteLine(@"<nProt>" + nProt + @"</nProt>");
                     // The justification is cleaned, then cut to at most 250 characters.
                     swArquivo.WriteLine(@"<xJust>" + util.CortaTexto(util.LimpaTexto(xJust), 250) + @"</xJust>");
+                    swArquivo.WriteLine(@"</infEvento>");
                     swArquivo.WriteLine(@"</envEvento>");
                 }
                 finally
@@ -195,7 +196,7 @@ namespace nfec
 
                 util x = new util();
                 RetornoWSString = x.NfeCancelamento(Key.GetValue("tpAmb").ToString(), Key.GetValue("MsgVersao").ToString(),homologa,
-                    (Key.GetValue("PathSalvar").ToString() == string.Empty ? Application.StartupPath : Key.GetValue("PathSalvar").ToString()) + @"\NFe" + chNFe + @"-procCancNFe.xml", 
+                    (Key.GetValue("PathSalvar").ToString() == string.Empty ? Application.StartupPath : Key.GetValue("PathSalvar").ToString()) + @"\Assinadas\NFe" + chNFe + @"-can.xml", 
                     Key.GetValue("Certificado").ToString() == "0" ? true : false);
             }
             catch (Exception ex)

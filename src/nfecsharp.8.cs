@@ -79,17 +79,16 @@ namespace nfec
 
                 util u = new util();
                 string xmlResultado = u.AssinarXML(envCancelamentoFilePath, util.ParametroConfig("PathPFX", ""), "infEvento");
-                // Signing counts as successful only if the XML-DSig Signature element appears
-                // after position 0 of the result.
-                if (xmlResultado.IndexOf("<Signature xmlns=\"http://www.w3.org/2000/09/xmldsig#\">") > 0)
+                // Signing counts as successful only if AssinarXML reports it.
+                if (xmlResultado.IndexOf("Assinatura realizada com sucesso") > 0)
                 {
-                    // The wrapper is built from can<key>.xml. If that file is missing, the
-                    // cancellation stops with code 100.
-                    var envCancelFilePath = appPath + "\\can" + chnfe + ".xml";
+                    // The wrapper is built from the signed copy, Assinadas\canEnv<key>.xml. If that
+                    // file is missing, the cancellation stops with code 100.
+                    var envCancelFilePath = appPath + "\\Assinadas\\canEnv" + chnfe + ".xml";
                     if (File.Exists(envCancelFilePath))
                     {
-                        // This is the same path written at line 59, so the batch envelope
-                        // overwrites the earlier unsigned event file.
+                        // This is the path of the unsigned event, which AssinarXML moved to
+                        // Enviadas, so the batch envelope takes its name.
                         var canc_env = appPath + "\\canEnv" + chnfe + ".xml";
                         StringBuilder sbuilder = new StringBuilder();
                         StreamReader srArq = new StreamReader(envCancelFilePath);
@@ -134,11 +133,11 @@ namespace nfec
                                 signedSB.AppendLine(sbuilder.ToString().Trim());
                                 signedSB.AppendLine("<retEvento xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"1.00\">");
                                 var retCancelDoc = new XmlDocument();
-                                // The response is read back from RetCancelamento.xml in the same
-                                // folder. Item(6) is the seventh child node of that file's root.
+                                // The response is the reply of CCeRecepcao. Item(6) is the seventh
+                                // child node of its root.
                                 // If there are fewer children, Item returns null and InnerXml
                                 // throws.
-                                retCancelDoc.Load(appPath + "\\RetCancelamento.xml");
+                                retCancelDoc.LoadXml(xmlResultado);
                                 var retCancelNodes = retCancelDoc.DocumentElement.ChildNodes;
                                 var retCancelNode = retCancelNodes.Item(6);
                                 signedSB.AppendLine(retCancelNode.InnerXml);
@@ -164,10 +163,10 @@ namespace nfec
                                     int p2 = xmlResultado.IndexOf("</infEvento>") + "</infEvento>".Length;
                                     String ret = xmlResultado.Substring(p1, p2 - p1);
                                     if (!String.IsNullOrEmpty(ret))
-                                        protCancel = "<Inf>Evento: " + util.RetornaValorTag(ret, "cStat") + " - " + util.RetornaValorTag(ret, "xMotivo");
+                                        protCancel = "<Inf>Evento: " + util.RetornaValorTag(ret, "cStat") + " - " + util.RetornaValorTag(ret, "xMotivo") + "</Inf>";
                                 }
 
-                                return "<Result><Code>" + util.RetornaValorTag(xmlResultado, "cStat") + "</Code><Description>" + util.RetornaValorTag(retCancelNode.InnerXml, "xMotivo") + protCancel;
+                                return "<Result><Code>" + util.RetornaValorTag(xmlResultado, "cStat") + "</Code><Description>" + util.RetornaValorTag(retCancelNode.InnerXml, "xMotivo") + "</Description>" + protCancel + "</Result>";
                             }
                             else
                             {
@@ -183,10 +182,10 @@ namespace nfec
                                     int p2 = erroWS.IndexOf("</infEvento>") + "</infEvento>".Length;
                                     String ret = erroWS.Substring(p1, p2 - p1);
                                     if (!String.IsNullOrEmpty(ret))
-                                        return "<Result><Code>100</Code><Description>Erro no cancelamento: " + util.RetornaValorTag(ret, "cStat") + " - " + util.RetornaValorTag(ret, "xMotivo");
+                                        return "<Result><Code>100</Code><Description>Erro no cancelamento: " + util.RetornaValorTag(ret, "cStat") + " - " + util.RetornaValorTag(ret, "xMotivo") + "</Description></Result>";
                                 }
 
-                                return "<Result><Code>100</Code><Description>Erro no cancelamento: " + util.RetornaValorTag(erroWS, "cStat") + " - " + util.RetornaValorTag(erroWS, "xMotivo");
+                                return "<Result><Code>100</Code><Description>Erro no cancelamento: " + util.RetornaValorTag(erroWS, "cStat") + " - " + util.RetornaValorTag(erroWS, "xMotivo") + "</Description></Result>";
                             }
 
                         }

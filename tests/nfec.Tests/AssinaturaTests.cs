@@ -22,7 +22,7 @@ namespace nfec.Tests
 
             string r = new util().AssinarXML(dir + @"\1-ped-inu.xml", amb.Serial, "infInut");
 
-            Assert.Equal("Assinatura realizada com sucesso", r);
+            Assert.Equal("infInut: Assinatura realizada com sucesso", r);
             Assert.True(util.ValidaAssinatura(dir + @"\Assinadas\1-ped-inu.xml", 2));
             Assert.True(File.Exists(dir + @"\Enviadas\1-ped-inu.xml"));
         }
@@ -35,7 +35,7 @@ namespace nfec.Tests
 
             string r = new util().AssinarXML(dir + @"\2-ped-inu.xml", "0BADC0DE", "infInut");
 
-            Assert.NotEqual("Assinatura realizada com sucesso", r);
+            Assert.DoesNotContain("Assinatura realizada com sucesso", r);
             Assert.True(File.Exists(dir + @"\2-ped-inu.xml"));
         }
 
