@@ -76,7 +76,7 @@ namespace nfec.RetAutorizacaoMG {
     public class nfeRetAutorizacao4 {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4", Order=0)]
-        [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4", IsNullable=true)]
         public nfec.RetAutorizacaoMG.nfeDadosMsg nfeDadosMsg;
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -96,7 +96,7 @@ namespace nfec.RetAutorizacaoMG {
     public class nfeRetAutorizacao4Response {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4", Order=0)]
-        [System.Xml.Serialization.XmlArrayAttribute(IsNullable=true)]
+        [System.Xml.Serialization.XmlArrayAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeRetAutorizacao4", IsNullable=true)]
         [System.Xml.Serialization.XmlArrayItemAttribute("retConsReciNFe", Namespace="http://www.portalfiscal.inf.br/nfe", IsNullable=false)]
         public object[] nfeResultMsg;
         

@@ -10,6 +10,7 @@ namespace nfec.StatusServicoPR {
         
         /// <remarks/>
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeStatusServico4", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeStatusServico4")]
         public System.Xml.XmlNode nfeResultMsg;
         
         /// <remarks/>

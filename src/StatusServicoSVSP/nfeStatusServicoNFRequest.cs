@@ -11,6 +11,7 @@ namespace nfec.StatusServicoSVSP {
         
         /// <remarks/>
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeStatusServico4", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.portalfiscal.inf.br/nfe/wsdl/NFeStatusServico4")]
         public System.Xml.XmlNode nfeDadosMsg;
         
         /// <remarks/>
