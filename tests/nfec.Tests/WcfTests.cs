@@ -1,3 +1,4 @@
+using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Text;
@@ -20,44 +21,48 @@ namespace nfec.Tests
             serial = amb.Serial;
         }
 
-        static XmlNode Doc(string xml)
+        // The NF-e document <nome versao="4.00"> with its content.
+        static XmlNode Doc(string nome, string conteudo)
         {
             var d = new XmlDocument { PreserveWhitespace = true };
-            d.LoadXml(xml);
+            d.LoadXml("<" + nome + " versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\">" + conteudo + "</" + nome + ">");
             return d.DocumentElement;
+        }
+
+        // The answer's name and the text of its first element of each tag.
+        static string Texto(XmlNode r, params string[] tags)
+        {
+            return r.LocalName + string.Concat(tags.Select(t => " " + ((XmlElement)r).GetElementsByTagName(t)[0].InnerText));
         }
 
         [Fact]
         public void StatusServicoMTDevolveAUFEOAmbienteDoPedido()
         {
             XmlNode r = new StatusServicoMT.NfeStatusServico4SoapClient(Soap12, sefaz).nfeStatusServicoNF(
-                Doc("<consStatServ versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><tpAmb>1</tpAmb><cUF>51</cUF><xServ>STATUS</xServ></consStatServ>"));
+                Doc("consStatServ", "<tpAmb>1</tpAmb><cUF>51</cUF><xServ>STATUS</xServ>"));
 
-            Assert.Equal("retConsStatServ", r.LocalName);
-            Assert.Equal("1 107 51", r["tpAmb"].InnerText + " " + r["cStat"].InnerText + " " + r["cUF"].InnerText);
+            Assert.Equal("retConsStatServ 1 107 51", Texto(r, "tpAmb", "cStat", "cUF"));
         }
 
         [Fact]
         public void RetAutorizacaoMTDevolveOReciboConsultado()
         {
             XmlNode r = new RetAutorizacaoMT.NfeRetAutorizacao4SoapClient(Soap12, sefaz).nfeRetAutorizacaoLote(
-                Doc("<consReciNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><tpAmb>2</tpAmb><nRec>510000000000099</nRec></consReciNFe>"));
+                Doc("consReciNFe", "<tpAmb>2</tpAmb><nRec>510000000000099</nRec>"));
 
-            Assert.Equal("retConsReciNFe", r.LocalName);
-            Assert.Equal("510000000000099 106 51", r["nRec"].InnerText + " " + r["cStat"].InnerText + " " + r["cUF"].InnerText);
+            Assert.Equal("retConsReciNFe 510000000000099 106 51", Texto(r, "nRec", "cStat", "cUF"));
         }
 
         [Fact]
         public void AutorizacaoMGAutorizaANotaDoLote()
         {
             string chave = Documentos.Chave();
-            var lote = new AutorizacaoMG.NFeAutorizacao4Lote(Doc("<enviNFe versao=\"4.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>1</idLote><indSinc>1</indSinc>"
-                + Documentos.NFe(chave, serial) + "</enviNFe>"));
+            var lote = new AutorizacaoMG.NFeAutorizacao4Lote(Doc("enviNFe", "<idLote>1</idLote><indSinc>1</indSinc>" + Documentos.NFe(chave, serial)));
 
             XmlNode r = new ChannelFactory<AutorizacaoMG.NFeAutorizacao4Soap>(Soap12, sefaz).CreateChannel().NFeAutorizacao4Lote(lote).nfeResultMsg;
 
-            Assert.Equal("retEnviNFe", r.LocalName);
-            Assert.Equal(chave + " 100", r["protNFe"]["infProt"]["chNFe"].InnerText + " " + r["protNFe"]["infProt"]["cStat"].InnerText);
+            Assert.Equal("retEnviNFe 104", Texto(r, "cStat"));
+            Assert.Equal("protNFe " + chave + " 100", Texto(r["protNFe"], "chNFe", "cStat"));
         }
     }
 }
