@@ -28,9 +28,9 @@ namespace nfec
 			API.NumeroSerie = noSerieCert;
 			// CNPJ falls back to "MEU" here, while CCeRecepcao falls back to an empty string.
 			API.CNPJ = ParametroConfig("CNPJ", "MEU");
-			// TIPO_EMISSAO falls back to "PROD"; ToInt32 throws on any value that is not numeric,
-			// that default included.
-			API.TipoEmissao = System.Convert.ToInt32(ParametroConfig("TIPO_EMISSAO", "PROD"));
+			// TIPO_EMISSAO falls back to 1, the normal emission; ToInt32 throws on any value that is
+			// not numeric.
+			API.TipoEmissao = System.Convert.ToInt32(ParametroConfig("TIPO_EMISSAO", "1"));
 			API.TipoLog = trace;
 			API.UF = ParametroConfig("UF", "");
 
@@ -108,12 +108,13 @@ namespace nfec
 					System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 					proxy.Url = hostWS;
 					RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\bravoVia\\dfeACBr");
-					// A missing key or missing value throws here, before any request is sent.
-					String proxy_url = "http://" + key.GetValue("Servidor").ToString() + ":" + key.GetValue("Porta").ToString();
-					String proxy_user = key.GetValue("Usuario").ToString();
-					String proxy_pass = key.GetValue("Senha").ToString();
-					key.Close();
-					if (proxy_url != string.Empty & proxy_user != string.Empty & proxy_pass != string.Empty)
+					// A missing key or value reads as empty: no proxy.
+					String proxy_srv = System.Convert.ToString(key?.GetValue("Servidor"));
+					String proxy_url = "http://" + proxy_srv + ":" + key?.GetValue("Porta");
+					String proxy_user = System.Convert.ToString(key?.GetValue("Usuario"));
+					String proxy_pass = System.Convert.ToString(key?.GetValue("Senha"));
+					key?.Close();
+					if (proxy_srv != string.Empty & proxy_user != string.Empty & proxy_pass != string.Empty)
 					{
 						if (trace == true)
 							MessageBox.Show("Aviso !! PROXY CONFIGURADO !!! Servidor: \n\n" + proxy_url + "\n Usuario:" + proxy_user + "\n Senha: " + new string('*', proxy_pass.Length), "Configurando Proxy nessa Estação", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -142,7 +143,7 @@ namespace nfec
 					API.URL = hostWS;
 					API.NumeroSerie = noSerieCert;
 					API.CNPJ = ParametroConfig("CNPJ", "");
-					API.TipoEmissao = System.Convert.ToInt32(ParametroConfig("TIPO_EMISSAO", "PROD"));
+					API.TipoEmissao = System.Convert.ToInt32(ParametroConfig("TIPO_EMISSAO", "1"));
 					API.TipoLog = trace;
 					API.UF = ParametroConfig("UF", "");
 
@@ -168,12 +169,13 @@ namespace nfec
 				proxy.nfeCabecMsgValue = cabec;
 
 				RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\bravoVia\\dfeACBr");
-				var proxy_url = "http://" + key.GetValue("Servidor").ToString() + ":" + key.GetValue("Porta").ToString();
-				var proxy_user = key.GetValue("Usuario").ToString();
-				var proxy_pass = key.GetValue("Senha").ToString();
-				key.Close();
+				var proxy_srv = System.Convert.ToString(key?.GetValue("Servidor"));
+				var proxy_url = "http://" + proxy_srv + ":" + key?.GetValue("Porta");
+				var proxy_user = System.Convert.ToString(key?.GetValue("Usuario"));
+				var proxy_pass = System.Convert.ToString(key?.GetValue("Senha"));
+				key?.Close();
 
-				if (proxy_url != string.Empty & proxy_user != string.Empty & proxy_pass != string.Empty)
+				if (proxy_srv != string.Empty & proxy_user != string.Empty & proxy_pass != string.Empty)
 				{
 
 					if (trace == true)
@@ -251,9 +253,11 @@ namespace nfec
 					TemporaryMemoryStream.Position = 0;
 					using (var ZipArchive = new GZipStream(TemporaryMemoryStream, CompressionMode.Decompress))
 					{
-						// A single Read may return fewer bytes than asked for; any bytes not
-						// filled stay zero and are decoded as NUL characters.
-						ZipArchive.Read(buffer, 0, buffer.Length);
+						// A single Read may return fewer bytes than asked for, so it reads until
+						// the buffer is full or the data ends.
+						int lidos = 0, n;
+						while (lidos < buffer.Length && (n = ZipArchive.Read(buffer, lidos, buffer.Length - lidos)) > 0)
+							lidos += n;
 					}
 					return System.Text.Encoding.UTF8.GetString(buffer);
 				}
@@ -267,8 +271,8 @@ namespace nfec
 		{
 
 
-			// The key is opened for writing but only read; a missing key leaves appKey null and
-			// the later file path throws.
+			// The key is opened for writing but only read; a missing key or PathNFe value reads as
+			// empty, and the notes go to the program folder.
 			RegistryKey appKey = Registry.CurrentUser.OpenSubKey("Software\\VB and VBA Program Settings\\acbrNFeMonitor\\Configuracoes", true);
 			Certificado c = new Certificado();
 
@@ -276,12 +280,13 @@ namespace nfec
 			var proxy = new NFeDistribuicaoNFe.NFeDistribuicaoDFe();
 			proxy.Url = hostWS;
 			RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\bravoVia\\dfeACBr");
-			var proxy_url = "http://" + key.GetValue("Servidor").ToString() + ":" + key.GetValue("Porta").ToString();
-			var proxy_user = key.GetValue("Usuario").ToString();
-			var proxy_pass = key.GetValue("Senha").ToString();
-			key.Close();
+			var proxy_srv = System.Convert.ToString(key?.GetValue("Servidor"));
+			var proxy_url = "http://" + proxy_srv + ":" + key?.GetValue("Porta");
+			var proxy_user = System.Convert.ToString(key?.GetValue("Usuario"));
+			var proxy_pass = System.Convert.ToString(key?.GetValue("Senha"));
+			key?.Close();
 
-			if (proxy_url != string.Empty & proxy_user != string.Empty & proxy_pass != string.Empty)
+			if (proxy_srv != string.Empty & proxy_user != string.Empty & proxy_pass != string.Empty)
 
 			{
 
@@ -352,7 +357,7 @@ namespace nfec
 
 					// An empty PathNFe falls back to the program folder; the Recebidas subfolder
 					// must already exist or StreamWriter throws.
-					string pathNFe = (appKey.GetValue("PathNFe").ToString() == "" ? System.Windows.Forms.Application.StartupPath : appKey.GetValue("PathNFe").ToString()) + "\\" + @"Recebidas\" + chaveNFe + "-procNFe.xml";
+					string pathNFe = (System.Convert.ToString(appKey?.GetValue("PathNFe")) == "" ? System.Windows.Forms.Application.StartupPath : appKey.GetValue("PathNFe").ToString()) + "\\" + @"Recebidas\" + chaveNFe + "-procNFe.xml";
 					StreamWriter SW = new StreamWriter(pathNFe);
 					SW.WriteLine(docResult[i]);
 					SW.Close();

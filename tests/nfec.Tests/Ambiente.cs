@@ -26,6 +26,16 @@ namespace nfec.Tests
                     k.SetValue(nomesValores[i], nomesValores[i + 1]);
         }
 
+        // Deletes a value, or with no name the whole key, where it exists.
+        public static void SemRegistro(string chave, string nome = null)
+        {
+            if (nome == null)
+                Registry.CurrentUser.DeleteSubKeyTree(chave, false);
+            else
+                using (RegistryKey k = Registry.CurrentUser.OpenSubKey(chave, true))
+                    k?.DeleteValue(nome, false);
+        }
+
         // The lot file of NfeAutorizacao in dir, with the settings that send it.
         public static string Lote(string dir, string indSinc, string nfe, string tipoAmbiente = "homol", string versaoSchema = "4.00")
         {

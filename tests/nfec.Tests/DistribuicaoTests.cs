@@ -1,4 +1,5 @@
 using System.IO;
+using System.Windows.Forms;
 using Xunit;
 
 namespace nfec.Tests
@@ -13,21 +14,28 @@ namespace nfec.Tests
             this.amb = amb;
         }
 
-        [Fact]
-        public void DistribuicaoGravaAsNotasDoDestinatario()
+        // With no proxy key, and with no settings key, where the notes go to the program's folder.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void DistribuicaoGravaAsNotasDoDestinatario(bool comPathNFe)
         {
             string chave = Documentos.Chave();
             amb.Autorizar(chave, "55666777000100");
-            string dir = Documentos.Pasta("Recebidas");
+            string dir = Documentos.Pasta();
             File.WriteAllText(dir + @"\dist.xml", "<nfeDadosMsg xmlns=\"http://www.portalfiscal.inf.br/nfe/wsdl/NFeDistribuicaoDFe\"><distDFeInt versao=\"1.01\" xmlns=\""
                 + Documentos.Ns + "\"><tpAmb>2</tpAmb><cUFAutor>35</cUFAutor><CNPJ>55666777000100</CNPJ><distNSU><ultNSU>000000000000000</ultNSU></distNSU></distDFeInt></nfeDadosMsg>");
-            Ambiente.Registro(@"Software\bravoVia\dfeACBr", "Servidor", "", "Porta", "", "Usuario", "", "Senha", "");
-            Ambiente.Registro(@"Software\VB and VBA Program Settings\acbrNFeMonitor\Configuracoes", "PathNFe", dir);
+            Ambiente.SemRegistro(@"Software\bravoVia\dfeACBr");
+            Ambiente.SemRegistro(@"Software\VB and VBA Program Settings\acbrNFeMonitor\Configuracoes");
+            if (comPathNFe)
+                Ambiente.Registro(@"Software\VB and VBA Program Settings\acbrNFeMonitor\Configuracoes", "PathNFe", dir);
+            string recebidas = (comPathNFe ? dir : Application.StartupPath) + @"\Recebidas\";
+            Directory.CreateDirectory(recebidas);
 
             string r = new util().NFEDistribuicaoDFe(amb.Serial, amb.Sefaz.Url, dir + @"\dist.xml", false);
 
             Assert.StartsWith("138 - ", r);
-            Assert.Contains("Id=\"NFe" + chave + "\"", File.ReadAllText(dir + @"\Recebidas\" + chave + "-procNFe.xml"));
+            Assert.Contains("Id=\"NFe" + chave + "\"", File.ReadAllText(recebidas + chave + "-procNFe.xml"));
         }
 
         void Nfec(string dir, string versaodados = "S")

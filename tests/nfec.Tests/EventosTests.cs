@@ -72,12 +72,28 @@ namespace nfec.Tests
             amb.Autorizar(chave);
             string arq = Documentos.Pasta() + @"\cce.xml";
             File.WriteAllText(arq, Evento(chave, "110110", amb.Serial));
-            Ambiente.Registro("Software", "UF", "SP", "INIC_CERT", inicCert, "PATH_INIC", pathInic, "TIPO_EMISSAO", "1", "CNPJ", Documentos.Emitente);
-            Ambiente.Registro(@"Software\bravoVia\dfeACBr", "Servidor", "", "Porta", "", "Usuario", "", "Senha", "");
+            // No TIPO_EMISSAO and no proxy key: the defaults apply.
+            Ambiente.Registro("Software", "UF", "SP", "INIC_CERT", inicCert, "PATH_INIC", pathInic, "CNPJ", Documentos.Emitente);
+            Ambiente.SemRegistro("Software", "TIPO_EMISSAO");
+            Ambiente.SemRegistro(@"Software\bravoVia\dfeACBr");
 
             string r = new util().CCeRecepcao(amb.Serial, amb.Sefaz.Url, arq, false);
 
             Assert.Equal("128", util.RetornaValorTag(r, "cStat"));
+            Assert.Equal("135", util.RetornaValorTag(util.RetornaValorTag(r, "retEvento"), "cStat"));
+        }
+
+        [Fact]
+        public void RecepcaoEventoSemTipoEmissaoRegistraACarta()
+        {
+            string chave = Documentos.Chave();
+            amb.Autorizar(chave);
+            string arq = Documentos.Pasta() + @"\cce.xml";
+            File.WriteAllText(arq, Evento(chave, "110110", amb.Serial));
+            Ambiente.SemRegistro("Software", "TIPO_EMISSAO");
+
+            string r = new util().RecepcaoEvento(amb.Serial, amb.Sefaz.Url, arq, false);
+
             Assert.Equal("135", util.RetornaValorTag(util.RetornaValorTag(r, "retEvento"), "cStat"));
         }
 
