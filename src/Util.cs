@@ -48,9 +48,10 @@ namespace nfec
         private static string RetiraCaracteresEspeciais(string e)
         {//Retira os caracteres especiais
             // ee and cc are matched by index and have the same length: each character of ee is
-            // replaced by the character at the same position in cc.
-            string ee = "ÀÁÁÃÂÈÉÉÊÌÍÍÎÒÓÓÔÕÙÚÚÛÇÑÝŸ! #$&'()*+,-./:;<=>?@[\\]^_`{|}ý~ç§€£ñ°ª";
-            string cc = "AAAAAEEEEIIIIOOOOOUUUUCNYY                                cSEEnoa";
+            // replaced by the character at the same position in cc. &, # and ; are kept, as they
+            // make up the entities that LimpaTexto writes.
+            string ee = "ÀÁÁÃÂÈÉÉÊÌÍÍÎÒÓÓÔÕÙÚÚÛÇÑÝŸ! $'()*+,-./:<=>?@[\\]^_`{|}ý~ç§€£ñ°ª";
+            string cc = "AAAAAEEEEIIIIOOOOOUUUUCNYY                             cSEEnoa";
             // Replacements run in sequence over the whole string, so a character produced by an
             // earlier entry can still be matched by a later entry.
             for (int ix = 0; ix < ee.Length; ix++)
@@ -307,6 +308,7 @@ namespace nfec
             // Keeps the first 10 characters of the culture-formatted expiry, which is the date
             // part when the culture writes dates as dd/MM/yyyy followed by the time.
             string retorno = cert.GetExpirationDateString().Substring(0, 10);
+            registry.Close();
             return retorno;
         }
 

@@ -112,12 +112,17 @@ namespace nfec
             reader.ValidationEventHandler += new ValidationEventHandler( reader_ValidationEventHandler );
 
             // iniciando o leitor de XML
-            while ( reader.Read() )
+            try
             {
+                while ( reader.Read() )
+                {
+                }
             }
-
-            // fechando o xml validado
-            reader.Close();
+            finally
+            {
+                // fechando o xml validado
+                reader.Close();
+            }
 
             // valida a assinatura do XML
             if ( !ValidaAssinatura( pathXML, pathSchema.ToLower().IndexOf( "procinutnfe" ) > 0 ? 2 : 1 ) )

@@ -14,9 +14,10 @@ namespace nfec.Tests
         }
 
         [Fact]
-        public void LimpaTextoTrocaCedilhaPorC()
+        public void LimpaTextoTrocaCedilhaPorCEEscapaOXml()
         {
             Assert.Equal("Acúcar", util.LimpaTexto("Açúcar"));
+            Assert.Equal("Erro &amp; &lt;acerto&gt;", util.LimpaTexto("Erro & <acerto>"));
         }
 
         [Fact]
