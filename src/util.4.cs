@@ -50,22 +50,21 @@ namespace nfec
             }
             catch { }
             
-            // The Modelo registry value picks the web service client; it is also sent as
-            // versaoDados in the message header.
+            // The Modelo registry value picks the web service client; the header's versaoDados is
+            // the versao of the request document.
             if (modelo == "65")
             {
                 nfec.NFeInutilizacao2.NfeInutilizacao2 ws = new nfec.NFeInutilizacao2.NfeInutilizacao2();
                 nfec.NFeInutilizacao2.nfeCabecMsg cabecMsg = new nfec.NFeInutilizacao2.nfeCabecMsg();
                 cabecMsg.cUF = CodUFIBGE(key.GetValue("SiglaUF").ToString()).ToString();
-                cabecMsg.versaoDados = key.GetValue("Modelo").ToString();
                 ws.nfeCabecMsgValue = cabecMsg;
                 //Tratar PCN >=900
                 if (iUF >= 900)
                 {
-                    // Ambiente "1" selects the first fixed address, any other value the second;
-                    // hostWS is ignored in this case.
+                    // Ambiente "1" (production) selects the production address, any other value the
+                    // homologation one; hostWS is ignored in this case.
                     if (key.GetValue("Ambiente").ToString() == "1")
-                        ws.Url = "https://hml.sefazvirtual.fazenda.gov.br/NFCeInutilizacao2/NFCeInutilizacao2.asmx";
+                        ws.Url = "https://nfce.fazenda.sp.gov.br/ws/nfeinutilizacao2.asmx";
                     else
                         ws.Url = "https://homologacao.nfce.fazenda.sp.gov.br/ws/nfeinutilizacao2.asmx";
                     if (trace)
@@ -82,7 +81,7 @@ namespace nfec
                 String usrProxy = key1.GetValue("User").ToString();
                 String pwdProxy = key1.GetValue("Senha").ToString();
                 key1.Close();
-                if ((srvProxy != string.Empty) && (usrProxy != string.Empty) && (pwdProxy != string.Empty))
+                if (!srvProxy.StartsWith("http://:") && (usrProxy != string.Empty) && (pwdProxy != string.Empty))
                 {
                     if (trace)
                         MessageBox.Show("Servidor: " + srvProxy + "\nUsuário: " + usrProxy + "\nSenha: ****", "Informações do Proxy", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -97,6 +96,7 @@ namespace nfec
 
                 XmlDocument oXML = new XmlDocument();
                 oXML.Load(pathXML);
+                cabecMsg.versaoDados = oXML.DocumentElement.GetAttribute("versao");
 
                 if (trace)
                     MessageBox.Show(oXML.DocumentElement.InnerXml, "XML de inutilização");
@@ -108,7 +108,6 @@ namespace nfec
                 nfec.NFeInutilizacao3.NfeInutilizacao3 ws = new nfec.NFeInutilizacao3.NfeInutilizacao3();
                 nfec.NFeInutilizacao3.nfeCabecMsg cabecMsg = new nfec.NFeInutilizacao3.nfeCabecMsg();
                 cabecMsg.cUF = CodUFIBGE(key.GetValue("SiglaUF").ToString()).ToString();
-                cabecMsg.versaoDados = key.GetValue("Modelo").ToString();
                 ws.nfeCabecMsgValue = cabecMsg;
 
                 ws.Url = hostWS;
@@ -116,6 +115,7 @@ namespace nfec
 
                 XmlDocument oXML = new XmlDocument();
                 oXML.Load(pathXML);
+                cabecMsg.versaoDados = oXML.DocumentElement.GetAttribute("versao");
 
                 if (trace)
                     MessageBox.Show(oXML.DocumentElement.InnerXml, "XML de inutilização");
@@ -171,10 +171,10 @@ namespace nfec
                 ws.Url = hostWS;
                 ws.ClientCertificates.Add(CertDig.BuscaNroSerie(noSerieCert, false, trace));
                 cabecMsg.cUF = CodUFIBGE(key.GetValue("SiglaUF").ToString()).ToString();
-                cabecMsg.versaoDados = key.GetValue("Modelo").ToString();
                 ws.nfeCabecMsgValue = cabecMsg;
                 XmlDocument oXML = new XmlDocument();
                 oXML.Load(pathXML);
+                cabecMsg.versaoDados = oXML.DocumentElement.GetAttribute("versao");
                 if (trace)
                     MessageBox.Show(oXML.DocumentElement.InnerXml, "XML de inutilização enviado");
                 xmlRetorno = (XmlNode)ws.nfeInutilizacaoNF(oXML.DocumentElement);
@@ -253,7 +253,6 @@ namespace nfec
                 nfec.NFeCancelamento2.NfeCancelamento2 cancNFE = new nfec.NFeCancelamento2.NfeCancelamento2();
                 nfec.NFeCancelamento2.nfeCabecMsg cabecMsg = new nfec.NFeCancelamento2.nfeCabecMsg();
                 cabecMsg.cUF = CodUFIBGE(key.GetValue("SiglaUF").ToString()).ToString();
-                cabecMsg.versaoDados = key.GetValue("Modelo").ToString();
                 cancNFE.nfeCabecMsgValue = cabecMsg;
                 Int32 iUF = 1;
                 // Same rule as for inutilização: a missing or invalid PCN keeps iUF at 1 and
@@ -267,9 +266,9 @@ namespace nfec
                 if (iUF >= 900)
                 {
                     if (key.GetValue("Ambiente").ToString() == "1")
-                        cancNFE.Url = "https://hml.nfce.fazenda.sp.gov.br/ws/nfecancelamento2.asmx";
-                    else
                         cancNFE.Url = "https://nfce.fazenda.sp.gov.br/ws/nfecancelamento2.asmx";
+                    else
+                        cancNFE.Url = "https://hml.nfce.fazenda.sp.gov.br/ws/nfecancelamento2.asmx";
                     if (trace)
                         MessageBox.Show("Estado informado : " + iUF.ToString(), "Informação", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
@@ -280,7 +279,7 @@ namespace nfec
                 String usrProxy = key1.GetValue("User").ToString();
                 String pwdProxy = key1.GetValue("Senha").ToString();
                 key1.Close();
-                if ((srvProxy != string.Empty) && (usrProxy != string.Empty) && (pwdProxy != string.Empty))
+                if (!srvProxy.StartsWith("http://:") && (usrProxy != string.Empty) && (pwdProxy != string.Empty))
                 {
                     if (trace)
                         MessageBox.Show("Servidor: " + srvProxy + "\nUsuário: " + usrProxy + "\nSenha: ****", "Informações do Proxy", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -295,6 +294,7 @@ namespace nfec
 
                 XmlDocument oXML = new XmlDocument();
                 oXML.Load(pathXML);
+                cabecMsg.versaoDados = oXML.DocumentElement.GetAttribute("versao");
 
                 if (trace)
                     MessageBox.Show(oXML.DocumentElement.InnerXml, "XML de cancelamento");
@@ -331,7 +331,7 @@ namespace nfec
                         try
                         {
                             while (!oXMLB.EndOfStream)
-                                salvarXMLNfe.Append(oXMLB.ReadLine().Remove(0, 38));
+                                salvarXMLNfe.Append(System.Text.RegularExpressions.Regex.Replace(oXMLB.ReadLine(), @"^<\?xml[^>]*\?>", string.Empty));
                         }
                         finally { oXMLB.Close(); }
 
@@ -342,9 +342,9 @@ namespace nfec
 
                         try
                         {
-                            // Processed files go under PathXml\Canceladas\ followed by year and
-                            // two-digit month, for example Canceladas\202403\.
-                            String endArqEnvioProtNfe = key.GetValue("PathXml").ToString() + @"\Canceladas\" + DateTime.Now.Year
+                            // Processed files go under PathXml\Canceladas\ (the start folder when PathXml
+                            // is empty) followed by year and two-digit month, for example Canceladas\202403\.
+                            String endArqEnvioProtNfe = (key.GetValue("PathXml").ToString() == string.Empty ? System.Windows.Forms.Application.StartupPath : key.GetValue("PathXml").ToString()) + @"\Canceladas\" + DateTime.Now.Year
                                                                                                                + string.Format("{0:00}", DateTime.Now.Month)
                                                                                                                + "\\";
                             if (!Directory.Exists(endArqEnvioProtNfe))

@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Xml;
+using Microsoft.Win32;
 using Xunit;
 
 namespace nfec.Tests
@@ -43,7 +46,7 @@ namespace nfec.Tests
             string nProt = amb.Autorizar(chave);
             string dir = Documentos.Pasta();
             string canc = dir + @"\canc.xml";
-            File.WriteAllText(canc, Documentos.Assinar("<cancNFe versao=\"2.00\" xmlns=\"" + Documentos.Ns + "\"><infCanc Id=\"ID" + chave + "\"><tpAmb>2</tpAmb><xServ>CANCELAR</xServ><chNFe>"
+            File.WriteAllText(canc, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n" + Documentos.Assinar("<cancNFe versao=\"2.00\" xmlns=\"" + Documentos.Ns + "\"><infCanc Id=\"ID" + chave + "\"><tpAmb>2</tpAmb><xServ>CANCELAR</xServ><chNFe>"
                 + chave + "</chNFe><nProt>" + nProt + "</nProt><xJust>Erro de digitacao na nota</xJust></infCanc></cancNFe>", "infCanc", amb.Serial));
             Ambiente.Registro(@"Software\VB and VBA Program Settings\NFe\SetupNFe", "Modelo", modelo, "SiglaUF", "SP", "PathXml", dir,
                 "Server", "", "Porta", "", "User", "", "Senha", "");
@@ -52,6 +55,13 @@ namespace nfec.Tests
 
             Assert.Contains("Cancelamento de NF-e homologado - nProt: 35", r);
             Assert.True(File.Exists(dir + @"\" + chave + "-retCancNFe.xml"));
+            if (modelo == "65")
+            {
+                // The processed cancellation holds the request as it was sent, without its XML declaration.
+                XmlDocument proc = new XmlDocument();
+                proc.Load(dir + @"\Canceladas\" + DateTime.Now.ToString("yyyyMM") + @"\" + chave + "-procCancNfe.xml");
+                Assert.Equal(chave, proc.GetElementsByTagName("chNFe")[0].InnerText);
+            }
         }
 
         static string Evento(string chave, string tpEvento, string serial)
