@@ -29,6 +29,7 @@ namespace nfec
             // version goes through ServicoNFe.
             if (versaows == "4.00")
             {
+                key.Close();
                 ManifestacaoEvento.RecepcaoEvento ws = new ManifestacaoEvento.RecepcaoEvento();
                 ManifestacaoEvento.nfeCabecMsg nfeCabecMsg = new ManifestacaoEvento.nfeCabecMsg();
 
@@ -46,9 +47,9 @@ namespace nfec
                 string strSenhaPROXY = prox.GetValue("Senha").ToString();
                 prox.Close();
 
-                // The proxy is set only when the address, user and password are all non-empty;
+                // The proxy is set only when the proxy host, user and password are all non-empty;
                 // otherwise the client keeps its default proxy.
-                if ((strUrlPROXY != string.Empty) && (strUserPROXY != string.Empty) && (strSenhaPROXY != string.Empty))
+                if (!strUrlPROXY.StartsWith("http://:") && (strUserPROXY != string.Empty) && (strSenhaPROXY != string.Empty))
                 {
                     if (trace)
                         MessageBox.Show("URL Proxy: " + strUrlPROXY + "\r" + "Usuario: " + strUserPROXY + "\r" + "Senha: " + "******", "nfec.dll", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -98,12 +99,11 @@ namespace nfec
                 webService.DefinirUrl(hostWS);
                 webService.DefinirNumeroSerie(noSerieCert);
 
-                // This line is reached when "VersaoServico" is set, so here it reads the value
-                // rather than defaulting to "2.00".
-                webService.DefinirVersao(key.GetValue("VersaoServico").ToString().Trim());
+                webService.DefinirVersao(versaows);
                 webService.TipoEmissao = System.Convert.ToInt32(key.GetValue("TipoEmissao").ToString().Trim());
                 webService.DefinirTrace(trace);
                 webService.UF = key.GetValue("UF").ToString().Trim();
+                key.Close();
                 XmlDocument doc = new XmlDocument();
                 if (trace)
                     MessageBox.Show("Passou pela Pode apontar no TXT" + Path, "nfec.dll", MessageBoxButtons.OK, MessageBoxIcon.Information);

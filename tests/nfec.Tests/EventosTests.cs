@@ -110,13 +110,17 @@ namespace nfec.Tests
         [Theory]
         [InlineData("4.00")]
         [InlineData("2.00")]
+        [InlineData(null)]
         public void ManifestacaoDeNotaAutorizadaERegistrada(string versao)
         {
             string chave = Documentos.Chave();
             amb.Autorizar(chave);
             string dir = Documentos.Pasta();
             File.WriteAllText(dir + @"\md.xml", Evento(chave, "210200", amb.Serial));
-            Ambiente.Registro(@"Software\NFEcloud", "VersaoServico", versao, "TipoEmissao", "1", "UF", "SP");
+            Ambiente.Registro(@"Software\NFEcloud", "VersaoServico", versao ?? "", "TipoEmissao", "1", "UF", "SP");
+            if (versao == null) // no VersaoServico: the default 2.00
+                using (RegistryKey k = Registry.CurrentUser.OpenSubKey(@"Software\NFEcloud", true))
+                    k.DeleteValue("VersaoServico");
             Ambiente.Registro(@"Software\NFEcloud\Proxy", "Proxy", "", "Porta", "", "Usuario", "", "Senha", "");
             Ambiente.Registro("Software", "UF", "SP", "ArqErroRetorno", dir + @"\");
 
