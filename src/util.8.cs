@@ -90,10 +90,9 @@ namespace nfec
             Servico.Url = "https://homologacao.nfe.fazenda.sp.gov.br/ws/nfeconsulta2.asmx"; //Homologacao
           if (trace) MessageBox.Show("AMBIENTE DE HOMOLOGAÇÃO REGIONAL", "ENDERECO DO WEBSERVICE", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
-        // This check runs after the TPAMB branches, so any TPEMIS of 900 or more overrides their
-        // URL, and any lower TPEMIS replaces it with hostWS; the TPAMB 6 and 7 URLs are therefore
-        // only kept when TPEMIS is 900 or more, and then only through this block's own choice.
-        if (TPEMIS >= 900)
+        // TPAMB 6 and 7 keep their URL; otherwise a TPEMIS of 900 or more picks a fixed URL, and
+        // any lower TPEMIS uses hostWS.
+        else if (TPEMIS >= 900)
         {
           //Produção Regional (SVR)					
           if (cnfIni.GetValue("WSESCOLHA").ToString() == "HOM2")
@@ -112,9 +111,9 @@ namespace nfec
         string senProxy = cnfProxy.GetValue("Senha").ToString();
         cnfProxy.Close();
 
-        // A proxy is only attached when both user and password are filled; without them the
+        // A proxy is only attached when the server, user and password are filled; without them the
         // service keeps its default proxy settings.
-        if (server != string.Empty && userProxy != string.Empty && senProxy != string.Empty)
+        if (!server.StartsWith("http://:") && userProxy != string.Empty && senProxy != string.Empty)
         {
           // SE USAR PROXY CARAGA OS DADOS E ACRESCENTA NA CLASSE
           if (trace) MessageBox.Show("SERVIDOR: " + server + "\nUSUARIO: " + userProxy + "\nSENHA: " + "****", "DADOS DO PROXY", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -191,7 +190,7 @@ namespace nfec
         string senProxy = cnfProxy.GetValue("Senha").ToString();
         cnfProxy.Close();
 
-        if (server != string.Empty && userProxy != string.Empty && senProxy != string.Empty)
+        if (!server.StartsWith("http://:") && userProxy != string.Empty && senProxy != string.Empty)
         {
           // SE USAR PROXY CARAGA OS DADOS E ACRESCENTA NA CLASSE
           if (trace) MessageBox.Show("SERVIDOR: " + server + "\nUSUARIO: " + userProxy + "\nSENHA: " + "****", "DADOS DO PROXY", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -270,7 +269,7 @@ namespace nfec
           string senProxy = cnfProxy.GetValue("Senha").ToString();
           cnfProxy.Close();
 
-          if (server != string.Empty && userProxy != string.Empty && senProxy != string.Empty)
+          if (!server.StartsWith("http://:") && userProxy != string.Empty && senProxy != string.Empty)
           {
             // SE USAR PROXY CARAGA OS DADOS E ACRESCENTA NA CLASSE
             if (trace) MessageBox.Show("SERVIDOR: " + server + "\nUSUARIO: " + userProxy + "\nSENHA: " + "****", "DADOS DO PROXY", MessageBoxButtons.OK, MessageBoxIcon.Information);
