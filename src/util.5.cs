@@ -123,10 +123,8 @@ namespace nfec
             string proxyUser = key2.GetValue(Strings.Get(49784)).ToString();
             string proxyPass = key2.GetValue(Strings.Get(49802)).ToString();
             key2.Close();
-            // The proxy string always starts with a fixed prefix, so the empty check on it cannot
-            // fail on its own; in practice the proxy is set only when both the user and the
-            // password are non-empty.
-            if (proxy != String.Empty && proxyUser != String.Empty && proxyPass != String.Empty)
+            // The proxy is set only when the proxy host, the user and the password are non-empty.
+            if (!proxy.StartsWith(Strings.Get(49748) + Strings.Get(49778)) && proxyUser != String.Empty && proxyPass != String.Empty)
             {
                 // The password is shown only as asterisks of the same length.
                 if (trace) MessageBox.Show(Strings.Get(49816) + proxy + Strings.Get(49830) + proxyUser + Strings.Get(49856) + new string('*', proxyPass.Length), Strings.Get(49878), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
@@ -175,7 +173,7 @@ namespace nfec
             string proxyUser = key2.GetValue(Strings.Get(49784)).ToString();
             string proxyPass = key2.GetValue(Strings.Get(49802)).ToString();
             key2.Close();
-            if (proxy != String.Empty && proxyUser != String.Empty && proxyPass != String.Empty)
+            if (!proxy.StartsWith(Strings.Get(49748) + Strings.Get(49778)) && proxyUser != String.Empty && proxyPass != String.Empty)
             {
                 if (trace) MessageBox.Show(Strings.Get(49816) + proxy + Strings.Get(49830) + proxyUser + Strings.Get(49856) + new string('*', proxyPass.Length), Strings.Get(49878), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
                 System.Net.WebProxy myProxy = new System.Net.WebProxy();
@@ -222,7 +220,7 @@ namespace nfec
                 string proxyUser = key2.GetValue(Strings.Get(49784)).ToString();
                 string proxyPass = key2.GetValue(Strings.Get(49802)).ToString();
                 key2.Close();
-                if (proxy != String.Empty && proxyUser != String.Empty && proxyPass != String.Empty)
+                if (!proxy.StartsWith(Strings.Get(49748) + Strings.Get(49778)) && proxyUser != String.Empty && proxyPass != String.Empty)
                 {
                     if (trace) MessageBox.Show(Strings.Get(49816) + proxy + Strings.Get(49830) + proxyUser + Strings.Get(49856) + new string('*', proxyPass.Length), Strings.Get(49878), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
                     System.Net.WebProxy myProxy = new System.Net.WebProxy();
@@ -307,9 +305,8 @@ namespace nfec
         // arquivos XML de retorno do sefaz, pois ao serem chamados na funcao RetornaValorTag as
         // tags destas assinaturas estavam gerando conflito.
         retorno = retorno.Replace(Strings.Get(51210), string.Empty).Replace(Strings.Get(51222), string.Empty);
-        // The position is found in OuterXml but applied to retorno, which comes from InnerXml with
-        // fragments removed, so the cut point only lines up when those strings align.
-        int posRetorno = resposta.OuterXml.IndexOf(Strings.Get(51234)) > 0 ? resposta.OuterXml.IndexOf(Strings.Get(51234)) : resposta.OuterXml.IndexOf(Strings.Get(89484));
+        // The cut point is found in retorno itself, after the fragments above are removed.
+        int posRetorno = retorno.IndexOf(Strings.Get(51234)) >= 0 ? retorno.IndexOf(Strings.Get(51234)) : retorno.IndexOf(Strings.Get(89484));
         // A position of 0 or -1 leaves retorno whole.
         if (posRetorno > 0)
         {
