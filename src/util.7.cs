@@ -80,6 +80,7 @@ namespace nfec
 				}
 				
 				retorno = xmlNode.InnerXml;
+				registryKey.Close();
 			}
 			else
 			{
@@ -200,6 +201,7 @@ namespace nfec
 				// certificate lookup or network call happens.
 				if (url == string.Empty)
 				{
+					registryKey.Close();
 					return StringTable.Strings.Get(92202) + UF;
 				}
 				if (versaoLayout == StringTable.Strings.Get(27304))
@@ -220,9 +222,9 @@ namespace nfec
 					// The proxy key is closed before any request is sent, so the key is not held
 					// open during the call.
 					registryKey2.Close();
-					// The proxy is set only when address, user and password are all non-empty.
+					// The proxy is set only when host, user and password are all non-empty.
 					// Otherwise the service object keeps its default proxy settings.
-					if (proxyAddress != string.Empty && proxyUser != string.Empty && proxyPassword != string.Empty)
+					if (!proxyAddress.StartsWith(StringTable.Strings.Get(49748) + StringTable.Strings.Get(49778)) && proxyUser != string.Empty && proxyPassword != string.Empty)
 					{
 						if (trace)
 						{
@@ -285,7 +287,7 @@ namespace nfec
 					string proxyUser = registryKey3.GetValue(StringTable.Strings.Get(49784)).ToString();
 					string proxyPassword = registryKey3.GetValue(StringTable.Strings.Get(49802)).ToString();
 					registryKey3.Close();
-					if (proxyAddress != string.Empty && proxyUser != string.Empty && proxyPassword != string.Empty)
+					if (!proxyAddress.StartsWith(StringTable.Strings.Get(49748) + StringTable.Strings.Get(49778)) && proxyUser != string.Empty && proxyPassword != string.Empty)
 					{
 						if (trace)
 						{
@@ -336,7 +338,7 @@ namespace nfec
 					string proxyUser = registryKey4.GetValue(StringTable.Strings.Get(49784)).ToString();
 					string proxyPassword = registryKey4.GetValue(StringTable.Strings.Get(49802)).ToString();
 					registryKey4.Close();
-					if (proxyAddress != string.Empty && proxyUser != string.Empty && proxyPassword != string.Empty)
+					if (!proxyAddress.StartsWith(StringTable.Strings.Get(49748) + StringTable.Strings.Get(49778)) && proxyUser != string.Empty && proxyPassword != string.Empty)
 					{
 						if (trace)
 						{
