@@ -818,10 +818,10 @@ namespace nfec
                 #region 取 proxy
                 try
                 {
-                    // The proxy settings live under a different key, opened read-only and never
-                    // closed here. If that key is missing, CU_Client is null, the reads below
-                    // throw, and the outer catch records a single proxy read error.
-                    RegistryKey CU_Client = Registry.CurrentUser.OpenSubKey(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11020), false);
+                    // The proxy settings live under a different key, opened read-only and closed
+                    // when this block ends. If that key is missing, CU_Client is null, the reads
+                    // below throw, and the outer catch records a single proxy read error.
+                    using RegistryKey CU_Client = Registry.CurrentUser.OpenSubKey(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11020), false);
 
                     // All three values are read before any is tested. If any one of them is
                     // missing, the outer catch fires, even when no proxy host is set.
@@ -889,10 +889,10 @@ namespace nfec
 
                         // Reachability is tested with a real TCP connection to the proxy host and
                         // port. This can block the UI thread until the connect attempt times out.
-                        // The client is never closed here.
+                        // The client is closed when this block ends.
                         try
                         {
-                            System.Net.Sockets.TcpClient mSocket = new TcpClient();
+                            using System.Net.Sockets.TcpClient mSocket = new TcpClient();
                             // If the port is empty or not a number, Convert.ToInt32 throws. So a
                             // bad port that was already reported above also adds a second entry,
                             // "proxy not reachable".
@@ -980,6 +980,7 @@ namespace nfec
                     frm.txtMsg.SelectionLength = 0;
                     // Modal, so the method does not return until the user closes the window.
                     frm.ShowDialog();
+                    frm.Dispose();
                 }
             }
             finally

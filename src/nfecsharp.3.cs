@@ -66,11 +66,10 @@ namespace nfec
                 // the dated folder below are built from this cleaned value.
                 chnfe = util.LimpaTexto(chnfe.Trim());
 
-                xmlEnvio.Append(@"<?xml version='1.0' encoding='utf-8' ?>");
                 // The Id attribute is "ID", then the event type, then the cleaned key, then the
                 // sequence padded to two digits. For example, tpEvento 110110 with seq "1" ends in
                 // "...01". A seq that is not numeric makes Convert.ToInt32 throw here.
-                xmlEnvio.Append("<envEvento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<idLote>1</idLote>" + "<evento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<infEvento Id='ID" + tpEvento + chnfe + String.Format("{0:00}", Convert.ToInt32(seq)) + "'>");
+                xmlEnvio.Append("<evento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<infEvento Id='ID" + tpEvento + chnfe + String.Format("{0:00}", Convert.ToInt32(seq)) + "'>");
 
                 xmlEnvio.Append("<cOrgao>" + util.CodUFIBGE(util.ParametroConfig("SIGLA_UF", "")) + "</cOrgao>");
 
@@ -92,17 +91,15 @@ namespace nfec
 
                 xmlEnvio.Append("<detEvento versao='1.00'>");
 
-                xmlEnvio.Append("<descEvento>CCe</descEvento>");
+                xmlEnvio.Append("<descEvento>Carta de Correcao</descEvento>");
 
-                xmlEnvio.Append("<xCorrecao>" + xCorrecao.Trim() + "</xCorrecao>");
+                xmlEnvio.Append("<xCorrecao>" + System.Security.SecurityElement.Escape(xCorrecao.Trim()) + "</xCorrecao>");
 
-                xmlEnvio.Append("<xCondUso>A Carta de Correcao e disciplinada pelo Art. 58-B do CONVENIO/SINIEF 06/89: Fica permitida a utilizacao de carta de correcao, para regularizacao de erro ocorrido na emissao de documentos fiscais relativos a prestacao de servico de comunicacao, quando a correcao nao estiver relacionada com: I - as variaveis que determinam o valor do imposto tais como: base de calculo, aliquota, diferenca de preco, quantidade, valor da operacao ou da prestacao; II - a correcao de dados cadastrais que implique mudanca do emitente, tomador, remetente ou do destinatario; III - a data de emissao ou de saida.</xCondUso>");
+                xmlEnvio.Append("<xCondUso>A Carta de Correcao e disciplinada pelo paragrafo 1o-A do art. 7o do Convenio S/N, de 15 de dezembro de 1970 e pode ser utilizada para regularizacao de erro ocorrido na emissao de documento fiscal, desde que o erro nao esteja relacionado com: I - as variaveis que determinam o valor do imposto tais como: base de calculo, aliquota, diferenca de preco, quantidade, valor da operacao ou da prestacao; II - a correcao de dados cadastrais que implique mudanca do remetente ou do destinatario; III - a data de emissao ou de saida.</xCondUso>");
 
                 xmlEnvio.Append("</detEvento>" + "</infEvento>");
 
                 xmlEnvio.Append("</evento>");
-
-                xmlEnvio.Append("</envEvento>");
 
                 // All working files live under PATH_RAIZ\XML_Temp. When that setting is absent,
                 // the application start-up folder is used. The XML_Temp folder is not created
@@ -138,8 +135,8 @@ namespace nfec
                         bool retorno = true;
                         try
                         {
-                            // The signed file holds only the evento element. This wraps it again
-                            // in envEvento with idLote 1, which is the envelope that is sent.
+                            // The signed file holds only the evento element. This wraps it in
+                            // envEvento with idLote 1, which is the envelope that is sent.
                             Escrita.WriteLine("<?xml version='1.0' encoding='utf-8' ?>");
                             Escrita.WriteLine("<envEvento xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"1.00\">");
                             Escrita.WriteLine("<idLote>1</idLote>");
@@ -278,8 +275,7 @@ namespace nfec
                         break;
                 }
 
-                xmlEnvio.Append(@"<?xml version='1.0' encoding='utf-8' ?>");
-                xmlEnvio.Append("<envEvento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<idLote>1</idLote>" + "<evento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<infEvento Id='ID" + tpEvento + chnfe + String.Format("{0:00}", Convert.ToInt32(seq)) + "'>");
+                xmlEnvio.Append("<evento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<infEvento Id='ID" + tpEvento + chnfe + String.Format("{0:00}", Convert.ToInt32(seq)) + "'>");
                 // cOrgao is fixed here, while GeraCCe derives it from SIGLA_UF.
                 xmlEnvio.Append("<cOrgao>91</cOrgao>");
 
@@ -304,13 +300,11 @@ namespace nfec
                 // xJust is written only when it is non-blank after trimming. A null xJust throws
                 // here.
                 if (xJust.Trim() != string.Empty)
-                    xmlEnvio.Append("<xJust>" + xJust.Trim() + "</xJust>");
+                    xmlEnvio.Append("<xJust>" + System.Security.SecurityElement.Escape(xJust.Trim()) + "</xJust>");
 
                 xmlEnvio.Append("</detEvento>" + "</infEvento>");
 
                 xmlEnvio.Append("</evento>");
-
-                xmlEnvio.Append("</envEvento>");
 
                 string pathDir = util.ParametroConfig("PATH_RAIZ", System.Windows.Forms.Application.StartupPath);
                 // The "MD" prefix in this name keeps these files apart from the CCe files for the

@@ -87,7 +87,7 @@ namespace nfec
                 string path = util.ParametroConfig("BD2", Application.StartupPath);
                 // The request file has a fixed name in the configured folder, so each call
                 // overwrites the one before it. Two calls running at once would share this file.
-                string pathEnvio = path + "distribuicaoNFe.xml";
+                string pathEnvio = path + "\\distribuicaoNFe.xml";
                 StreamWriter sWriter = new StreamWriter(pathEnvio);
                 try
                 {
@@ -140,7 +140,7 @@ namespace nfec
                 xml.Append("</nfeDadosMsg>");
                 // Envia solictação via HTTP
                 string path = util.ParametroConfig("BD2", Application.StartupPath);
-                string pathEnvio = path + "ConsultaDest.xml";
+                string pathEnvio = path + "\\ConsultaDest.xml";
                 StreamWriter sWriter = new StreamWriter(pathEnvio);
                 try
                 {
@@ -195,7 +195,7 @@ namespace nfec
                 xml.Append("</nfeDadosMsg>");
                 // Envia solictação via HTTP
                 string path = util.ParametroConfig("BD2", Application.StartupPath);
-                string pathEnvio = path + "DonwloadNFe_" + chNFe + ".xml";
+                string pathEnvio = path + "\\DonwloadNFe_" + chNFe + ".xml";
                 string pathOriginal = string.Empty;
                 // When no target path is given, the invoice is saved as <key>.xml in the
                 // configured folder. Only an empty string triggers this default, not null.

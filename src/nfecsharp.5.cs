@@ -57,19 +57,19 @@ namespace nfec
                             string arqret = string.Empty;
                             // The first and third tests compare against the same backslash, so the
                             // third branch is never reached; a leading backslash yields "xsd", a
-                            // leading slash yields "/xsd", and any other start leaves arqret empty
-                            // after showing the warning.
-                            if (arq.Substring(0, 1).ToString() == @"\")
+                            // leading slash yields "/xsd", and any other start, an empty value
+                            // included, leaves arqret empty after showing the warning.
+                            if (arq.StartsWith(@"\"))
                                 arqret = @"xsd";
-                            else if (arq.Substring(0, 1).ToString() == @"/")
+                            else if (arq.StartsWith(@"/"))
                                 arqret = @"/xsd";
-                            else if (arq.Substring(0, 1).ToString() == @"\")
+                            else if (arq.StartsWith(@"\"))
                                 arqret = @"\xsd";
                             else
                                 retorno += util.MostrarMensagem("Configuração schemas na base local está incorreta.", "Validação do XML", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
-                            //monta o caminho do schema de erro no XML
-                            string arqSchema = rk.GetValue("schemas").ToString() + @"\" + arqret;
+                            //monta o caminho do schema de erro no XML: o mesmo arquivo usado na validação
+                            string arqSchema = (arq == string.Empty ? System.Windows.Forms.Application.StartupPath : arq) + @"\" + schema;
 
                             //se o arquivo não existir, apresenta mensagem dizendo que não foi encontrado
                             if (!System.IO.File.Exists(arqSchema))
@@ -111,18 +111,18 @@ namespace nfec
                                         cont++;
                                         string textoSchema = sbSchema.ToString();
                                         string valorTag = string.Empty;
-                                        // The offset of 5 starts the tag name inside the
-                                        // "cvc-type.3.1.3:" marker itself, not after it, so the
-                                        // extracted tag begins with part of the marker text.
-                                        int posini = s.IndexOf("cvc-type.3.1.3:") + 5;
-                                        // If "não" is missing or comes before posini, the length
-                                        // is negative and Substring throws; the catch below then
-                                        // writes the generic "Tipo: 3.1.3" line instead.
-                                        int posFin = s.LastIndexOf("não");
+                                        // The tag name starts right after the "cvc-type.3.1.3:"
+                                        // marker.
+                                        int posini = s.IndexOf("cvc-type.3.1.3:") + "cvc-type.3.1.3:".Length;
+                                        // ValidarXML writes the messages without accents, so the
+                                        // end is the last "nao". If it is missing or comes before
+                                        // posini, the length is negative and Substring throws; the
+                                        // catch below then writes the generic "Tipo: 3.1.3" line.
+                                        int posFin = s.LastIndexOf("nao");
 
                                         // Both positions are taken on the same line s, so the tag
-                                        // is whatever text sits between the marker offset and the
-                                        // last "não".
+                                        // is whatever text sits between the marker and the last
+                                        // "nao".
                                         tag = s.Substring(posini, posFin - posini);
 
                                         // As in line 97, the "> 0" test means an element declared
@@ -172,6 +172,7 @@ namespace nfec
                                 msg.txtMsg.Text = sb.ToString();
                                 msg.txtMsg.SelectionLength = 0;
                                 msg.ShowDialog();
+                                msg.Dispose();
 
                                 // The error file is deleted only when the form was shown;
                                 // otherwise it stays until the next call deletes it at the start.
@@ -190,9 +191,9 @@ namespace nfec
                 }
                 finally
                 {
-                    // If OpenSubKey returned null, this Close throws from the finally block, and
-                    // that exception reaches the COM caller.
-                    rk.Close();
+                    // OpenSubKey returns null when the key is absent; there is nothing to close then.
+                    if (rk != null)
+                        rk.Close();
                 }
             }
             //se a resposta não for vazio apresenta erro caso contrário arquivo válido.
@@ -264,8 +265,7 @@ namespace nfec
                     sb.Append("</infDPEC>");
                     sb.Append("</cons>");
 
-                    // On success the stream is closed here; on an exception it is never closed, so
-                    // the file can stay locked.
+                    // On success the stream is closed here; on an exception the catch closes it.
                     fileTXT.WriteLine(sb);
                     // close the stream
                     fileTXT.Close();
@@ -279,6 +279,7 @@ namespace nfec
                         "Erro no processo: " + Ex.Message + "\r\n" +
                         pathLoteXML + " ",
                         "DORRERIX - NFe", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    fileTXT.Close();
                     // Any message from MostrarMensagem is thrown away, so an empty string always
                     // means failure.
                     retorno = ""; //caso der erro retorna nada
@@ -332,16 +333,18 @@ namespace nfec
                             else
                             {
                                 //ler as notas no disco
-                                StreamReader fileXML = new StreamReader(parImp[p]);
+                                using (StreamReader fileXML = new StreamReader(parImp[p]))
+                                {
+                                    // Every line must have at least 38 characters, or Remove
+                                    // throws and the outer catch ends the whole batch; the using
+                                    // closes the file then.
+                                    while (!fileXML.EndOfStream)
+                                        //retirar os 38 primeiros caracteres de cada linha do arquivo XML
+                                        sb.Append(fileXML.ReadLine().Remove(0, 38));
 
-                                // Every line must have at least 38 characters, or Remove throws
-                                // and the outer catch ends the whole batch.
-                                while (!fileXML.EndOfStream)
-                                    //retirar os 38 primeiros caracteres de cada linha do arquivo XML
-                                    sb.Append(fileXML.ReadLine().Remove(0, 38));
-
-                                //fecha o arquivo aberto
-                                fileXML.Close();
+                                    //fecha o arquivo aberto
+                                    fileXML.Close();
+                                }
 
                                 //após a concatenação renomeia o arquivo para não pegar no processamento de lote novamente
                                 //primeiro apaga todos os arquivos que serão renomeados
