@@ -348,7 +348,8 @@ namespace nfec
 
                                 //após a concatenação renomeia o arquivo para não pegar no processamento de lote novamente
                                 //primeiro apaga todos os arquivos que serão renomeados
-                                if (System.IO.File.Exists(parImp[p].Replace("-nfe.xml", string.Format("{0:0000000}", idLote) + ".txt")))
+                                //(sem "-nfe.xml" no nome, o destino é o próprio arquivo, que fica)
+                                if (parImp[p].IndexOf("-nfe.xml") >= 0 && System.IO.File.Exists(parImp[p].Replace("-nfe.xml", string.Format("{0:0000000}", idLote) + ".txt")))
                                     System.IO.File.Delete(parImp[p].Replace("-nfe.xml", string.Format("{0:0000000}", idLote) + ".txt"));
 
                                 //renomeia os arquivos processados
@@ -435,7 +436,8 @@ namespace nfec
                     }
                     finally
                     {
-                        rk.Close();
+                        if (rk != null)
+                            rk.Close();
                     }
                 }
 
@@ -469,7 +471,8 @@ namespace nfec
                 }
                 finally
                 {
-                    rk.Close();
+                    if (rk != null)
+                        rk.Close();
                 }
                 return retorno;
             }
