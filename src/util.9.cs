@@ -109,12 +109,11 @@ namespace nfec
 					proxy.Url = hostWS;
 					RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\bravoVia\\dfeACBr");
 					// A missing key or value reads as empty: no proxy.
-					String proxy_srv = System.Convert.ToString(key?.GetValue("Servidor"));
-					String proxy_url = "http://" + proxy_srv + ":" + key?.GetValue("Porta");
+					String proxy_url = "http://" + key?.GetValue("Servidor") + ":" + key?.GetValue("Porta");
 					String proxy_user = System.Convert.ToString(key?.GetValue("Usuario"));
 					String proxy_pass = System.Convert.ToString(key?.GetValue("Senha"));
 					key?.Close();
-					if (proxy_srv != string.Empty & proxy_user != string.Empty & proxy_pass != string.Empty)
+					if (!proxy_url.StartsWith("http://:") & proxy_user != string.Empty & proxy_pass != string.Empty)
 					{
 						if (trace == true)
 							MessageBox.Show("Aviso !! PROXY CONFIGURADO !!! Servidor: \n\n" + proxy_url + "\n Usuario:" + proxy_user + "\n Senha: " + new string('*', proxy_pass.Length), "Configurando Proxy nessa Estação", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -169,13 +168,12 @@ namespace nfec
 				proxy.nfeCabecMsgValue = cabec;
 
 				RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\bravoVia\\dfeACBr");
-				var proxy_srv = System.Convert.ToString(key?.GetValue("Servidor"));
-				var proxy_url = "http://" + proxy_srv + ":" + key?.GetValue("Porta");
+				var proxy_url = "http://" + key?.GetValue("Servidor") + ":" + key?.GetValue("Porta");
 				var proxy_user = System.Convert.ToString(key?.GetValue("Usuario"));
 				var proxy_pass = System.Convert.ToString(key?.GetValue("Senha"));
 				key?.Close();
 
-				if (proxy_srv != string.Empty & proxy_user != string.Empty & proxy_pass != string.Empty)
+				if (!proxy_url.StartsWith("http://:") & proxy_user != string.Empty & proxy_pass != string.Empty)
 				{
 
 					if (trace == true)
@@ -280,13 +278,12 @@ namespace nfec
 			var proxy = new NFeDistribuicaoNFe.NFeDistribuicaoDFe();
 			proxy.Url = hostWS;
 			RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\bravoVia\\dfeACBr");
-			var proxy_srv = System.Convert.ToString(key?.GetValue("Servidor"));
-			var proxy_url = "http://" + proxy_srv + ":" + key?.GetValue("Porta");
+			var proxy_url = "http://" + key?.GetValue("Servidor") + ":" + key?.GetValue("Porta");
 			var proxy_user = System.Convert.ToString(key?.GetValue("Usuario"));
 			var proxy_pass = System.Convert.ToString(key?.GetValue("Senha"));
 			key?.Close();
 
-			if (proxy_srv != string.Empty & proxy_user != string.Empty & proxy_pass != string.Empty)
+			if (!proxy_url.StartsWith("http://:") & proxy_user != string.Empty & proxy_pass != string.Empty)
 
 			{
 

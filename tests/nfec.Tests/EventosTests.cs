@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Xml;
-using Microsoft.Win32;
 using Xunit;
 
 namespace nfec.Tests
@@ -119,8 +118,7 @@ namespace nfec.Tests
             File.WriteAllText(dir + @"\md.xml", Evento(chave, "210200", amb.Serial));
             Ambiente.Registro(@"Software\NFEcloud", "VersaoServico", versao ?? "", "TipoEmissao", "1", "UF", "SP");
             if (versao == null) // no VersaoServico: the default 2.00
-                using (RegistryKey k = Registry.CurrentUser.OpenSubKey(@"Software\NFEcloud", true))
-                    k.DeleteValue("VersaoServico");
+                Ambiente.SemRegistro(@"Software\NFEcloud", "VersaoServico");
             Ambiente.Registro(@"Software\NFEcloud\Proxy", "Proxy", "", "Porta", "", "Usuario", "", "Senha", "");
             Ambiente.Registro("Software", "UF", "SP", "ArqErroRetorno", dir + @"\");
 
