@@ -177,7 +177,7 @@ namespace nfec
                 nfec.NFeAutorizacao.NfeAutorizacao oWS = new nfec.NFeAutorizacao.NfeAutorizacao();
                 nfec.NFeAutorizacao.nfeCabecMsg oCab = new nfec.NFeAutorizacao.nfeCabecMsg();
                 oCab.cUF = CodUFIBGE(oReg.GetValue("UF").ToString()).ToString();
-                oCab.versaoDados = oReg.GetValue("VersaoSchema").ToString();
+                oCab.versaoDados = schema;
                 oWS.nfeCabecMsgValue = oCab;
                 //Ajustado para considerar os datacenters MG / AM
                 if (TipoEmissao == 6)
@@ -185,7 +185,7 @@ namespace nfec
                     if (oReg.GetValue("TipoEnvioNFe").ToString() == "1")
                         oWS.Url = @"https://nfe.sefaz.mg.gov.br/nfe2/services/nfeHomologacao";
                     else
-                        oWS.Url = @"https://nfe.sefaz.mg.gov.br/nfe2/services/nfeStatusServico";
+                        oWS.Url = @"https://nfe.sefaz.mg.gov.br/nfe2/services/NfeAutorizacao";
                     if (trace) MessageBox.Show("TipoEmissao6", "Alerta NF-e", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 }
                 else if (TipoEmissao == 7)
@@ -193,15 +193,15 @@ namespace nfec
                     if (oReg.GetValue("TipoEnvioNFe").ToString() == "1")
                         oWS.Url = @"https://homologacao.nfe.sefaz.mg.gov.br/nfe2/services/nfeHomologacao";
                     else
-                        oWS.Url = @"https://h_nfe.fazenda.mg.gov.br/nfe2/services/nfeStatusServico";
+                        oWS.Url = @"https://h_nfe.fazenda.mg.gov.br/nfe2/services/NfeAutorizacao";
                     if (trace) MessageBox.Show("TipoEmissao7", "Alerta NF-e", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 }
                 else if (AmbWS >= 900)
                 {
                     if (oReg.GetValue("TipoEnvioNFe").ToString() == "1")
-                        oWS.Url = @"https://nfe.sefaz.am.gov.br/services2/services/cadconsultacadastro4";
+                        oWS.Url = @"https://nfe.sefaz.am.gov.br/services2/services/NfeAutorizacao";
                     else
-                        oWS.Url = @"https://nfe.sefaz.am.gov.br/services2/services/cadconsultacadastro4";
+                        oWS.Url = @"https://nfe.sefaz.am.gov.br/services2/services/NfeAutorizacao";
                     if (trace) MessageBox.Show("AmbWS >= 900 - " + AmbWS.ToString(), "Alerta NF-e", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 }
                 else
@@ -244,12 +244,10 @@ namespace nfec
             // overwrites the previous log of that status. The logs folder must already exist,
             // since StreamWriter does not create it.
             StreamWriter srcLog = new StreamWriter((oReg.GetValue("StartupPath").ToString() == String.Empty ? Application.StartupPath : oReg.GetValue("StartupPath").ToString()) + "\\logs\\log_" + RetornaValorTag(strRetorno, "cStat") + ".txt");
-            srcLog.WriteLine("SCHEMA: " + oReg.GetValue("VersaoSchema").ToString() + "\n" + strRetorno + "\n");
+            srcLog.WriteLine("SCHEMA: " + schema + "\n" + strRetorno + "\n");
             srcLog.Close();
-            // Any occurrence of "104" past the first character counts, not only a cStat of 104, so
-            // a matching number elsewhere in the reply also moves the file. A match at position 0
-            // is ignored because IndexOf must be greater than zero.
-            if (strRetorno.IndexOf("104") > 0)
+            // Only a batch cStat of 104 (the first cStat of the reply) moves the file.
+            if (RetornaValorTag(strRetorno, "cStat") == "104")
             {
                 // The sent file's name must be at least 20 characters after the last backslash, or
                 // Substring throws; those first 20 characters become the receipt number in the
