@@ -133,9 +133,7 @@ namespace nfec {
           }
 
           string versaoDados;
-          // On this path the data version sent in consReciNFe is taken from TipoEmissaoNFe, not
-          // from RetAutorizacao.
-          versaoDados = HKEY_CURRENT_USER_CONEXAO.GetValue("TipoEmissaoNFe").ToString();
+          versaoDados = HKEY_CURRENT_USER_CONEXAO.GetValue("RetAutorizacao").ToString();
 
           servico.ClientCertificates.Add(objCertificado.BuscaNroSerie(noSerieCert, false, trace));
 
@@ -161,7 +159,7 @@ namespace nfec {
 
           servico.UF = HKEY_CURRENT_USER_CONEXAO.GetValue("CodigoUF").ToString().Trim();
 
-          string sXml = "<consReciNFe versao=\"" + HKEY_CURRENT_USER_CONEXAO.GetValue("TipoEmissaoNFe").ToString().Trim() + "\" xmlns=\"http://www.portalfiscal.inf.br/nfe\"><tpAmb>" + tbAmb + "</tpAmb><nRec>" + nRec + "</nRec></consReciNFe>";
+          string sXml = "<consReciNFe versao=\"" + HKEY_CURRENT_USER_CONEXAO.GetValue("RetAutorizacao").ToString().Trim() + "\" xmlns=\"http://www.portalfiscal.inf.br/nfe\"><tpAmb>" + tbAmb + "</tpAmb><nRec>" + nRec + "</nRec></consReciNFe>";
 
           XmlDocument xmlDoc = new XmlDocument();
           xmlDoc.LoadXml(sXml);
@@ -185,12 +183,11 @@ namespace nfec {
         nfeCabecMsg.cUF = CodUFIBGE(HKEY_CURRENT_USER_CONEXAO.GetValue("CodigoUF").ToString()).ToString();
         nfeCabecMsg.versaoDados = HKEY_CURRENT_USER_CONEXAO.GetValue("RetAutorizacao").ToString();
 
-        // This applies when hostWS holds "?wsdl". The version and the endpoint are then cut from
-        // the HomologNfeUrlRecepcao registry value, but at offsets measured in hostWS. The two
-        // strings must line up at that point, or Substring takes the wrong text or throws.
+        // When hostWS holds "?wsdl", the endpoint is hostWS without it, and the version stays
+        // RetAutorizacao, as on the other paths.
         if (hostWS.IndexOf("?wsdl") > 0) {
-          nfeCabecMsg.versaoDados = HKEY_CURRENT_USER_CONEXAO.GetValue("HomologNfeUrlRecepcao").ToString().Substring(hostWS.IndexOf("?wsdl") + 1, 4);
-          hostWS = HKEY_CURRENT_USER_CONEXAO.GetValue("HomologNfeUrlRecepcao").ToString().Substring(0, hostWS.IndexOf("?wsdl"));
+          nfeCabecMsg.versaoDados = HKEY_CURRENT_USER_CONEXAO.GetValue("RetAutorizacao").ToString();
+          hostWS = hostWS.Substring(0, hostWS.IndexOf("?wsdl"));
         }
 
         servico.nfeCabecMsgValue = nfeCabecMsg;

@@ -35,7 +35,8 @@ namespace nfec.Tests
         [InlineData("SVAN", "N")]
         [InlineData("CONTINGÊNCIA SCAN", "N")]
         [InlineData("CONTINGÊNCIA SCAN", "S")]
-        public void LoteAssincronoEConsultaDoReciboDevolvemChaveEDigest(string tipoEmissaoNFe, string emiteScan)
+        [InlineData("", "N", "?wsdl")]
+        public void LoteAssincronoEConsultaDoReciboDevolvemChaveEDigest(string tipoEmissaoNFe, string emiteScan, string sufixoHost = "")
         {
             string dir = Documentos.Pasta("logs", @"enviadas\envio\temporarias");
             string chave = Documentos.Chave();
@@ -45,7 +46,7 @@ namespace nfec.Tests
             Ambiente.Registro(@"Software\Evvinor\UniNFe", "CodigoUF", "SP", "RetAutorizacao", "4.00", "PathNFe", dir, "TipoEmissaoNFe", tipoEmissaoNFe, "EmiteScan", emiteScan);
             Ambiente.Registro(@"Software\Evvinor\UniNFe\Proxy", "Servidor", "", "Porta", "", "Usuario", "", "Senha", "");
 
-            string r = new util().NfeRetAutorizacao("2", amb.Serial, amb.Sefaz.Url, nRec, false);
+            string r = new util().NfeRetAutorizacao("2", amb.Serial, amb.Sefaz.Url + sufixoHost, nRec, false);
 
             Assert.Equal("1040000" + chave + "xx" + util.RetornaValorTag(nfe, "DigestValue") + "xx", r);
             Assert.True(File.Exists(Path.Combine(dir, "104.xml")));
