@@ -223,7 +223,8 @@ namespace nfec
         /// Sends the batch in pathLoteXML. The path taken depends on the registry value
         /// versaodados: "S" uses the header-object client, where contingency settings may replace
         /// hostWS; any other value, or a missing one, sends through the client that takes the
-        /// header as a string. Returns "cStat;xMotivo. nRec" or "xMotivo. nRec".
+        /// header as a string. Both send header version 4.00. Returns "cStat;xMotivo. nRec" or
+        /// "xMotivo. nRec".
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string NfeRecepcao(string noSerieCert, string hostWS, string pathLoteXML, bool trace)
@@ -238,8 +239,6 @@ namespace nfec
             // selects the string-header client.
             try { Usasefazvirtual = SubKeyRoot.GetValue("versaodados").ToString().Trim(); } catch { }
 
-            // Note that versaodados is both this switch and, below, the header version, so in this
-            // branch the header version is sent as "S".
             if (Usasefazvirtual == "S")
             {
                 nfec.NFeRecepcao2.NfeRecepcao2 oRecep = new nfec.NFeRecepcao2.NfeRecepcao2();
@@ -248,7 +247,7 @@ namespace nfec
                 // Reads the raw registry value, unlike the query methods that go through
                 // ParametroConfig, and throws if the value is missing.
                 oCabec.cUF = CodUFIBGE(SubKeyRoot.GetValue("SOFTWAREnfecUF").ToString()).ToString();
-                oCabec.versaoDados = SubKeyRoot.GetValue("versaodados").ToString();
+                oCabec.versaoDados = "4.00";
 
                 oRecep.nfeCabecMsgValue = oCabec;
 
@@ -276,8 +275,6 @@ namespace nfec
                 {
                 }
 
-                // The URLs set for tpInd 6 or 7 are overwritten right after by the cSVC test,
-                // which always assigns Url, so they only survive until then.
                 if (cTpEmiss == 6)
                 {
                     // "H" selects the homologation host; any other value selects production.
@@ -300,7 +297,7 @@ namespace nfec
 
 
                 // A code of 900 or more forces the national environment hosts; below that, hostWS
-                // is used.
+                // is used unless tpInd 6 or 7 chose a contingency host above.
                 if (cSVC >= 900)
                 {
                     // SVAN, VCSVC, VCSVAN
@@ -312,7 +309,7 @@ namespace nfec
                     if (trace) MessageBox.Show($"Acesso WebServices SVAN - {cSVC.ToString()}", "Sefaz Virtual Ambiente Nacional", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                 }
-                else
+                else if (cTpEmiss != 6 && cTpEmiss != 7)
                 {
                     // sefaz autorizadora
                     // webserice
@@ -386,18 +383,15 @@ namespace nfec
                 arq.WriteLine("<nfeResultMsg><nfeCabecMsg versao=\"" + oCabec.versaoDados + "\"></nfeCabecMsg>" + xmlLote + "</nfeResultMsg>");
                 arq.Close();
 
-                // A plain substring test: "107" anywhere after the first character counts,
-                // including inside a receipt number or a date.
-                if (xmlLote.IndexOf("107") > 0)
+                if (RetornaValorTag(xmlLote, "cStat") == "107")
                 {
                     // Takes 20 characters after the last backslash and throws if the file name is
                     // shorter than 20.
                     string pathLoteRes = pathLoteXML.Substring(pathLoteXML.LastIndexOf(@"\") + 1, 20);
 
-                    // Unlike the response path, no backslash is put in front of "lotes", so
-                    // PastaGeral must end with one. File.Move throws if that folder is missing or
-                    // the target file already exists.
-                    File.Move(pathLoteXML, ((SubKeyRoot.GetValue("PastaGeral").ToString() == string.Empty) ? Application.StartupPath : SubKeyRoot.GetValue("PastaGeral").ToString()) + @"lotes\" + pathLoteRes + "-" + RetornaValorTag(xmlLote, "nRec") + ".xml");
+                    // File.Move throws if the lotes folder is missing or the target file already
+                    // exists.
+                    File.Move(pathLoteXML, ((SubKeyRoot.GetValue("PastaGeral").ToString() == string.Empty) ? Application.StartupPath : SubKeyRoot.GetValue("PastaGeral").ToString()) + @"\lotes\" + pathLoteRes + "-" + RetornaValorTag(xmlLote, "nRec") + ".xml");
                 }
 
                 SubKeyRoot.Close();
@@ -415,15 +409,15 @@ namespace nfec
             }
             else
             {
-                // This branch uses no proxy, and its header is a fixed string.
+                // This branch uses no proxy, and its header is a string.
                 nfec.sefazNfeRecepcao.NfeRecepcao NfeRecepcao = new nfec.sefazNfeRecepcao.NfeRecepcao();
 
                 //
                 NfeRecepcao.Url = hostWS;
                 NfeRecepcao.ClientCertificates.Add(oCert.BuscaNroSerie(noSerieCert, false, trace));
-                // cUF is fixed at 35 regardless of the configured UF, and the version is fixed at
-                // 4.00.
-                string _cabecMsg = @"<nfeCabecMsg xmlns=""http://www.portalfiscal.inf.br/nfe/wsdl/NfeRecepcao2""><cUF>35</cUF><versaoDados>4.00</versaoDados></nfeCabecMsg>";
+                // cUF comes from the configured UF, as in the other branch (SP, 35, when it is
+                // missing); the version is fixed at 4.00.
+                string _cabecMsg = @"<nfeCabecMsg xmlns=""http://www.portalfiscal.inf.br/nfe/wsdl/NfeRecepcao2""><cUF>" + CodUFIBGE(SubKeyRoot.GetValue("SOFTWAREnfecUF", "SP").ToString()) + @"</cUF><versaoDados>4.00</versaoDados></nfeCabecMsg>";
                 string _req = string.Empty;
                 StreamReader arq = new StreamReader(pathLoteXML);
 
@@ -446,12 +440,12 @@ namespace nfec
                 arqp.WriteLine(respLote);
                 arqp.Close();
 
-                // Same "107" substring test and move as the other branch, with the same
-                // 20-character and trailing-backslash requirements.
-                if (respLote.IndexOf("107") > 0)
+                // Same cStat test and move as the other branch, with the same 20-character
+                // requirement.
+                if (RetornaValorTag(respLote, "cStat") == "107")
                 {
                     string filename = pathLoteXML.Substring(pathLoteXML.LastIndexOf(@"\") + 1, 20);
-                    File.Move(pathLoteXML, ((SubKeyRoot.GetValue("PastaGeral").ToString() == string.Empty) ? Application.StartupPath : SubKeyRoot.GetValue("PastaGeral").ToString()) + @"lotes\" + filename + "-" + RetornaValorTag(respLote, "nRec") + ".xml");
+                    File.Move(pathLoteXML, ((SubKeyRoot.GetValue("PastaGeral").ToString() == string.Empty) ? Application.StartupPath : SubKeyRoot.GetValue("PastaGeral").ToString()) + @"\lotes\" + filename + "-" + RetornaValorTag(respLote, "nRec") + ".xml");
                 }
 
                 SubKeyRoot.Close();

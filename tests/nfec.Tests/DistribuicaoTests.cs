@@ -84,13 +84,12 @@ namespace nfec.Tests
             string dir = Documentos.Pasta("lotes");
             File.WriteAllText(dir + @"\Lote000000000000000002-env.xml", "<enviNFe versao=\"2.00\" xmlns=\"" + Documentos.Ns + "\"><idLote>2</idLote>"
                 + Documentos.NFe(Documentos.Chave(), amb.Serial) + "</enviNFe>");
-            // PastaGeral ends with a backslash, as the move of an accepted lot to "lotes" needs.
-            Nfec(dir + @"\", versaodados);
+            Nfec(dir, versaodados);
 
             string r = new util().NfeRecepcao(amb.Serial, amb.Sefaz.Url, dir + @"\Lote000000000000000002-env.xml", false);
 
             Assert.Matches("^" + cStat + "Lote recebido com sucesso. \\d{15}$", r);
-            Assert.True(File.Exists(dir + @"\LoteResp" + r.Substring(r.Length - 15) + ".xml"));
+            Assert.DoesNotContain("versao=\"S\"", File.ReadAllText(dir + @"\LoteResp" + r.Substring(r.Length - 15) + ".xml"));
         }
     }
 }
