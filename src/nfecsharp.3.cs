@@ -66,10 +66,11 @@ namespace nfec
                 // the dated folder below are built from this cleaned value.
                 chnfe = util.LimpaTexto(chnfe.Trim());
 
+                xmlEnvio.Append(@"<?xml version='1.0' encoding='utf-8' ?>");
                 // The Id attribute is "ID", then the event type, then the cleaned key, then the
                 // sequence padded to two digits. For example, tpEvento 110110 with seq "1" ends in
                 // "...01". A seq that is not numeric makes Convert.ToInt32 throw here.
-                xmlEnvio.Append("<evento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<infEvento Id='ID" + tpEvento + chnfe + String.Format("{0:00}", Convert.ToInt32(seq)) + "'>");
+                xmlEnvio.Append("<envEvento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<idLote>1</idLote>" + "<evento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<infEvento Id='ID" + tpEvento + chnfe + String.Format("{0:00}", Convert.ToInt32(seq)) + "'>");
 
                 xmlEnvio.Append("<cOrgao>" + util.CodUFIBGE(util.ParametroConfig("SIGLA_UF", "")) + "</cOrgao>");
 
@@ -100,6 +101,8 @@ namespace nfec
                 xmlEnvio.Append("</detEvento>" + "</infEvento>");
 
                 xmlEnvio.Append("</evento>");
+
+                xmlEnvio.Append("</envEvento>");
 
                 // All working files live under PATH_RAIZ\XML_Temp. When that setting is absent,
                 // the application start-up folder is used. The XML_Temp folder is not created
@@ -135,8 +138,8 @@ namespace nfec
                         bool retorno = true;
                         try
                         {
-                            // The signed file holds only the evento element. This wraps it in
-                            // envEvento with idLote 1, which is the envelope that is sent.
+                            // The signed file holds only the evento element. This wraps it again
+                            // in envEvento with idLote 1, which is the envelope that is sent.
                             Escrita.WriteLine("<?xml version='1.0' encoding='utf-8' ?>");
                             Escrita.WriteLine("<envEvento xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"1.00\">");
                             Escrita.WriteLine("<idLote>1</idLote>");
@@ -275,7 +278,8 @@ namespace nfec
                         break;
                 }
 
-                xmlEnvio.Append("<evento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<infEvento Id='ID" + tpEvento + chnfe + String.Format("{0:00}", Convert.ToInt32(seq)) + "'>");
+                xmlEnvio.Append(@"<?xml version='1.0' encoding='utf-8' ?>");
+                xmlEnvio.Append("<envEvento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<idLote>1</idLote>" + "<evento xmlns='http://www.portalfiscal.inf.br/nfe' versao='1.00'>" + "<infEvento Id='ID" + tpEvento + chnfe + String.Format("{0:00}", Convert.ToInt32(seq)) + "'>");
                 // cOrgao is fixed here, while GeraCCe derives it from SIGLA_UF.
                 xmlEnvio.Append("<cOrgao>91</cOrgao>");
 
@@ -305,6 +309,8 @@ namespace nfec
                 xmlEnvio.Append("</detEvento>" + "</infEvento>");
 
                 xmlEnvio.Append("</evento>");
+
+                xmlEnvio.Append("</envEvento>");
 
                 string pathDir = util.ParametroConfig("PATH_RAIZ", System.Windows.Forms.Application.StartupPath);
                 // The "MD" prefix in this name keeps these files apart from the CCe files for the
