@@ -70,18 +70,19 @@ namespace nfec
                 // certificate for the request.
                 Consulta.ClientCertificates.Add(oX509Cert.BuscaNroSerie(certificado, false, mostrarMensagens));
 
-                // The fragments have no common root, so LoadXml parses them only if the reply to a
-                // multi-root string succeeds; DocumentElement is the first element, xState.
-                string strDados = "<xState xmlns=\"http://www.portalfiscal.inf.br/cte\">DPEC</xState>";
-                strDados = strDados + "<tpAmb xmlns=\"http://www.portalfiscal.inf.br/mdfe\">" + sceCabecMsg1.versaoDados + "</tpAmb>";
+                // One consDPEC root in the header's data version holds the configured environment
+                // and the key or registration number; DocumentElement is that root.
+                string strDados = "<consDPEC xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"" + sceCabecMsg1.versaoDados + "\">";
+                strDados = strDados + "<tpAmb>" + tpAmb + "</tpAmb>";
                 strDados = strDados + "<cUF xmlns=\"http://www.portalfiscal.inf.br/mdfe\">" + cUF + "</cUF>";
 
-                // A key longer than 15 characters is sent as regDPEC; anything shorter, including
-                // an empty string, is sent as consRegDPEC.
-                if (chaveRegDPEC.Length > 15) strDados = strDados + "<regDPEC xmlns=\"http://www.portalfiscal.inf.br/cte\">" + chaveRegDPEC + "</regDPEC>";
-                else strDados = strDados + "<consRegDPEC xmlns=\"http://www.portalfiscal.inf.br/cte\">" + chaveRegDPEC + "</consRegDPEC>";
+                // A value longer than 15 characters is the 44-digit access key and is sent as
+                // chNFe; anything shorter, including an empty string, is sent as the 15-digit
+                // DPEC registration number, nRegDPEC.
+                if (chaveRegDPEC.Length > 15) strDados = strDados + "<chNFe>" + chaveRegDPEC + "</chNFe>";
+                else strDados = strDados + "<nRegDPEC>" + chaveRegDPEC + "</nRegDPEC>";
 
-                strDados = strDados + "";
+                strDados = strDados + "</consDPEC>";
 
                 XmlDocument docDPEC = new XmlDocument();
                 docDPEC.LoadXml(strDados);
