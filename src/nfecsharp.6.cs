@@ -111,9 +111,10 @@ namespace nfec
                     }
                     catch (Exception ErroXMLAssinar)
                     {
-                        // Errors are reported through MostrarMensagem and its text is appended. In
-                        // this path no fixed "-1|" code is returned, unlike the other methods.
+                        // Errors are reported through MostrarMensagem, and then, as in the other
+                        // methods, the caller gets the fixed "-1|" code.
                         retorno += util.MostrarMensagem(@"Ocorreram erros na assinatura do arquivo do XML da inutilização: " + ErroXMLAssinar.Message + @"." + nomeArquivoXML + @" - " + xJust, @"Erro ao assinar o XML da inutilizacão.", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        retorno = @"-1|INUTILIZACAO NÃO PROCESSADA.";
 
                     }
                     finally
@@ -287,7 +288,7 @@ namespace nfec
                 SCERecepcaoRFB.Url = EndSEFAZ;
 
                 RegistryKey ConfigNFeProxy = Registry.CurrentUser.OpenSubKey(@"nfecsharp");
-                string pathProxy = @"http://" + ConfigNFeProxy.GetValue(@"ProxyUser").ToString() + @":" + ConfigNFeProxy.GetValue(@"ProxyServer").ToString();
+                string pathProxy = @"http://" + ConfigNFeProxy.GetValue(@"ProxyServer").ToString();
                 string ProxyUser = ConfigNFeProxy.GetValue(@"ProxyUser").ToString();
                 string ProxyPasswd = ConfigNFeProxy.GetValue(@"ProxyPasswd").ToString();
                 ConfigNFeProxy.Close();
@@ -349,9 +350,10 @@ namespace nfec
                 // a receipt number moves the sent file.
                 if (RetornoNFeStr.IndexOf("<nRec>") > 0)
                 {
-                    // The name keeps 20 characters after the last backslash. A shorter file name
-                    // makes Substring throw.
-                    String pathnomeArquivoSalvar = pathDPECXml.Substring(pathDPECXml.LastIndexOf(@"\") + 1, 20);
+                    // The name keeps at most 20 characters after the last backslash; a shorter file
+                    // name is kept whole.
+                    String pathnomeArquivoSalvar = pathDPECXml.Substring(pathDPECXml.LastIndexOf(@"\") + 1);
+                    pathnomeArquivoSalvar = pathnomeArquivoSalvar.Substring(0, Math.Min(20, pathnomeArquivoSalvar.Length));
                     // File.Move throws if the target already exists, for example when the same
                     // receipt is saved twice.
                     File.Move(pathDPECXml, (ConfigNFe.GetValue(@"pathSalvar").ToString() == string.Empty ? Application.StartupPath : ConfigNFe.GetValue(@"pathSalvar").ToString()) + @"\" + pathnomeArquivoSalvar + @"-envDPEC_" + ExtrairNFe(RetornoNFeStr, "<nRec>") + @".xml");
