@@ -297,9 +297,9 @@ namespace nfec
             if (ValidaLicenca())
             {
                 RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\nfec", true);
-                // An empty PathSalvarArquivos value in the registry falls back to the application
-                // startup path.
-                String pathArquivos = ((key.GetValue("PathSalvarArquivos").ToString() == String.Empty) ? Application.StartupPath : key.GetValue("PathSalvarArquivos").ToString()) + "\\";
+                // An empty or missing PathSalvarArquivos value, or a missing key, falls back to the
+                // application startup path.
+                String pathArquivos = ((Convert.ToString(key?.GetValue("PathSalvarArquivos")) == String.Empty) ? Application.StartupPath : key.GetValue("PathSalvarArquivos").ToString()) + "\\";
                 String pathAutorizados = pathArquivos + "Autorizados\\" + chNFe.Substring(2, 4) + "\\";
                 String retorno = String.Empty;
                 // An existing procNFe file is returned as-is and is not rebuilt.
@@ -340,10 +340,9 @@ namespace nfec
                                 StringBuilder Auth = new StringBuilder();
                                 Auth.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
                                 Auth.Append("<nfeProc xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"" + key.GetValue("versao") + "\">");
-                                StreamReader lr = new StreamReader(fileb);
-                                while (!lr.EndOfStream)
-                                    Auth.Append(lr.ReadLine().Remove(0, 38));
-                                lr.Close();
+                                using (StreamReader lr = new StreamReader(fileb))
+                                    while (!lr.EndOfStream)
+                                        Auth.Append(lr.ReadLine().Remove(0, 38));
                                 Auth.Append("<protNFe versao=\"" + key.GetValue("versao") + "\" xmlns=\"http://www.portalfiscal.inf.br/nfe\">");
                                 Auth.Append(select.InnerXml);
                                 Auth.Append("</protNFe>");
@@ -363,7 +362,7 @@ namespace nfec
                         }
                     }
                 }
-                key.Close();
+                key?.Close();
                 return retorno;
             }
             else
