@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.Serialization;
+using System.Xml.Linq;
 using Xunit;
 
 namespace nfec.Tests
@@ -57,6 +58,18 @@ namespace nfec.Tests
             string xml = Path.GetTempFileName();
             Assert.True(Instancia().ImpCCe(xml, xml + ".pdf", 1));
             Assert.False(Instancia().ImpCCe(xml + ".ausente", xml + ".pdf", 1));
+        }
+
+        // The request is written before signing, which the licence refuses here; the file must
+        // still be one well-formed envEvento whose infEvento holds the key.
+        [Fact]
+        public void NfeCancelamentoGravaOPedidoBemFormado()
+        {
+            string dir = Documentos.Pasta(), chave = Documentos.Chave();
+            Ambiente.Registro(@"Software\nfec", "PathSalvar", dir, "SchemaVersao", "1.10", "cUF", "35", "tpAmb", "2", "MsgVersao", "1.00",
+                "ambienteHomologacao", "", "Certificado", "1");
+            Instancia().NfeCancelamento(chave, "135260000000001", "Erro de digitacao na nota");
+            Assert.Equal(chave, XDocument.Parse(File.ReadAllText(dir + @"\NFe" + chave + "-can.xml")).Root.Element(XName.Get("infEvento", Documentos.Ns)).Element(XName.Get("chNFe", Documentos.Ns)).Value);
         }
 
         // The serial is read from the hidden settings key (entry 74) and value (entry 84).
