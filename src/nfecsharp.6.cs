@@ -338,25 +338,25 @@ namespace nfec
 
                 StreamWriter SW_2;
 
-                // The reply is always saved. When it has no <nRec>, the file name ends in
+                // The reply is always saved. When it has no <nRegDPEC>, the file name ends in
                 // "retDPEC_.xml", depending on what ExtrairNFe returns, and earlier such files are
                 // overwritten.
-                SW_2 = new StreamWriter((ConfigNFe.GetValue(@"pathSalvar").ToString() == string.Empty ? Application.StartupPath : ConfigNFe.GetValue(@"pathSalvar").ToString()) + @"\retDPEC_" + ExtrairNFe(RetornoNFeStr, "<nRec>") + @".xml", false);
+                SW_2 = new StreamWriter((ConfigNFe.GetValue(@"pathSalvar").ToString() == string.Empty ? Application.StartupPath : ConfigNFe.GetValue(@"pathSalvar").ToString()) + @"\retDPEC_" + ExtrairNFe(RetornoNFeStr, "<nRegDPEC>") + @".xml", false);
 
                 SW_2.WriteLine(@"<retDPEC Versao=""" + SCECabecMsg.versaoDados + @""">" + RetornoNFeStr + @"</retDPEC>");
                 SW_2.Close();
 
                 // The test is "> 0", so a tag at position 0 does not count. Only a reply carrying
-                // a receipt number moves the sent file.
-                if (RetornoNFeStr.IndexOf("<nRec>") > 0)
+                // a DPEC registration number moves the sent file.
+                if (RetornoNFeStr.IndexOf("<nRegDPEC>") > 0)
                 {
                     // The name keeps at most 20 characters after the last backslash; a shorter file
                     // name is kept whole.
                     String pathnomeArquivoSalvar = pathDPECXml.Substring(pathDPECXml.LastIndexOf(@"\") + 1);
                     pathnomeArquivoSalvar = pathnomeArquivoSalvar.Substring(0, Math.Min(20, pathnomeArquivoSalvar.Length));
                     // File.Move throws if the target already exists, for example when the same
-                    // receipt is saved twice.
-                    File.Move(pathDPECXml, (ConfigNFe.GetValue(@"pathSalvar").ToString() == string.Empty ? Application.StartupPath : ConfigNFe.GetValue(@"pathSalvar").ToString()) + @"\" + pathnomeArquivoSalvar + @"-envDPEC_" + ExtrairNFe(RetornoNFeStr, "<nRec>") + @".xml");
+                    // registration number is saved twice.
+                    File.Move(pathDPECXml, (ConfigNFe.GetValue(@"pathSalvar").ToString() == string.Empty ? Application.StartupPath : ConfigNFe.GetValue(@"pathSalvar").ToString()) + @"\" + pathnomeArquivoSalvar + @"-envDPEC_" + ExtrairNFe(RetornoNFeStr, "<nRegDPEC>") + @".xml");
                 }
 
                 ConfigNFe.Close();
@@ -364,15 +364,15 @@ namespace nfec
                 //validar o retorno do SEFAZ sem gravar o retorno
                 string CStatAux = ExtrairNFe(RetornoNFeStr, @"<cStat>").Trim().Replace("\r\n", @"");
 
-                // The status code, when present, is followed by "|", giving "cStat|Id - nRec".
+                // The status code, when present, is followed by "|", giving "cStat|Id - nRegDPEC".
                 // This matches the "code|text" form used by the other methods.
                 if (CStatAux != "") CStatAux += "|";
 
-                RetornoNFeStr = ExtrairNFe(RetornoNFeStr, "<Id>") + @" - " + ExtrairNFe(RetornoNFeStr, "<nRec>");
+                RetornoNFeStr = ExtrairNFe(RetornoNFeStr, "<Id>") + @" - " + ExtrairNFe(RetornoNFeStr, "<nRegDPEC>");
 
                 RetornoNFeStr = RetornoNFeStr.Replace("\r\n", "");
 
-                // When both Id and nRec are empty, the string is still " - ", so the InnerText
+                // When both Id and nRegDPEC are empty, the string is still " - ", so the InnerText
                 // fallback is never taken.
                 return RetornoNFeStr == string.Empty ? RetornoXML.InnerText : CStatAux + RetornoNFeStr;
             }
