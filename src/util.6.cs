@@ -75,8 +75,9 @@ namespace nfec
                     MessageBox.Show("O xml retornado da nfec e " + nResult.InnerXml, "nfec.dll", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                 // The file name is appended directly to the configured folder, so that folder
-                // value must end with a separator. Each call overwrites the file.
-                StreamWriter SW = new StreamWriter(ParametroConfig("ArqErroRetorno", Application.StartupPath) + "NFECloud_ESTATISTICA.txt");
+                // value must end with a separator, as the default program folder is given one.
+                // Each call overwrites the file.
+                StreamWriter SW = new StreamWriter(ParametroConfig("ArqErroRetorno", Application.StartupPath + "\\") + "NFECloud_ESTATISTICA.txt");
                 try
                 {
                     SW.WriteLine("<DFe>" + nResult.InnerXml + "</DFe>");
@@ -111,7 +112,7 @@ namespace nfec
                 XmlNode nResult = ServicoNFeExecutor.Executar(webService, TipoServicoNFe.RecepcaoEvento, doc.DocumentElement, objCert);
                 if (trace)
                     MessageBox.Show("O xml retornado da nfec e " + nResult.InnerXml, "nfec.dll", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                StreamWriter SW = new StreamWriter(ParametroConfig("ArqErroRetorno", Application.StartupPath) + "NFECloud_ESTATISTICA.txt");
+                StreamWriter SW = new StreamWriter(ParametroConfig("ArqErroRetorno", Application.StartupPath + "\\") + "NFECloud_ESTATISTICA.txt");
                 try
                 {
                     SW.WriteLine("<DFe>" + nResult.InnerXml + "</DFe>");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using System.Xml;
 using Xunit;
 
@@ -117,15 +118,21 @@ namespace nfec.Tests
             string dir = Documentos.Pasta();
             File.WriteAllText(dir + @"\md.xml", Evento(chave, "210200", amb.Serial));
             Ambiente.Registro(@"Software\NFEcloud", "VersaoServico", versao ?? "", "TipoEmissao", "1", "UF", "SP");
-            if (versao == null) // no VersaoServico: the default 2.00
-                Ambiente.SemRegistro(@"Software\NFEcloud", "VersaoServico");
             Ambiente.Registro(@"Software\NFEcloud\Proxy", "Proxy", "", "Porta", "", "Usuario", "", "Senha", "");
             Ambiente.Registro("Software", "UF", "SP", "ArqErroRetorno", dir + @"\");
+            string saida = dir;
+            if (versao == null) // no VersaoServico nor ArqErroRetorno: the default 2.00 and the program folder
+            {
+                Ambiente.SemRegistro(@"Software\NFEcloud", "VersaoServico");
+                Ambiente.SemRegistro("Software", "ArqErroRetorno");
+                saida = Application.StartupPath;
+                File.Delete(saida + @"\NFECloud_ESTATISTICA.txt");
+            }
 
             string r = new util().ManifestacaoRecepcao(amb.Serial, amb.Sefaz.Url, dir + @"\md.xml", false);
 
             Assert.Contains("135Evento registrado e vinculado a NF-e", r);
-            Assert.True(File.Exists(dir + @"\NFECloud_ESTATISTICA.txt"));
+            Assert.True(File.Exists(saida + @"\NFECloud_ESTATISTICA.txt"));
         }
     }
 }
