@@ -183,10 +183,9 @@ namespace nfec {
         nfeCabecMsg.cUF = CodUFIBGE(HKEY_CURRENT_USER_CONEXAO.GetValue("CodigoUF").ToString()).ToString();
         nfeCabecMsg.versaoDados = HKEY_CURRENT_USER_CONEXAO.GetValue("RetAutorizacao").ToString();
 
-        // When hostWS holds "?wsdl", the endpoint is hostWS without it, and the version stays
-        // RetAutorizacao, as on the other paths.
+        // When hostWS holds "?wsdl", the endpoint is hostWS without it; the version stays the
+        // RetAutorizacao set above, as on the other paths.
         if (hostWS.IndexOf("?wsdl") > 0) {
-          nfeCabecMsg.versaoDados = HKEY_CURRENT_USER_CONEXAO.GetValue("RetAutorizacao").ToString();
           hostWS = hostWS.Substring(0, hostWS.IndexOf("?wsdl"));
         }
 
