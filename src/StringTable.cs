@@ -1,7 +1,7 @@
 namespace nfec
 {
     /// <summary>
-    /// The string table of ProtectedStrings.Strings under the names frmMsg and util.7 use.
+    /// The string table of ProtectedStrings.Strings under the names frmMsg and NfeCadastro use.
     /// </summary>
     internal static class StringTable
     {
