@@ -26,7 +26,7 @@ namespace nfec
             // exist, CU is null, and every CU.GetValue call below throws; each check's catch then
             // records its own "cannot read" entry, so a missing key gives one entry per check, not
             // a crash.
-            RegistryKey CU = Registry.CurrentUser.OpenSubKey(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(74), true);
+            RegistryKey CU = Registry.CurrentUser.OpenSubKey(Cadeias.Obtem(74), true);
 
             // Collects every problem entry. It is shown only once, after all checks have run, so
             // the checks must not return early.
@@ -41,20 +41,20 @@ namespace nfec
                     // GetValue returns null for a missing value, and ToString on null throws. The
                     // catch below turns that into a "cannot read" entry, so a missing value and a
                     // bad value give different entries.
-                    string sHardwareSN = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(220)).ToString();
+                    string sHardwareSN = CU.GetValue(Cadeias.Obtem(220)).ToString();
                     // The value must equal one of two fixed strings. Any other value, including an
                     // empty one, counts as a problem.
-                    if (sHardwareSN != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(240) && sHardwareSN != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(246))
+                    if (sHardwareSN != Cadeias.Obtem(240) && sHardwareSN != Cadeias.Obtem(246))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(260));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(260));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(436));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(436));
                     bRet = false;
                 }
                 #endregion
@@ -63,22 +63,22 @@ namespace nfec
 
                 try
                 {
-                    string sCAPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(632)).ToString();
+                    string sCAPath = CU.GetValue(Cadeias.Obtem(632)).ToString();
 
                     // Same two-choice rule as above, but with a different pair of accepted
                     // strings. One string (the one at 240) appears in several pairs in this
                     // method, so changing it affects more than one check.
-                    if (sCAPath != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(656) && sCAPath != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(240))
+                    if (sCAPath != Cadeias.Obtem(656) && sCAPath != Cadeias.Obtem(240))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(662));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(662));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(846));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(846));
                     bRet = false;
                 }
 
@@ -88,25 +88,25 @@ namespace nfec
 
                 try
                 {
-                    string sLSFileUploadUrl = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1046)).ToString();
+                    string sLSFileUploadUrl = CU.GetValue(Cadeias.Obtem(1046)).ToString();
                     // The empty case is reported and fails the check. The value is tested for
                     // emptiness before the format check runs.
                     if (sLSFileUploadUrl == string.Empty)
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1058));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(1058));
                         bRet = false;
                     }
                     else if (!IsURL(sLSFileUploadUrl))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1166) + sLSFileUploadUrl + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1186));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(1166) + sLSFileUploadUrl + Cadeias.Obtem(1186));
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1290));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(1290));
                     bRet = false;
                 }
 
@@ -116,20 +116,20 @@ namespace nfec
 
                 try
                 {
-                    string sLSNFeService = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1478)).ToString();
+                    string sLSNFeService = CU.GetValue(Cadeias.Obtem(1478)).ToString();
                     // This setting accepts four values, unlike the two-value settings above.
-                    if (sLSNFeService != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(240) && sLSNFeService != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(246) &&
-                        sLSNFeService != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1506) && sLSNFeService != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1512))
+                    if (sLSNFeService != Cadeias.Obtem(240) && sLSNFeService != Cadeias.Obtem(246) &&
+                        sLSNFeService != Cadeias.Obtem(1506) && sLSNFeService != Cadeias.Obtem(1512))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1518));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(1518));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1790));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(1790));
                     bRet = false;
                 }
                 #endregion
@@ -137,21 +137,21 @@ namespace nfec
                 #region 取 sRequesterUF
                 try
                 {
-                    string sRequesterUF = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(1994)).ToString();
+                    string sRequesterUF = CU.GetValue(Cadeias.Obtem(1994)).ToString();
                     // File.Exists returns false, without throwing, for an empty or badly formed
                     // path. So an empty value is reported as a missing file, not through the
                     // catch.
                     if (!File.Exists(sRequesterUF))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2016) + sRequesterUF + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2036));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(2016) + sRequesterUF + Cadeias.Obtem(2036));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2112));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(2112));
                     bRet = false;
                 }
 
@@ -160,21 +160,21 @@ namespace nfec
                 #region 取 RunLog
                 try
                 {
-                    string sRunLog = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2310)).ToString();
+                    string sRunLog = CU.GetValue(Cadeias.Obtem(2310)).ToString();
                     // Uses the non-short-circuit &, so all four comparisons run. With plain
                     // strings the result is the same as with &&.
-                    if (sRunLog != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(656) & sRunLog != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(240) &
-                         sRunLog != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(246) & sRunLog != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2336))
+                    if (sRunLog != Cadeias.Obtem(656) & sRunLog != Cadeias.Obtem(240) &
+                         sRunLog != Cadeias.Obtem(246) & sRunLog != Cadeias.Obtem(2336))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2342));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(2342));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2628));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(2628));
                     bRet = false;
                 }
                 // This block belongs to the RunLog region but checks a certificate file. The path
@@ -182,11 +182,11 @@ namespace nfec
                 // around it do not cause a false "file missing" entry.
                 try
                 {
-                    string sCAPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2830)).ToString().Trim();
+                    string sCAPath = CU.GetValue(Cadeias.Obtem(2830)).ToString().Trim();
                     if (!File.Exists(sCAPath))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2016) + sCAPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2854));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(2016) + sCAPath + Cadeias.Obtem(2854));
                         bRet = false;
                     }
                     else
@@ -203,7 +203,7 @@ namespace nfec
                                 // The test is "> 0", not ">= 0". A line that starts with the
                                 // marker, where IndexOf returns 0, does not count as a match; the
                                 // marker has to appear after at least one character on the line.
-                                if (sr.ReadLine().IndexOf(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(3000)) > 0)
+                                if (sr.ReadLine().IndexOf(Cadeias.Obtem(3000)) > 0)
                                 {
                                     bMatch = true;
                                     break;
@@ -220,7 +220,7 @@ namespace nfec
                         if (!bMatch)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(3016));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(3016));
                             bRet = false;
                         }
                     }
@@ -228,7 +228,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(3170));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(3170));
                     bRet = false;
                 }
 
@@ -237,11 +237,11 @@ namespace nfec
                 // message, but this path is not trimmed.
                 try
                 {
-                    string sCAPathX = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(3370)).ToString();
+                    string sCAPathX = CU.GetValue(Cadeias.Obtem(3370)).ToString();
                     if (!File.Exists(sCAPathX))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(2016) + sCAPathX + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(3408));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(2016) + sCAPathX + Cadeias.Obtem(3408));
                         bRet = false;
                     }
                     else
@@ -252,7 +252,7 @@ namespace nfec
                         {
                             while (!sr.EndOfStream)
                             {
-                                if (sr.ReadLine().IndexOf(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(3000)) > 0)
+                                if (sr.ReadLine().IndexOf(Cadeias.Obtem(3000)) > 0)
                                 {
                                     bMatch = true;
                                     break;
@@ -267,7 +267,7 @@ namespace nfec
                         if (!bMatch)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(3016));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(3016));
                             bRet = false;
                         }
                     }
@@ -276,7 +276,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(3568));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(3568));
                     bRet = false;
                 }
 
@@ -285,13 +285,13 @@ namespace nfec
                 #region 取 LSEnterprisePath
                 try
                 {
-                    string sLSEnterprisePath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(84)).ToString();
+                    string sLSEnterprisePath = CU.GetValue(Cadeias.Obtem(84)).ToString();
                     // Only an empty value is rejected here. Whether the folder actually exists is
                     // not tested in this region.
                     if (sLSEnterprisePath == string.Empty)
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(3782));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(3782));
                         bRet = false;
                     }
 
@@ -299,7 +299,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4176));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4176));
                     bRet = false;
                 }
 
@@ -313,14 +313,14 @@ namespace nfec
                     // one at 4392). Each appends a fixed sub-path and checks that the folder
                     // exists. The base is joined by plain string concatenation, so it must already
                     // end in whatever separator the sub-path expects.
-                    string sLSEnterprisePath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSEnterprisePath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
                     // Directory.Exists returns false, without throwing, for a missing or invalid
                     // path. So an empty base is reported as a missing folder.
-                    if (!Directory.Exists(sLSEnterprisePath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4422)))
+                    if (!Directory.Exists(sLSEnterprisePath + Cadeias.Obtem(4422)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSEnterprisePath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4464));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath + Cadeias.Obtem(4464));
                         bRet = false;
                     }
 
@@ -330,7 +330,7 @@ namespace nfec
                     // All the folder checks share one read-error message (4518). When the base
                     // value is missing, the same entry appears once for each folder check.
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -340,12 +340,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSEnterprisePath0 = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSEnterprisePath0 = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSEnterprisePath0 + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4724)))
+                    if (!Directory.Exists(sLSEnterprisePath0 + Cadeias.Obtem(4724)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSEnterprisePath0 + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4754));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath0 + Cadeias.Obtem(4754));
                         bRet = false;
                     }
 
@@ -353,7 +353,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -363,12 +363,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSEnterprisePath1 = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSEnterprisePath1 = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSEnterprisePath1 + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4826)))
+                    if (!Directory.Exists(sLSEnterprisePath1 + Cadeias.Obtem(4826)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSEnterprisePath1 + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4874));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath1 + Cadeias.Obtem(4874));
                         bRet = false;
                     }
 
@@ -376,7 +376,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -385,12 +385,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSEnterprisePath2 = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSEnterprisePath2 = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSEnterprisePath2 + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4964)))
+                    if (!Directory.Exists(sLSEnterprisePath2 + Cadeias.Obtem(4964)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSEnterprisePath2 + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5038));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath2 + Cadeias.Obtem(5038));
                         bRet = false;
                     }
 
@@ -398,7 +398,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -408,12 +408,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSEnterprisePath3 = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSEnterprisePath3 = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSEnterprisePath3 + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5154)))
+                    if (!Directory.Exists(sLSEnterprisePath3 + Cadeias.Obtem(5154)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSEnterprisePath3 + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5228));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath3 + Cadeias.Obtem(5228));
                         bRet = false;
                     }
 
@@ -421,7 +421,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
 
@@ -436,12 +436,12 @@ namespace nfec
                     // The LSWSDLPath1 and LSWSDLPath2 checks test exactly the same sub-path (5344)
                     // under the same base. Only their messages differ, so one missing folder
                     // produces two numbered entries.
-                    string sLSWSDLPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSWSDLPath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5344)))
+                    if (!Directory.Exists(sLSWSDLPath + Cadeias.Obtem(5344)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5390));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSWSDLPath + Cadeias.Obtem(5390));
                         bRet = false;
                     }
 
@@ -449,7 +449,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -459,12 +459,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSWSDLPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSWSDLPath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5344)))
+                    if (!Directory.Exists(sLSWSDLPath + Cadeias.Obtem(5344)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5478));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSWSDLPath + Cadeias.Obtem(5478));
                         bRet = false;
                     }
 
@@ -472,7 +472,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -482,12 +482,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSWSDLPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSWSDLPath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5558)))
+                    if (!Directory.Exists(sLSWSDLPath + Cadeias.Obtem(5558)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5604));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSWSDLPath + Cadeias.Obtem(5604));
                         bRet = false;
                     }
 
@@ -495,7 +495,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -505,12 +505,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSWSDLPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSWSDLPath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5692)))
+                    if (!Directory.Exists(sLSWSDLPath + Cadeias.Obtem(5692)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5716));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSWSDLPath + Cadeias.Obtem(5716));
                         bRet = false;
                     }
 
@@ -518,7 +518,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -527,12 +527,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSWSDLPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSWSDLPath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5782)))
+                    if (!Directory.Exists(sLSWSDLPath + Cadeias.Obtem(5782)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5832));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSWSDLPath + Cadeias.Obtem(5832));
                         bRet = false;
                     }
 
@@ -540,7 +540,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
 
@@ -551,12 +551,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSWSDLPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSWSDLPath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5924)))
+                    if (!Directory.Exists(sLSWSDLPath + Cadeias.Obtem(5924)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(5954));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSWSDLPath + Cadeias.Obtem(5954));
                         bRet = false;
                     }
 
@@ -564,7 +564,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -573,12 +573,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSWSDLPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString().Trim();
+                    string sLSWSDLPath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(6026)))
+                    if (!Directory.Exists(sLSWSDLPath + Cadeias.Obtem(6026)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSWSDLPath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(6054));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSWSDLPath + Cadeias.Obtem(6054));
                         bRet = false;
                     }
 
@@ -586,7 +586,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -595,18 +595,18 @@ namespace nfec
                 try
                 {
                     // Two-value setting, like HardwareSN, using the same two accepted strings.
-                    string sLSChromeHeadless = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(6124)).ToString();
-                    if (sLSChromeHeadless != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(240) & sLSChromeHeadless != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(246))
+                    string sLSChromeHeadless = CU.GetValue(Cadeias.Obtem(6124)).ToString();
+                    if (sLSChromeHeadless != Cadeias.Obtem(240) & sLSChromeHeadless != Cadeias.Obtem(246))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(6146));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(6146));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(6370));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(6370));
                     bRet = false;
                 }
                 #endregion
@@ -615,18 +615,18 @@ namespace nfec
                 try
                 {
                     // Two-value setting that accepts the same pair as CAPath.
-                    string sLSAutoDownloadWSDL = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(6568)).ToString();
-                    if (sLSAutoDownloadWSDL != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(656) & sLSAutoDownloadWSDL != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(240))
+                    string sLSAutoDownloadWSDL = CU.GetValue(Cadeias.Obtem(6568)).ToString();
+                    if (sLSAutoDownloadWSDL != Cadeias.Obtem(656) & sLSAutoDownloadWSDL != Cadeias.Obtem(240))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(6598));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(6598));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(6834));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(6834));
                     bRet = false;
                 }
                 #endregion
@@ -634,20 +634,20 @@ namespace nfec
                 #region 取 LSENVIO_WS_URL
                 try
                 {
-                    string sLSENVIO_WS_URL = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(7040)).ToString();
+                    string sLSENVIO_WS_URL = CU.GetValue(Cadeias.Obtem(7040)).ToString();
                     // For both service addresses, only an empty value is rejected. Unlike
                     // LSFileUploadUrl, no format check is applied.
                     if (sLSENVIO_WS_URL == string.Empty)
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(7058));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(7058));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(7232));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(7232));
                     bRet = false;
                 }
                 #endregion
@@ -655,18 +655,18 @@ namespace nfec
                 #region 取 LSDPEC_WS_URL
                 try
                 {
-                    string sLSDPEC_WS_URL = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(7426)).ToString();
+                    string sLSDPEC_WS_URL = CU.GetValue(Cadeias.Obtem(7426)).ToString();
                     if (sLSDPEC_WS_URL == string.Empty)
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(7444));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(7444));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(7618));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(7618));
                     bRet = false;
                 }
                 #endregion
@@ -678,30 +678,30 @@ namespace nfec
                 bool bTrataDistribuidor = true;
                 try
                 {
-                    string sLSDistribuidor = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(7812)).ToString();
+                    string sLSDistribuidor = CU.GetValue(Cadeias.Obtem(7812)).ToString();
                     if (sLSDistribuidor == string.Empty)
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(7822));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(7822));
                         bRet = false;
                     }
-                    else if (sLSDistribuidor != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(7990) & sLSDistribuidor != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(8000))
+                    else if (sLSDistribuidor != Cadeias.Obtem(7990) & sLSDistribuidor != Cadeias.Obtem(8000))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(8010));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(8010));
                         bRet = false;
                     }
 
                     // Only the second accepted value (8000) turns off the distributor checks. The
                     // first accepted value, an empty value and an unknown value all leave them on.
-                    if (sLSDistribuidor == ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(8000))
+                    if (sLSDistribuidor == Cadeias.Obtem(8000))
                         bTrataDistribuidor = false;
 
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(8176));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(8176));
                     bRet = false;
                 }
                 #endregion
@@ -713,103 +713,103 @@ namespace nfec
                 {
                     try
                     {
-                        string sLSDIST_Host = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(8362)).ToString();
+                        string sLSDIST_Host = CU.GetValue(Cadeias.Obtem(8362)).ToString();
                         if (sLSDIST_Host == string.Empty)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(8394));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(8394));
                             bRet = false;
                         }
                     }
                     catch
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(8582));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(8582));
                         bRet = false;
                     }
 
                     try
                     {
-                        string sLSDIST_ExternalPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(8790)).ToString();
+                        string sLSDIST_ExternalPath = CU.GetValue(Cadeias.Obtem(8790)).ToString();
                         if (sLSDIST_ExternalPath == string.Empty)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(8834));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(8834));
                             bRet = false;
                         }
                     }
                     catch
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(9034));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(9034));
                         bRet = false;
                     }
 
                     try
                     {
-                        string sLSDIST_SFTP_Host = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(9254)).ToString();
+                        string sLSDIST_SFTP_Host = CU.GetValue(Cadeias.Obtem(9254)).ToString();
                         if (sLSDIST_SFTP_Host == string.Empty)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(9292));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(9292));
                             bRet = false;
                         }
                     }
                     catch
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(9486));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(9486));
                         bRet = false;
                     }
 
                     try
                     {
-                        string sLSDIST_SFTP_ExternalPath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(9700)).ToString();
+                        string sLSDIST_SFTP_ExternalPath = CU.GetValue(Cadeias.Obtem(9700)).ToString();
                         if (sLSDIST_SFTP_ExternalPath == string.Empty)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(9738));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(9738));
                             bRet = false;
                         }
                     }
                     catch
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(9932));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(9932));
                         bRet = false;
                     }
 
                     try
                     {
-                        string sLSDIST_SFTP_Port = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(10146)).ToString();
+                        string sLSDIST_SFTP_Port = CU.GetValue(Cadeias.Obtem(10146)).ToString();
                         if (sLSDIST_SFTP_Port == string.Empty)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(10182));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(10182));
                             bRet = false;
                         }
                     }
                     catch
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(10374));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(10374));
                         bRet = false;
                     }
 
                     try
                     {
-                        string sLSDIST_SFTP_User = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(10586)).ToString();
+                        string sLSDIST_SFTP_User = CU.GetValue(Cadeias.Obtem(10586)).ToString();
                         if (sLSDIST_SFTP_User == string.Empty)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(10620));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(10620));
                             bRet = false;
                         }
                     }
                     catch
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(10810));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(10810));
                         bRet = false;
                     }
                 }
@@ -821,13 +821,13 @@ namespace nfec
                     // The proxy settings live under a different key, opened read-only and closed
                     // when this block ends. If that key is missing, CU_Client is null, the reads
                     // below throw, and the outer catch records a single proxy read error.
-                    using RegistryKey CU_Client = Registry.CurrentUser.OpenSubKey(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11020), false);
+                    using RegistryKey CU_Client = Registry.CurrentUser.OpenSubKey(Cadeias.Obtem(11020), false);
 
                     // All three values are read before any is tested. If any one of them is
                     // missing, the outer catch fires, even when no proxy host is set.
-                    string sProxyPort = CU_Client.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11042)).ToString().Trim();
-                    string sProxyHost = CU_Client.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11056)).ToString().Trim();
-                    string sProxyTimeout = CU_Client.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11084)).ToString().Trim();
+                    string sProxyPort = CU_Client.GetValue(Cadeias.Obtem(11042)).ToString().Trim();
+                    string sProxyHost = CU_Client.GetValue(Cadeias.Obtem(11056)).ToString().Trim();
+                    string sProxyTimeout = CU_Client.GetValue(Cadeias.Obtem(11084)).ToString().Trim();
                     // An empty host means no proxy is used, so the port, timeout and connection
                     // checks are all skipped.
                     if (sProxyHost != string.Empty)
@@ -835,7 +835,7 @@ namespace nfec
                         if (sProxyPort == string.Empty)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11094));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(11094));
                             bRet = false;
                         }
                         else
@@ -850,7 +850,7 @@ namespace nfec
                             catch
                             {
                                 nStep++;
-                                sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11094));
+                                sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(11094));
                                 bRet = false;
                             }
                         }
@@ -860,7 +860,7 @@ namespace nfec
                         if (sProxyTimeout == string.Empty)
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11284) + sProxyTimeout + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11306));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(11284) + sProxyTimeout + Cadeias.Obtem(11306));
                             bRet = false;
                         }
                         else
@@ -872,17 +872,17 @@ namespace nfec
                                 // values pass. For example, a number with a leading zero or a plus
                                 // sign parses fine but still fails.
                                 int.Parse(sProxyTimeout);
-                                if (sProxyTimeout != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(656) & sProxyTimeout != ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(240))
+                                if (sProxyTimeout != Cadeias.Obtem(656) & sProxyTimeout != Cadeias.Obtem(240))
                                 {
                                     nStep++;
-                                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11284) + sProxyTimeout + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11306));
+                                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(11284) + sProxyTimeout + Cadeias.Obtem(11306));
                                     bRet = false;
                                 }
                             }
                             catch
                             {
                                 nStep++;
-                                sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11284) + sProxyTimeout + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11306));
+                                sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(11284) + sProxyTimeout + Cadeias.Obtem(11306));
                                 bRet = false;
                             }
                         }
@@ -901,7 +901,7 @@ namespace nfec
                         catch
                         {
                             nStep++;
-                            sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11490) + sProxyHost + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11602));
+                            sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(11490) + sProxyHost + Cadeias.Obtem(11602));
                             bRet = false;
                         }
 
@@ -911,7 +911,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11726));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(11726));
                     bRet = false;
                 }
                 #endregion
@@ -919,7 +919,7 @@ namespace nfec
                 #region 取 LSTemposAguardaProcesso
                 try
                 {
-                    string sLSTemposAguardaProcesso = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(11964)).ToString();
+                    string sLSTemposAguardaProcesso = CU.GetValue(Cadeias.Obtem(11964)).ToString();
                     // The value is parsed before the empty test. An empty string makes int.Parse
                     // throw, so the empty case always ends in the catch and records message 12432;
                     // the message 12012 below is never reached.
@@ -927,14 +927,14 @@ namespace nfec
                     if (sLSTemposAguardaProcesso == string.Empty)
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(12012));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(12012));
                         bRet = false;
                     }
                 }
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(12432));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(12432));
                     bRet = false;
                 }
 
@@ -947,12 +947,12 @@ namespace nfec
                     // This xml folder check is the only folder check that does not trim the base
                     // path. Trailing spaces stay in the path and can make an existing folder look
                     // missing.
-                    string sLSEnterprisePath = CU.GetValue(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4392)).ToString();
+                    string sLSEnterprisePath = CU.GetValue(Cadeias.Obtem(4392)).ToString();
 
-                    if (!Directory.Exists(sLSEnterprisePath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(12874)))
+                    if (!Directory.Exists(sLSEnterprisePath + Cadeias.Obtem(12874)))
                     {
                         nStep++;
-                        sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4434) + sLSEnterprisePath + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(12912));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath + Cadeias.Obtem(12912));
                         bRet = false;
                     }
 
@@ -960,7 +960,7 @@ namespace nfec
                 catch
                 {
                     nStep++;
-                    sMsg.Append(ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(252) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(4518));
+                    sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4518));
                     bRet = false;
                 }
                 #endregion
@@ -972,8 +972,8 @@ namespace nfec
                 if (nStep > 0)
                 {
                     frmMsg frm = new frmMsg();
-                    frm.Text = ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(12992);
-                    frm.txtMsg.Text = ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(13032) + nStep.ToString() + ldAIAAXC3fVlULS6tH.H74XLjOHFGu9x1F2CF.c0pHra7bY7(13054);
+                    frm.Text = Cadeias.Obtem(12992);
+                    frm.txtMsg.Text = Cadeias.Obtem(13032) + nStep.ToString() + Cadeias.Obtem(13054);
                     frm.txtMsg.Text += sMsg.ToString();
                     // Clears the text selection so the list is not shown highlighted when the
                     // dialog opens.
