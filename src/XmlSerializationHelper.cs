@@ -18,7 +18,7 @@ namespace nfec
             using (MemoryStream memoryStream = new MemoryStream())
               {
                 // An object whose type the serializer cannot write yields null instead of an
-                // exception. The XmlSerializer constructor on line 21 sits outside this try, so
+                // exception. The XmlSerializer constructor above sits outside this try, so
                 // its failures still propagate.
                 try { xs.Serialize(memoryStream, e); }
                 catch (System.InvalidOperationException) { return null; }

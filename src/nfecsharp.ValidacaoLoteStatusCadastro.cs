@@ -125,7 +125,7 @@ namespace nfec
                                         // "nao".
                                         tag = s.Substring(posini, posFin - posini);
 
-                                        // As in line 97, the "> 0" test means an element declared
+                                        // As in the marker test above, the "> 0" test means an element declared
                                         // at the very start of the schema text is not found, and
                                         // valorTag stays empty.
                                         if (sbSchema.ToString().IndexOf(@"<xs:element name=""" + tag + @"""") > 0)
