@@ -212,16 +212,16 @@ namespace nfec
 					// version-4 path.
 					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 					cadConsultaCadastro.Url = url;
-					RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey(StringTable.Strings.Get(49726));
+					RegistryKey proxyKey = Registry.CurrentUser.OpenSubKey(StringTable.Strings.Get(49726));
 					// The proxy address is built from fixed prefix and separator strings around
 					// the host and port values. A missing host, port, user or password value makes
 					// ToString throw here.
-					string proxyAddress = StringTable.Strings.Get(49748) + registryKey2.GetValue(StringTable.Strings.Get(49766)).ToString() + StringTable.Strings.Get(49778) + registryKey2.GetValue(StringTable.Strings.Get(11042)).ToString();
-					string proxyUser = registryKey2.GetValue(StringTable.Strings.Get(49784)).ToString();
-					string proxyPassword = registryKey2.GetValue(StringTable.Strings.Get(49802)).ToString();
+					string proxyAddress = StringTable.Strings.Get(49748) + proxyKey.GetValue(StringTable.Strings.Get(49766)).ToString() + StringTable.Strings.Get(49778) + proxyKey.GetValue(StringTable.Strings.Get(11042)).ToString();
+					string proxyUser = proxyKey.GetValue(StringTable.Strings.Get(49784)).ToString();
+					string proxyPassword = proxyKey.GetValue(StringTable.Strings.Get(49802)).ToString();
 					// The proxy key is closed before any request is sent, so the key is not held
 					// open during the call.
-					registryKey2.Close();
+					proxyKey.Close();
 					// The proxy is set only when host, user and password are all non-empty.
 					// Otherwise the service object keeps its default proxy settings.
 					if (!proxyAddress.StartsWith(StringTable.Strings.Get(49748) + StringTable.Strings.Get(49778)) && proxyUser != string.Empty && proxyPassword != string.Empty)
@@ -243,19 +243,19 @@ namespace nfec
 					// requires it during the TLS handshake. The lookup uses the serial number
 					// passed in noSerieCert.
 					cadConsultaCadastro.ClientCertificates.Add(certificado.BuscaNroSerie(noSerieCert, false, trace));
-					string xmlEnvio4 = StringTable.Strings.Get(90080);
-					xmlEnvio4 = xmlEnvio4 + UF + StringTable.Strings.Get(22736);
-					xmlEnvio4 += ((LimpaTexto(cnpj).Length > 12) ? StringTable.Strings.Get(13562) + LimpaTexto(cnpj) + StringTable.Strings.Get(13578) : (StringTable.Strings.Get(18214) + LimpaTexto(cnpj) + StringTable.Strings.Get(18228)));
-					xmlEnvio4 += StringTable.Strings.Get(90364);
-					XmlDocument xmlDocument2 = new XmlDocument();
-					xmlDocument2.LoadXml(xmlEnvio4);
+					string xmlEnvio = StringTable.Strings.Get(90080);
+					xmlEnvio = xmlEnvio + UF + StringTable.Strings.Get(22736);
+					xmlEnvio += ((LimpaTexto(cnpj).Length > 12) ? StringTable.Strings.Get(13562) + LimpaTexto(cnpj) + StringTable.Strings.Get(13578) : (StringTable.Strings.Get(18214) + LimpaTexto(cnpj) + StringTable.Strings.Get(18228)));
+					xmlEnvio += StringTable.Strings.Get(90364);
+					XmlDocument xmlDocument = new XmlDocument();
+					xmlDocument.LoadXml(xmlEnvio);
 					if (trace)
 					{
 						// In trace mode each dialog blocks until the user closes it, so the
 						// request is held up until then.
-						MessageBox.Show(StringTable.Strings.Get(92292) + cadConsultaCadastro.Url + StringTable.Strings.Get(13188) + xmlDocument2.DocumentElement.InnerXml, StringTable.Strings.Get(92306));
+						MessageBox.Show(StringTable.Strings.Get(92292) + cadConsultaCadastro.Url + StringTable.Strings.Get(13188) + xmlDocument.DocumentElement.InnerXml, StringTable.Strings.Get(92306));
 					}
-					xmlNode = cadConsultaCadastro.consultaCadastro(xmlDocument2.DocumentElement);
+					xmlNode = cadConsultaCadastro.consultaCadastro(xmlDocument.DocumentElement);
 					if (trace)
 					{
 						MessageBox.Show(StringTable.Strings.Get(92292) + cadConsultaCadastro.Url + StringTable.Strings.Get(13188) + xmlNode.InnerXml, StringTable.Strings.Get(92364));
@@ -272,7 +272,7 @@ namespace nfec
 				}
 				else if (UF == StringTable.Strings.Get(55234))
 				{
-					NFeCadastroCE.CadConsultaCadastro2 cadConsultaCadastro2 = new NFeCadastroCE.CadConsultaCadastro2();
+					NFeCadastroCE.CadConsultaCadastro2 cadConsultaCadastro = new NFeCadastroCE.CadConsultaCadastro2();
 					NFeCadastroCE.nfeCabecMsg nfeCabecMsg = new NFeCadastroCE.nfeCabecMsg();
 					// cUF takes the numeric state code from CodUFIBGE, not the two-letter UF, and
 					// is sent in the SOAP header.
@@ -280,42 +280,42 @@ namespace nfec
 					// The header data version is the same value used by the generic version-2
 					// branch.
 					nfeCabecMsg.versaoDados = StringTable.Strings.Get(77178);
-					cadConsultaCadastro2.nfeCabecMsgValue = nfeCabecMsg;
-					cadConsultaCadastro2.Url = url;
-					RegistryKey registryKey3 = Registry.CurrentUser.OpenSubKey(StringTable.Strings.Get(49726));
-					string proxyAddress = StringTable.Strings.Get(49748) + registryKey3.GetValue(StringTable.Strings.Get(49766)).ToString() + StringTable.Strings.Get(49778) + registryKey3.GetValue(StringTable.Strings.Get(11042)).ToString();
-					string proxyUser = registryKey3.GetValue(StringTable.Strings.Get(49784)).ToString();
-					string proxyPassword = registryKey3.GetValue(StringTable.Strings.Get(49802)).ToString();
-					registryKey3.Close();
+					cadConsultaCadastro.nfeCabecMsgValue = nfeCabecMsg;
+					cadConsultaCadastro.Url = url;
+					RegistryKey proxyKey = Registry.CurrentUser.OpenSubKey(StringTable.Strings.Get(49726));
+					string proxyAddress = StringTable.Strings.Get(49748) + proxyKey.GetValue(StringTable.Strings.Get(49766)).ToString() + StringTable.Strings.Get(49778) + proxyKey.GetValue(StringTable.Strings.Get(11042)).ToString();
+					string proxyUser = proxyKey.GetValue(StringTable.Strings.Get(49784)).ToString();
+					string proxyPassword = proxyKey.GetValue(StringTable.Strings.Get(49802)).ToString();
+					proxyKey.Close();
 					if (!proxyAddress.StartsWith(StringTable.Strings.Get(49748) + StringTable.Strings.Get(49778)) && proxyUser != string.Empty && proxyPassword != string.Empty)
 					{
 						if (trace)
 						{
 							MessageBox.Show(StringTable.Strings.Get(49816) + proxyAddress + StringTable.Strings.Get(49830) + proxyUser + StringTable.Strings.Get(49856) + new string('*', proxyPassword.Length), StringTable.Strings.Get(49878), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 						}
-						WebProxy webProxy2 = new WebProxy();
-						Uri address2 = new Uri(proxyAddress);
-						NetworkCredential networkCredential2 = new NetworkCredential(proxyUser, proxyPassword);
-						webProxy2.Address = address2;
-						webProxy2.Credentials = networkCredential2;
-						cadConsultaCadastro2.Proxy = webProxy2;
+						WebProxy webProxy = new WebProxy();
+						Uri address = new Uri(proxyAddress);
+						NetworkCredential networkCredential = new NetworkCredential(proxyUser, proxyPassword);
+						webProxy.Address = address;
+						webProxy.Credentials = networkCredential;
+						cadConsultaCadastro.Proxy = webProxy;
 					}
-					cadConsultaCadastro2.ClientCertificates.Add(certificado.BuscaNroSerie(noSerieCert, false, trace));
-					string xmlEnvioCE = StringTable.Strings.Get(90080);
-					xmlEnvioCE = xmlEnvioCE + UF + StringTable.Strings.Get(22736);
-					xmlEnvioCE += ((LimpaTexto(cnpj).Length > 12) ? StringTable.Strings.Get(13562) + LimpaTexto(cnpj) + StringTable.Strings.Get(13578) : (StringTable.Strings.Get(18214) + LimpaTexto(cnpj) + StringTable.Strings.Get(18228)));
-					xmlEnvioCE += StringTable.Strings.Get(90364);
-					XmlDocument xmlDocument3 = new XmlDocument();
-					xmlDocument3.LoadXml(xmlEnvioCE);
+					cadConsultaCadastro.ClientCertificates.Add(certificado.BuscaNroSerie(noSerieCert, false, trace));
+					string xmlEnvio = StringTable.Strings.Get(90080);
+					xmlEnvio = xmlEnvio + UF + StringTable.Strings.Get(22736);
+					xmlEnvio += ((LimpaTexto(cnpj).Length > 12) ? StringTable.Strings.Get(13562) + LimpaTexto(cnpj) + StringTable.Strings.Get(13578) : (StringTable.Strings.Get(18214) + LimpaTexto(cnpj) + StringTable.Strings.Get(18228)));
+					xmlEnvio += StringTable.Strings.Get(90364);
+					XmlDocument xmlDocument = new XmlDocument();
+					xmlDocument.LoadXml(xmlEnvio);
 					if (trace)
 					{
-						MessageBox.Show(StringTable.Strings.Get(92292) + cadConsultaCadastro2.Url + StringTable.Strings.Get(13188) + xmlDocument3.DocumentElement.InnerXml, StringTable.Strings.Get(92306));
+						MessageBox.Show(StringTable.Strings.Get(92292) + cadConsultaCadastro.Url + StringTable.Strings.Get(13188) + xmlDocument.DocumentElement.InnerXml, StringTable.Strings.Get(92306));
 					}
 					// This branch shows no per-call response dialog, only the final result dialog
 					// below.
-					xmlNode = cadConsultaCadastro2.consultaCadastro2(xmlDocument3.DocumentElement);
+					xmlNode = cadConsultaCadastro.consultaCadastro2(xmlDocument.DocumentElement);
 					retorno = xmlNode.InnerXml;
-					cadConsultaCadastro2.Dispose();
+					cadConsultaCadastro.Dispose();
 					registryKey.Close();
 					if (trace)
 					{
@@ -327,48 +327,48 @@ namespace nfec
 					// Every state except the one handled above uses the generic version-2 proxy.
 					// It builds the same header, proxy, certificate and request as the branch
 					// above.
-					NFeCadastro2.CadConsultaCadastro2 cadConsultaCadastro3 = new NFeCadastro2.CadConsultaCadastro2();
-					NFeCadastro2.nfeCabecMsg nfeCabecMsg2 = new NFeCadastro2.nfeCabecMsg();
-					nfeCabecMsg2.cUF = CodUFIBGE(UF).ToString();
-					nfeCabecMsg2.versaoDados = StringTable.Strings.Get(77178);
-					cadConsultaCadastro3.nfeCabecMsgValue = nfeCabecMsg2;
-					cadConsultaCadastro3.Url = url;
-					RegistryKey registryKey4 = Registry.CurrentUser.OpenSubKey(StringTable.Strings.Get(49726));
-					string proxyAddress = StringTable.Strings.Get(49748) + registryKey4.GetValue(StringTable.Strings.Get(49766)).ToString() + StringTable.Strings.Get(49778) + registryKey4.GetValue(StringTable.Strings.Get(11042)).ToString();
-					string proxyUser = registryKey4.GetValue(StringTable.Strings.Get(49784)).ToString();
-					string proxyPassword = registryKey4.GetValue(StringTable.Strings.Get(49802)).ToString();
-					registryKey4.Close();
+					NFeCadastro2.CadConsultaCadastro2 cadConsultaCadastro = new NFeCadastro2.CadConsultaCadastro2();
+					NFeCadastro2.nfeCabecMsg nfeCabecMsg = new NFeCadastro2.nfeCabecMsg();
+					nfeCabecMsg.cUF = CodUFIBGE(UF).ToString();
+					nfeCabecMsg.versaoDados = StringTable.Strings.Get(77178);
+					cadConsultaCadastro.nfeCabecMsgValue = nfeCabecMsg;
+					cadConsultaCadastro.Url = url;
+					RegistryKey proxyKey = Registry.CurrentUser.OpenSubKey(StringTable.Strings.Get(49726));
+					string proxyAddress = StringTable.Strings.Get(49748) + proxyKey.GetValue(StringTable.Strings.Get(49766)).ToString() + StringTable.Strings.Get(49778) + proxyKey.GetValue(StringTable.Strings.Get(11042)).ToString();
+					string proxyUser = proxyKey.GetValue(StringTable.Strings.Get(49784)).ToString();
+					string proxyPassword = proxyKey.GetValue(StringTable.Strings.Get(49802)).ToString();
+					proxyKey.Close();
 					if (!proxyAddress.StartsWith(StringTable.Strings.Get(49748) + StringTable.Strings.Get(49778)) && proxyUser != string.Empty && proxyPassword != string.Empty)
 					{
 						if (trace)
 						{
 							MessageBox.Show(StringTable.Strings.Get(49816) + proxyAddress + StringTable.Strings.Get(49830) + proxyUser + StringTable.Strings.Get(49856) + new string('*', proxyPassword.Length), StringTable.Strings.Get(49878), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 						}
-						WebProxy webProxy3 = new WebProxy();
-						Uri address3 = new Uri(proxyAddress);
-						NetworkCredential networkCredential3 = new NetworkCredential(proxyUser, proxyPassword);
-						webProxy3.Address = address3;
-						webProxy3.Credentials = networkCredential3;
-						cadConsultaCadastro3.Proxy = webProxy3;
+						WebProxy webProxy = new WebProxy();
+						Uri address = new Uri(proxyAddress);
+						NetworkCredential networkCredential = new NetworkCredential(proxyUser, proxyPassword);
+						webProxy.Address = address;
+						webProxy.Credentials = networkCredential;
+						cadConsultaCadastro.Proxy = webProxy;
 					}
-					cadConsultaCadastro3.ClientCertificates.Add(certificado.BuscaNroSerie(noSerieCert, false, trace));
-					string xmlEnvio2 = StringTable.Strings.Get(90080);
-					xmlEnvio2 = xmlEnvio2 + UF + StringTable.Strings.Get(22736);
-					xmlEnvio2 += ((LimpaTexto(cnpj).Length > 12) ? StringTable.Strings.Get(13562) + LimpaTexto(cnpj) + StringTable.Strings.Get(13578) : (StringTable.Strings.Get(18214) + LimpaTexto(cnpj) + StringTable.Strings.Get(18228)));
-					xmlEnvio2 += StringTable.Strings.Get(90364);
-					XmlDocument xmlDocument4 = new XmlDocument();
-					xmlDocument4.LoadXml(xmlEnvio2);
+					cadConsultaCadastro.ClientCertificates.Add(certificado.BuscaNroSerie(noSerieCert, false, trace));
+					string xmlEnvio = StringTable.Strings.Get(90080);
+					xmlEnvio = xmlEnvio + UF + StringTable.Strings.Get(22736);
+					xmlEnvio += ((LimpaTexto(cnpj).Length > 12) ? StringTable.Strings.Get(13562) + LimpaTexto(cnpj) + StringTable.Strings.Get(13578) : (StringTable.Strings.Get(18214) + LimpaTexto(cnpj) + StringTable.Strings.Get(18228)));
+					xmlEnvio += StringTable.Strings.Get(90364);
+					XmlDocument xmlDocument = new XmlDocument();
+					xmlDocument.LoadXml(xmlEnvio);
 					if (trace)
 					{
-						MessageBox.Show(StringTable.Strings.Get(92292) + cadConsultaCadastro3.Url + StringTable.Strings.Get(13188) + xmlDocument4.DocumentElement.InnerXml, StringTable.Strings.Get(92306));
+						MessageBox.Show(StringTable.Strings.Get(92292) + cadConsultaCadastro.Url + StringTable.Strings.Get(13188) + xmlDocument.DocumentElement.InnerXml, StringTable.Strings.Get(92306));
 					}
-					xmlNode = cadConsultaCadastro3.consultaCadastro2(xmlDocument4.DocumentElement);
+					xmlNode = cadConsultaCadastro.consultaCadastro2(xmlDocument.DocumentElement);
 					if (trace)
 					{
-						MessageBox.Show(StringTable.Strings.Get(92292) + cadConsultaCadastro3.Url + StringTable.Strings.Get(13188) + xmlNode.InnerXml, StringTable.Strings.Get(92364));
+						MessageBox.Show(StringTable.Strings.Get(92292) + cadConsultaCadastro.Url + StringTable.Strings.Get(13188) + xmlNode.InnerXml, StringTable.Strings.Get(92364));
 					}
 					retorno = xmlNode.InnerXml;
-					cadConsultaCadastro3.Dispose();
+					cadConsultaCadastro.Dispose();
 					registryKey.Close();
 					if (trace)
 					{
