@@ -340,12 +340,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSEnterprisePath0 = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
+                    string sLSEnterprisePath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSEnterprisePath0 + Cadeias.Obtem(4724)))
+                    if (!Directory.Exists(sLSEnterprisePath + Cadeias.Obtem(4724)))
                     {
                         nStep++;
-                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath0 + Cadeias.Obtem(4754));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath + Cadeias.Obtem(4754));
                         bRet = false;
                     }
 
@@ -363,12 +363,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSEnterprisePath1 = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
+                    string sLSEnterprisePath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSEnterprisePath1 + Cadeias.Obtem(4826)))
+                    if (!Directory.Exists(sLSEnterprisePath + Cadeias.Obtem(4826)))
                     {
                         nStep++;
-                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath1 + Cadeias.Obtem(4874));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath + Cadeias.Obtem(4874));
                         bRet = false;
                     }
 
@@ -385,12 +385,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSEnterprisePath2 = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
+                    string sLSEnterprisePath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSEnterprisePath2 + Cadeias.Obtem(4964)))
+                    if (!Directory.Exists(sLSEnterprisePath + Cadeias.Obtem(4964)))
                     {
                         nStep++;
-                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath2 + Cadeias.Obtem(5038));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath + Cadeias.Obtem(5038));
                         bRet = false;
                     }
 
@@ -408,12 +408,12 @@ namespace nfec
                 try
                 {
 
-                    string sLSEnterprisePath3 = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
+                    string sLSEnterprisePath = CU.GetValue(Cadeias.Obtem(4392)).ToString().Trim();
 
-                    if (!Directory.Exists(sLSEnterprisePath3 + Cadeias.Obtem(5154)))
+                    if (!Directory.Exists(sLSEnterprisePath + Cadeias.Obtem(5154)))
                     {
                         nStep++;
-                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath3 + Cadeias.Obtem(5228));
+                        sMsg.Append(Cadeias.Obtem(252) + nStep.ToString() + Cadeias.Obtem(4434) + sLSEnterprisePath + Cadeias.Obtem(5228));
                         bRet = false;
                     }
 
