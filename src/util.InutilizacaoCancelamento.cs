@@ -100,7 +100,7 @@ namespace nfec
 
                 if (trace)
                     MessageBox.Show(oXML.DocumentElement.InnerXml, "XML de inutilização");
-                xmlRetorno = (XmlNode)ws.nfeInutilizacaoNF2(oXML.DocumentElement);
+                xmlRetorno = ws.nfeInutilizacaoNF2(oXML.DocumentElement);
                 ws.Dispose();
             }
             else if (modelo == "55")
@@ -119,7 +119,7 @@ namespace nfec
 
                 if (trace)
                     MessageBox.Show(oXML.DocumentElement.InnerXml, "XML de inutilização");
-                xmlRetorno = (XmlNode)ws.nfeInutilizacaoNF(oXML.DocumentElement);
+                xmlRetorno = ws.nfeInutilizacaoNF(oXML.DocumentElement);
 
                 ws.Dispose();
             }
@@ -144,7 +144,7 @@ namespace nfec
 
                     if (trace)
                         MessageBox.Show(oXML.DocumentElement.InnerXml, "XML de inutilização");
-                    xmlRetorno = (XmlNode)ws.nfeInutilizacaoNF(oXML.DocumentElement);
+                    xmlRetorno = ws.nfeInutilizacaoNF(oXML.DocumentElement);
                     ws.Dispose();
                 }
                 else
@@ -177,7 +177,7 @@ namespace nfec
                 cabecMsg.versaoDados = oXML.DocumentElement.GetAttribute("versao");
                 if (trace)
                     MessageBox.Show(oXML.DocumentElement.InnerXml, "XML de inutilização enviado");
-                xmlRetorno = (XmlNode)ws.nfeInutilizacaoNF(oXML.DocumentElement);
+                xmlRetorno = ws.nfeInutilizacaoNF(oXML.DocumentElement);
                 if (trace)
                     MessageBox.Show(xmlRetorno.InnerXml, "XML de retorno");
                 ws.Dispose();
@@ -197,10 +197,6 @@ namespace nfec
              *Salvando o arquivo de retorno             
              *************************************************************/
 
-            String strRetorno1;
-            strRetorno1 = String.Empty;
-            strRetorno1 = strRetorno;
-
             // An empty PathXml value falls back to the application start folder; a missing PathXml
             // value throws, since ToString is called on the registry result.
             String pathRetorno = (key.GetValue("PathXml").ToString() == string.Empty ? System.Windows.Forms.Application.StartupPath : key.GetValue("PathXml").ToString()) + "\\";
@@ -210,14 +206,14 @@ namespace nfec
             // The file name is built from the ano, CNPJ, mod, serie and nNFIni values of the
             // reply; any tag missing from the reply simply drops out of the name, and two replies
             // with the same values overwrite one another.
-            StreamWriter salvaXML = new StreamWriter(pathRetorno + RetornaValorTag(strRetorno1, "ano") + RetornaValorTag(strRetorno1, "CNPJ") + RetornaValorTag(strRetorno1, "mod") + RetornaValorTag(strRetorno1, "serie") + RetornaValorTag(strRetorno1, "nNFIni") + "-retInutNFe.xml");
+            StreamWriter salvaXML = new StreamWriter(pathRetorno + RetornaValorTag(strRetorno, "ano") + RetornaValorTag(strRetorno, "CNPJ") + RetornaValorTag(strRetorno, "mod") + RetornaValorTag(strRetorno, "serie") + RetornaValorTag(strRetorno, "nNFIni") + "-retInutNFe.xml");
             salvaXML.WriteLine(strRetorno);
             salvaXML.Close();
             key.Close();
             String CST;
             // The cStat value has carriage returns stripped so the status code joins cleanly with
             // " - " and the reason text; an empty cStat leaves no separator.
-            CST = RetornaValorTag(strRetorno, "cStat").Trim().Replace(Convert.ToChar(Convert.ToByte(System.Char.Parse("\u000D"))).ToString(), string.Empty);
+            CST = RetornaValorTag(strRetorno, "cStat").Trim().Replace("\r", string.Empty);
             if (CST != string.Empty)
                 CST += " - ";
             strRetorno = RetornaValorTag(strRetorno, "xMotivo");
@@ -299,7 +295,7 @@ namespace nfec
                 if (trace)
                     MessageBox.Show(oXML.DocumentElement.InnerXml, "XML de cancelamento");
 
-                XmlNode xmlRetorno = (XmlNode)cancNFE.nfeCancelamentoNF2(oXML.DocumentElement);
+                XmlNode xmlRetorno = cancNFE.nfeCancelamentoNF2(oXML.DocumentElement);
                 if (trace)
                     MessageBox.Show(xmlRetorno.InnerXml, "XML de retorno do cancelamento");
 
@@ -375,7 +371,7 @@ namespace nfec
                 File.Move(pathXML, NomeArqOrigem);
 
                 String CST;
-                CST = RetornaValorTag(strRetorno, "cStat").Trim().Replace(Convert.ToChar(Convert.ToByte(System.Char.Parse("\u000D"))).ToString(), string.Empty);
+                CST = RetornaValorTag(strRetorno, "cStat").Trim().Replace("\r", string.Empty);
                 if (CST != string.Empty)
                     CST += " - ";
                 String cProt = RetornaValorTag(strRetorno, "nProt");
