@@ -73,7 +73,7 @@ namespace nfec
             // there is no match the method returns null.
             foreach (System.Xml.XmlNode aux in lTags)
             {
-                return aux.OuterXml.ToString();
+                return aux.OuterXml;
             }
             return null;
         }

@@ -170,7 +170,7 @@ namespace nfec
                             // The version flag is true only when NFE_VERSAO is exactly "4.00". Any
                             // other value, including the default "3.10", sends false.
                             returnCce = u.CCeRecepcao(util.ParametroConfig("CRM", "NFe"), util.ParametroConfig("SIGLA_UF", ""), arqDestino, util.ParametroConfig("NFE_VERSAO", "3.10") == "4.00");
-                            if (returnCce.ToString() != string.Empty)
+                            if (returnCce != string.Empty)
                             {
                                 StringBuilder XMLEnvioRetorno = new StringBuilder();
                                 XMLEnvioRetorno.AppendLine("<?xml version='1.0' encoding='utf-8' ?>");

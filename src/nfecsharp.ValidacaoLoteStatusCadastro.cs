@@ -255,10 +255,10 @@ namespace nfec
                             sb.Append("<CNPJ>" + _node[i]["infNFe"]["dest"]["CNPJ"].InnerText + "</CNPJ>");
                         else
                             sb.Append("<CPF>" + _node[i]["infNFe"]["dest"]["CPF"].InnerText + "</CPF>");
-                        sb.Append("<UF>" + _node[i]["infNFe"]["dest"]["enderDest"]["UF"].InnerText.ToString() + "</UF>");
-                        sb.Append("<vNF>" + _node[i]["infNFe"]["total"]["ICMSTot"]["vNF"].InnerText.ToString() + "</vNF>");
-                        sb.Append("<vICMS>" + _node[i]["infNFe"]["total"]["ICMSTot"]["vICMS"].InnerText.ToString() + "</vICMS>");
-                        sb.Append("<vICMSST>" + _node[i]["infNFe"]["total"]["ICMSTot"]["vST"].InnerText.ToString() + "</vICMSST>");
+                        sb.Append("<UF>" + _node[i]["infNFe"]["dest"]["enderDest"]["UF"].InnerText + "</UF>");
+                        sb.Append("<vNF>" + _node[i]["infNFe"]["total"]["ICMSTot"]["vNF"].InnerText + "</vNF>");
+                        sb.Append("<vICMS>" + _node[i]["infNFe"]["total"]["ICMSTot"]["vICMS"].InnerText + "</vICMS>");
+                        sb.Append("<vICMSST>" + _node[i]["infNFe"]["total"]["ICMSTot"]["vST"].InnerText + "</vICMSST>");
                         sb.Append("</infNF>");
                     }
 

@@ -169,7 +169,7 @@ namespace nfec
         {
             //Recuperando o conteúdo do XmlElement no XmlNodeList
             XmlNodeList list = nodeList;
-            string stringAssinada = list[0].OuterXml.ToString();
+            string stringAssinada = list[0].OuterXml;
 
             XmlDocument xmlDocAssinado = new XmlDocument();
             xmlDocAssinado.PreserveWhitespace = true;

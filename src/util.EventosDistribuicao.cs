@@ -84,7 +84,7 @@ namespace nfec
 				finally {SW.Close();}
             }
 
-			return resp.InnerXml.ToString();
+			return resp.InnerXml;
 		}
 		#endregion RecepcaoEvento
 
@@ -228,7 +228,7 @@ namespace nfec
 				finally {	SW.Close();	}
 			}
 
-			return retorno.InnerXml.ToString();
+			return retorno.InnerXml;
 		}
 		#endregion CCeRecepcao
 
