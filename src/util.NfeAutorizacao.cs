@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;
 using System.ServiceModel;
 using System.Web.Services;
 using System.Runtime.CompilerServices;
-using System.Runtime.CompilerServices;
 
 namespace nfec
 {
