@@ -395,7 +395,7 @@ namespace nfec
                 }
                 else
                 {
-                    util crpt = new util();
+                    util u = new util();
                     Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyGerenciador, true);
 
                     try
@@ -428,7 +428,7 @@ namespace nfec
                         catch { UF = string.Empty; }
                         // The UF read from the registry is converted to its IBGE code before it is
                         // sent.
-                        retorno = crpt.NfeStatusServico(util.CodUFIBGE(UF).ToString(), Versao, envio, URL, Contig);
+                        retorno = u.NfeStatusServico(util.CodUFIBGE(UF).ToString(), Versao, envio, URL, Contig);
                     }
                     catch (Exception Ex)
                     {
@@ -454,7 +454,7 @@ namespace nfec
         {
             if (ValidaLicenca())
             {
-                util crpt = new util();
+                util u = new util();
                 Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyGerenciador, true);
                 string retorno = string.Empty;
                 try
@@ -462,7 +462,7 @@ namespace nfec
                     // Here, unlike NfeStatusServico, a missing PathEnvio or Contig value throws,
                     // and the catch returns the message. UF must not be null, because ToUpper is
                     // called on it.
-                    retorno = crpt.NfeCadastro(
+                    retorno = u.NfeCadastro(
                         UF.ToUpper(), CNPJ, rk.GetValue("PathEnvio").ToString(), rk.GetValue("Contig").ToString() == "1");
                 }
                 catch (Exception Ex)

@@ -42,14 +42,14 @@ namespace nfec
 
         public string DataCertificado()
         {
-            util Autentica = new util();
+            util u = new util();
             Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(Cadeias.Obtem(74), true);
             string DataC = string.Empty;
             // If the registry key or value is absent, the exception is swallowed and an empty
             // string is returned.
             try
             {
-                DataC = Autentica.NfeDataCert(key.GetValue(Cadeias.Obtem(84)).ToString());
+                DataC = u.NfeDataCert(key.GetValue(Cadeias.Obtem(84)).ToString());
             }
             catch (Exception)
             {
