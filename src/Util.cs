@@ -302,9 +302,8 @@ namespace nfec
 
             RegistryKey registry = Registry.CurrentUser.OpenSubKey("Software", true);
 
-            X509Certificate2 cert = new X509Certificate2();
             Certificado certx = new Certificado();
-            cert = certx.BuscaNroSerie(noSerieCert, false,true);
+            X509Certificate2 cert = certx.BuscaNroSerie(noSerieCert, false,true);
             // Keeps the first 10 characters of the culture-formatted expiry, which is the date
             // part when the culture writes dates as dd/MM/yyyy followed by the time.
             string retorno = cert.GetExpirationDateString().Substring(0, 10);

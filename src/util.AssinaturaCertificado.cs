@@ -46,10 +46,9 @@ namespace nfec
             sr.Close();
 
             AssinaturaDigital ad = new AssinaturaDigital();
-            X509Certificate2 x509Cert = new X509Certificate2();
             Certificado cert = new Certificado();
 
-            x509Cert = cert.BuscaNroSerie( ( ( noSerieCert == "" ) ? string.Empty : noSerieCert ), false,false);
+            X509Certificate2 x509Cert = cert.BuscaNroSerie( noSerieCert, false,false);
 
             int ret = ad.Assinar( conteudo, tagUri, x509Cert );
 
@@ -292,7 +291,6 @@ namespace nfec
         //Algumas versões como 2008 as definições de leitura do repositório foram alteradas
         public X509Certificate2 BuscaNroSerie( string NroSerie, bool avisaExpira, bool trace )
         {
-            NroSerie = NroSerie == "" ? string.Empty : NroSerie;
             X509Certificate2 certif = new X509Certificate2();
             try
             {
