@@ -323,7 +323,7 @@ namespace nfec
 
                     //abrir arquivo XML e colocar no lote
 
-                    string[] parImp = pathNFe.Split(System.Convert.ToChar(";"));
+                    string[] parImp = pathNFe.Split(';');
                     // Empty entries, such as the one after a trailing ';', are skipped. A missing
                     // file appends the message result to the returned path.
                     for (int p = 0; p < parImp.Length; p++)
